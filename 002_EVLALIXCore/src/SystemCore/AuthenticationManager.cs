@@ -1,0 +1,9 @@
+namespace EVLALIX.Core.SystemCore
+{
+    /// <summary>
+    /// Declares no members.
+    /// </summary>
+    public class AuthenticationManager
+    {
+    }
+}

@@ -1,0 +1,249 @@
+using EVLALIX.Core.Library;
+using EVLALIX.Core.Library.Security;
+using EVLALIX.Core.Managers;
+using EVLALIX.Core.Managers.Security;
+using EVLALIX.Core.SystemCore;
+using EVLALIX.Library.Enums;
+using EVLALIX.Library.Models.Security;
+using EVLALIX.Library.SystemModels;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.ServiceModel;
+
+namespace EVLALIX.Core.SystemCore
+{
+	public class StateManager
+	{
+		private static Dictionary<string, User> onlineUsers = new Dictionary<string, User>();
+
+		private static object syncObj;
+
+		static StateManager()
+		{
+			StateManager.syncObj = new object();
+		}
+
+		public StateManager()
+		{
+		}
+
+		public static User Authentication(string userName, string password, string SessionId, string IPAddress = null)
+		{
+			User userBySessionId;
+			try
+			{
+				if (string.IsNullOrEmpty(userName) || string.IsNullOrEmpty(password))
+				{
+					throw new FaultException(ActionResults.NoLogin.ToDescription());
+				}
+				if (string.IsNullOrEmpty(SessionId))
+				{
+					throw new FaultException(ActionResults.NoSessionId.ToDescription());
+				}
+				using (EVLALIXContext evlalixContext = (new DataAccessHelper<EVLALIXContext>())._Context)
+				{
+					DbUser dbUser = (
+						from user in evlalixContext.Set<DbUser>()
+						where user.UserName == userName
+						select user).SingleOrDefault<DbUser>();
+					if (dbUser == null || !dbUser.ComparePassword(password))
+					{
+						throw new FaultException(ActionResults.NoLogin.ToDescription());
+					}
+					if (!string.IsNullOrWhiteSpace(dbUser.IPAddress) && !string.IsNullOrWhiteSpace(IPAddress) && !dbUser.IPAddress.Contains(IPAddress))
+					{
+						throw new FaultException("У Вас нет доступа с данного IP адреса.");
+					}
+					if (dbUser.IsDeleted)
+					{
+						throw new FaultException(ActionResults.UserIsInactive.ToDescription());
+					}
+					lock (StateManager.syncObj)
+					{
+						string sessionId = SessionId;
+						User user = null;
+						User value;
+						if (!StateManager.onlineUsers.ContainsKey(sessionId))
+						{
+							foreach (string str in (
+								from u in StateManager.onlineUsers
+								where u.Value.Id == dbUser.Id
+								select u.Key).ToList<string>())
+							{
+								if (str == null)
+								{
+									continue;
+								}
+								StateManager.onlineUsers.Remove(str);
+							}
+							user = ((!UserManager.IsCacheValidated ? true : UserManager.CacheCheckSum != UserManager.GetCheckSum(dbUser.Id)) ? UserManager.GetModel(dbUser.Id) : UserManager.CachedModels[dbUser.Id]);
+							user.IPAddress = IPAddress;
+							StateManager.onlineUsers.Add(sessionId, user);
+							value = user;
+						}
+						else
+						{
+							throw new FaultException(ActionResults.NoMultiSessionsOfUsers.ToDescription());
+						}
+						userBySessionId = value;
+					}
+				}
+			}
+			catch (Exception exception)
+			{
+				throw new FaultException(exception.Message);
+			}
+			return userBySessionId;
+		}
+
+		public static User AuthenticationWithPIN(string pin, string SessionId)
+		{
+			User userBySessionId;
+			try
+			{
+				if (string.IsNullOrEmpty(pin))
+				{
+					throw new FaultException(ActionResults.NoLogin.ToDescription());
+				}
+				if (string.IsNullOrEmpty(SessionId))
+				{
+					throw new FaultException(ActionResults.NoSessionId.ToDescription());
+				}
+				using (EVLALIXContext evlalixContext = (new DataAccessHelper<EVLALIXContext>())._Context)
+				{
+					DbUser dbUser = (
+						from user in evlalixContext.Set<DbUser>()
+						where user.IPAddress == pin
+						select user).SingleOrDefault<DbUser>();
+					if (dbUser == null)
+					{
+						throw new FaultException(ActionResults.NoLogin.ToDescription());
+					}
+					if (dbUser.IsDeleted)
+					{
+						throw new FaultException(ActionResults.UserIsInactive.ToDescription());
+					}
+					lock (StateManager.syncObj)
+					{
+						string sessionId = SessionId;
+						if (StateManager.onlineUsers.ContainsKey(sessionId))
+						{
+							throw new FaultException(ActionResults.NoMultiSessionsOfUsers.ToDescription());
+						}
+						foreach (string str in (
+							from u in StateManager.onlineUsers
+							where u.Value.Id == dbUser.Id
+							select u.Key).ToList<string>())
+						{
+							if (str == null)
+							{
+								continue;
+							}
+							StateManager.onlineUsers.Remove(str);
+						}
+						User model = (!UserManager.IsCacheValidated ? true : UserManager.CacheCheckSum != UserManager.GetCheckSum(dbUser.Id)) ? UserManager.GetModel(dbUser.Id) : UserManager.CachedModels[dbUser.Id];
+						StateManager.onlineUsers.Add(sessionId, model);
+						userBySessionId = model;
+					}
+				}
+			}
+			catch (Exception exception)
+			{
+				throw new FaultException(exception.Message);
+			}
+			return userBySessionId;
+		}
+
+		public static void ClientLeave(string SessionId)
+		{
+			lock (StateManager.syncObj)
+			{
+				string sessionId = SessionId;
+				if (StateManager.onlineUsers.ContainsKey(sessionId))
+				{
+					StateManager.onlineUsers.Remove(sessionId);
+				}
+			}
+		}
+
+		internal static RolePermission GetUserPermission(string SessionId, ProtectedObject ProtectedObject)
+		{
+			RolePermission rolePermission;
+			lock (StateManager.syncObj)
+			{
+				if (!StateManager.onlineUsers.ContainsKey(SessionId))
+				{
+					rolePermission = new RolePermission()
+					{
+						ProtectedObject = ProtectedObject,
+						AllowCreate = false,
+						AllowDelete = false,
+						AllowNavigate = false,
+						AllowRead = false,
+						AllowWrite = false
+					};
+				}
+				else
+				{
+					RolePermission rolePermission1 = (
+						from w in StateManager.onlineUsers[SessionId].Permissions
+						where w.ProtectedObject.Id == ProtectedObject.Id
+						select w).FirstOrDefault<RolePermission>();
+					rolePermission = rolePermission1 ?? new RolePermission()
+					{
+						ProtectedObject = ProtectedObject,
+						AllowCreate = false,
+						AllowDelete = false,
+						AllowNavigate = false,
+						AllowRead = false,
+						AllowWrite = false
+					};
+				}
+			}
+			return rolePermission;
+		}
+
+		internal static User GetUserBySessionId(string SessionId)
+		{
+			User item;
+			lock (StateManager.syncObj)
+			{
+				item = (!StateManager.onlineUsers.ContainsKey(SessionId) ? null : StateManager.onlineUsers[SessionId]);
+			}
+			return item;
+		}
+
+		public static bool IsValidSessionId(string SessionId)
+		{
+			bool flag;
+			lock (StateManager.syncObj)
+			{
+				flag = (!StateManager.onlineUsers.ContainsKey(SessionId) ? false : true);
+			}
+			return flag;
+		}
+
+		public static bool IsValidUser(string userName, string password)
+		{
+			bool flag;
+			lock (StateManager.syncObj)
+			{
+				flag = StateManager.onlineUsers.Values.Any<User>((User f) => f.UserName == userName);
+			}
+			return flag;
+		}
+
+		public static List<User> OnlineUsers()
+		{
+			List<User> list;
+			lock (StateManager.syncObj)
+			{
+				list = (
+					from s in StateManager.onlineUsers
+					select s.Value).ToList<User>();
+			}
+			return list;
+		}
+	}
+}

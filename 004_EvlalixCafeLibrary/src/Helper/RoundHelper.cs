@@ -1,0 +1,12 @@
+using Evlalix.Cafe.Library.Store;
+
+namespace Evlalix.Cafe.Library.Helper
+{
+    /// <summary>
+    /// Round returns its argument unchanged; no precision is applied here.
+    /// </summary>
+    public static class RoundHelper
+    {
+        public static decimal Round(decimal value) => value;
+    }
+}

@@ -1,0 +1,50 @@
+using System;
+using System.Data.Entity;
+using Evlalix.Cafe.Core.Library;
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace ZalneVo.Ofd.Data
+{
+    public class DatabaseContext : DbContext
+    {
+        public DatabaseContext(string connectionString)
+            : base(connectionString)
+        {
+            // A null initializer stops Entity Framework from creating or checking the schema;
+            // tables must already exist.
+            Database.SetInitializer<DatabaseContext>(null);
+        }
+
+                 public DbSet<OFD> OFD { get; set; }
+                 public DbSet<DbOrder> Orders { get; set; }
+                 public DbSet<DbSetting> Settings { get; set; }
+    }
+
+    /// <summary>
+    /// Maps stored fiscal receipts; string lengths bound what the database accepts, so longer
+    /// service values fail on save.
+    /// </summary>
+    [Table("OFD")]
+    public class OFD
+    {
+        public int ID { get; set; }
+        [System.ComponentModel.DataAnnotations.StringLength(50)]
+        public string VCNumber { get; set; }
+        [System.ComponentModel.DataAnnotations.StringLength(50)]
+        public string TerminalId { get; set; }
+        public int DocID { get; set; }
+        [System.ComponentModel.DataAnnotations.StringLength(50)]
+        public string FiscalSign { get; set; }
+        [System.ComponentModel.DataAnnotations.StringLength(250)]
+        public string QrCodeURL { get; set; }
+        [System.ComponentModel.DataAnnotations.StringLength(50)]
+        public string ReceiptSeq { get; set; }
+        [System.ComponentModel.DataAnnotations.StringLength(10)]
+        public string DocType { get; set; }
+        /// <summary>
+        /// Holds the raw receipt document bytes.
+        /// </summary>
+        public byte[] Paycheck { get; set; }
+        public DateTime SendTime { get; set; }
+    }
+}
