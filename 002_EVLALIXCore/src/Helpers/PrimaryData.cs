@@ -27,12 +27,12 @@ namespace EVLALIX.Core.Helpers
             {
                 //add protected objects
                 context.Set<DbProtectedObject>().Add(new DbProtectedObject(typeof(DbProtectedObject).FullName) { ModelId = typeof(ProtectedObject).FullName, Name = "Защищенный объект", Group = ProtectedObjectGroup.None, IsReadable = true, IsNavigatable = true, IsHidden = true }); //table
-                context.Set<DbProtectedObject>().Add(new DbProtectedObject(typeof(Library.Audit.DbSensitiveInformationAudit).FullName) { ModelId = typeof(Library.Models.Audit.SensitiveInformationAudit).FullName, Name = "Аудит", IsReadable = true, IsNavigatable = true, IsHidden = true }); //table
-                context.Set<DbProtectedObject>().Add(new DbProtectedObject(typeof(DbRole).FullName, typeof(Library.Models.Security.Role).FullName, "Роль", ProtectedObjectGroup.None));
-                context.Set<DbProtectedObject>().Add(new DbProtectedObject(typeof(DbRolePermission).FullName, typeof(Library.Models.Security.RolePermission).FullName, "Разрешения (Роль)", ProtectedObjectGroup.None) { IsHidden = true});
-                context.Set<DbProtectedObject>().Add(new DbProtectedObject(typeof(DbOrganization).FullName, typeof(Library.Models.Security.Organization).FullName, "Организация", ProtectedObjectGroup.None));
-                context.Set<DbProtectedObject>().Add(new DbProtectedObject(typeof(DbUserGroup).FullName, typeof(Library.Models.Security.UserGroup).FullName, "Группа пользователей", ProtectedObjectGroup.None));
-                context.Set<DbProtectedObject>().Add(new DbProtectedObject(typeof(DbUser).FullName, typeof(Library.Models.Security.User).FullName, "Пользователь", ProtectedObjectGroup.None));
+                context.Set<DbProtectedObject>().Add(new DbProtectedObject(typeof(Library.Audit.DbSensitiveInformationAudit).FullName) { ModelId = typeof(EVLALIX.Library.Models.Audit.SensitiveInformationAudit).FullName, Name = "Аудит", IsReadable = true, IsNavigatable = true, IsHidden = true }); //table
+                context.Set<DbProtectedObject>().Add(new DbProtectedObject(typeof(DbRole).FullName, typeof(EVLALIX.Library.Models.Security.Role).FullName, "Роль", ProtectedObjectGroup.None));
+                context.Set<DbProtectedObject>().Add(new DbProtectedObject(typeof(DbRolePermission).FullName, typeof(EVLALIX.Library.Models.Security.RolePermission).FullName, "Разрешения (Роль)", ProtectedObjectGroup.None) { IsHidden = true});
+                context.Set<DbProtectedObject>().Add(new DbProtectedObject(typeof(DbOrganization).FullName, typeof(EVLALIX.Library.Models.Security.Organization).FullName, "Организация", ProtectedObjectGroup.None));
+                context.Set<DbProtectedObject>().Add(new DbProtectedObject(typeof(DbUserGroup).FullName, typeof(EVLALIX.Library.Models.Security.UserGroup).FullName, "Группа пользователей", ProtectedObjectGroup.None));
+                context.Set<DbProtectedObject>().Add(new DbProtectedObject(typeof(DbUser).FullName, typeof(EVLALIX.Library.Models.Security.User).FullName, "Пользователь", ProtectedObjectGroup.None));
                 //add organization
                 var obj = new DbOrganization(Guid.Parse("11111111-1111-1111-1111-111111111111")) { Name = "Main Company", Type = OrganizationTypes.Proizvoditel, rowguid = Guid.NewGuid(), ChangeDate = DateTime.Now };
                 context.Set<DbOrganization>().Add(obj);

@@ -1,10 +1,6 @@
 using EVLALIX.Core.Library.Audit;
-using EVLALIX.Core.Library.Interfaces;
 using EVLALIX.Library.Enums;
-using EVLALIX.Library.Extensions;
-using EVLALIX.Library.MetricEntities;
 using EVLALIX.Library.Models.Security;
-using EVLALIX.Library.Utilities;
 using System;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Data.Entity;

@@ -50,6 +50,11 @@ namespace EVLALIX.Core.SystemCore
             }
         }
 
+        public static void Write(Exception error)
+        {
+            Write(error, (User)null);
+        }
+
         public static void Write(Exception error, string user)
         {
             Write(string.Format("User:{0}. Error:{1}", user, error.ToString()), EventLogEntryType.Error);

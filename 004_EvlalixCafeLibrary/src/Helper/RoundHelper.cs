@@ -1,4 +1,3 @@
-using Evlalix.Cafe.Library.Store;
 
 namespace Evlalix.Cafe.Library.Helper
 {

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Runtime.Serialization;
 using EVLALIX.Library.SystemModels;
-using Evlalix.Cafe.Library.Store;
 using Evlalix.Cafe.Library.Enums;
 
 namespace Evlalix.Cafe.Library.Models

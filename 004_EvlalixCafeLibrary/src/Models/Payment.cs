@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using Evlalix.Cafe.Library.Store;
 using EVLALIX.Library.SystemModels;
 
 namespace Evlalix.Cafe.Library.Models

@@ -2,7 +2,6 @@ using System;
 using System.Runtime.Serialization;
 using EVLALIX.Library.SystemModels;
 using Evlalix.Cafe.Library.Enums;
-using Evlalix.Cafe.Library.Store;
 
 namespace Evlalix.Cafe.Library.Models
 {

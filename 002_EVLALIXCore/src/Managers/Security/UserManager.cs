@@ -121,6 +121,46 @@ namespace EVLALIX.Core.Managers.Security
         /// </summary>
         /// <param name="Id">Идентификатор пользователя</param>
         /// <returns></returns>
+        #region Cache
+
+        /// <summary>
+        ///     Модели пользователей, прочитанные методом GetModel(Guid)
+        /// </summary>
+        public static readonly Dictionary<Guid, User> CachedModels = new Dictionary<Guid, User>();
+
+        /// <summary>
+        ///     Кэш заполнен хотя бы одной моделью
+        /// </summary>
+        public static bool IsCacheValidated { get; private set; }
+
+        /// <summary>
+        ///     Контрольная сумма последней закэшированной модели
+        /// </summary>
+        public static long CacheCheckSum { get; private set; }
+
+        /// <summary>
+        ///     Контрольная сумма пользователя, его роли и разрешений роли: меняется при сохранении любого из них
+        /// </summary>
+        public static long GetCheckSum(Guid Id)
+        {
+            using (var context = new DataAccessHelper<EVLALIXContext>()._Context)
+            {
+                var dbUser = context.Set<DbUser>().SingleOrDefault(s => s.Id == Id);
+                if (dbUser == null)
+                    return 0;
+                long sum = dbUser.ChangeDate.Ticks;
+                if (dbUser.Role != null)
+                {
+                    sum += dbUser.Role.ChangeDate.Ticks;
+                    foreach (var permission in dbUser.Role.Permissions)
+                        sum += permission.ChangeDate.Ticks + (permission.IsDeleted ? 1 : 0);
+                }
+                return sum;
+            }
+        }
+
+        #endregion
+
         public static new User GetModel(Guid Id)
         {
             User model = null;
@@ -165,6 +205,12 @@ namespace EVLALIX.Core.Managers.Security
                         });
                     }
                 }
+            }
+            if (model != null)
+            {
+                CachedModels[Id] = model;
+                CacheCheckSum = GetCheckSum(Id);
+                IsCacheValidated = true;
             }
             return model;
         }

@@ -1,0 +1,14 @@
+using System.ComponentModel;
+
+namespace EVLALIX.Library.Enums
+{
+    public enum SensitiveInformationAuditAction
+    {
+        [Description("Создание")]
+        Create,
+        [Description("Изменение")]
+        Update,
+        [Description("Удаление")]
+        Delete
+    }
+}

@@ -1,0 +1,8 @@
+namespace EVLALIX.Library.SystemModels
+{
+    public enum SortDirection
+    {
+        Ascending,
+        Descending
+    }
+}
