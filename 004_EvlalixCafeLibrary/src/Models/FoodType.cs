@@ -16,6 +16,14 @@ namespace Evlalix.Cafe.Library.Models
         [Description("Combo")]
         Combo = 4,
         [Description("Цена за время")]
-        PriceForTime = 10
+        PriceForTime = 10,
+        [Description("Товар")]
+        ItemForSale = Product,
+        [Description("Товар")]
+        Dish = Product,
+        [Description("Техно карта")]
+        TechCard = TechnoCard,
+        [Description("Цена за время")]
+        ItemForTime = PriceForTime
     }
 }
