@@ -1,4 +1,5 @@
 using Evlalix.Cafe.Core.Library;
+using Evlalix.Cafe.Library.Enums;
 using Evlalix.Cafe.Library;
 using Evlalix.Cafe.Library.Filter;
 using ZalneVo.IE;
@@ -33,7 +34,7 @@ namespace Evlalix.Cafe.Core.BusinessLogic
             {
                 using (var context = new CafeContext())
                 {
-                    var initialOrders = context.Orders.Where(o => o.State == DbOrderState.Closed && o.ClosedDate.HasValue);
+                    var initialOrders = context.Orders.Where(o => o.State == OrderState.Closed && o.ClosedDate.HasValue);
                     if (initialOrders.Any())
                     {
                         // The lower bound uses OpenedDate, the upper uses ClosedDate. Both bounds
@@ -62,7 +63,7 @@ namespace Evlalix.Cafe.Core.BusinessLogic
                     // This must stay identical to the filters in GetOrders and RemoveOrders so the
                     // count matches what gets exported and deleted.
                     return context.Orders.Where(o => o.OpenedDate > filter.DateFrom
-                    && o.ClosedDate.HasValue && o.ClosedDate.Value < filter.DateTo && o.State == DbOrderState.Closed).Count();
+                    && o.ClosedDate.HasValue && o.ClosedDate.Value < filter.DateTo && o.State == OrderState.Closed).Count();
                 }
             }
             catch (Exception)
@@ -80,7 +81,7 @@ namespace Evlalix.Cafe.Core.BusinessLogic
                     // Names are flattened to strings, and a missing table, waiter or food becomes
                     // "". Any item state other than Edit or Cancel is exported as ordered.
                     return context.Orders.Where(o => o.OpenedDate > filter.DateFrom
-                    && o.ClosedDate.HasValue && o.ClosedDate.Value < filter.DateTo && o.State == DbOrderState.Closed).
+                    && o.ClosedDate.HasValue && o.ClosedDate.Value < filter.DateTo && o.State == OrderState.Closed).
                         Select(o => new ZalneVo.IE.Models.Order
                         {
                             Id = o.Id,
@@ -102,7 +103,7 @@ namespace Evlalix.Cafe.Core.BusinessLogic
                                 FoodPrice = i.FoodPrice,
                                 Quantity = i.Quantity,
                                 TimeStamp = i.TimeStamp,
-                                State = i.State == DbOrderItemState.Edit ? "Редактирование" : i.State == DbOrderItemState.Cancel
+                                State = i.State == OrderItemState.Editing ? "Редактирование" : i.State == OrderItemState.Cancelled
                                 ? "Отменен" : "Заказано"
                             }).ToList()
 

@@ -1,4 +1,5 @@
 using Evlalix.Cafe.Core.Library;
+using Evlalix.Cafe.Library.Enums;
 using Evlalix.Cafe.Library.Models;
 using Evlalix.Cafe.Library.ReportModels;
 using EVLALIX.Core.SystemCore;
@@ -148,7 +149,7 @@ namespace Evlalix.Cafe.Core.BusinessLogic
                         t => t.TechCardId,
                         (f, t) => new { f, t }
                         )
-                    .Where(e => e.f.State == OrderState.Ok && e.f.IsDeleted == false && e.f.Quantity != 0 && e.t.IngredientId == productId)
+                    .Where(e => e.f.State == OrderItemState.Ordered && e.f.IsDeleted == false && e.f.Quantity != 0 && e.t.IngredientId == productId)
                     .Select(e => new
                     {
                         FoodId = e.t.IngredientId,
@@ -181,7 +182,7 @@ namespace Evlalix.Cafe.Core.BusinessLogic
             {
 
                 var listSale = _DataAccess._Context.OrderItems.AsNoTracking()
-                    .Where(f => f.FoodId == productId && f.State == OrderState.Ok && f.IsDeleted == false);
+                    .Where(f => f.FoodId == productId && f.State == OrderItemState.Ordered && f.IsDeleted == false);
 
                 list.AddRange(listSale.Where(f => f.TimeStamp >= dateFrom && f.TimeStamp < dateTo)
                     .Select(f => new FlowByProduct
@@ -263,7 +264,7 @@ namespace Evlalix.Cafe.Core.BusinessLogic
                     t => t.TechCardId,
                     (f, t) => new { f, t }
                     )
-                .Where(e => e.f.State == OrderState.Ok && e.f.IsDeleted == false && e.f.Quantity != 0)
+                .Where(e => e.f.State == OrderItemState.Ordered && e.f.IsDeleted == false && e.f.Quantity != 0)
                 .Select(e => new { FoodId = e.t.IngredientId, DateTime = e.f.TimeStamp, Sale = e.f.Quantity * e.t.Brutto });
 
             list.AddRange(restTechCards
@@ -289,7 +290,7 @@ namespace Evlalix.Cafe.Core.BusinessLogic
             // Direct sales are grouped by the sold food's own id. This includes tech cards
             // themselves.
             var restItems = _DataAccess._Context.OrderItems.AsNoTracking()
-                .Where(f => f.State == OrderState.Ok && f.IsDeleted == false);
+                .Where(f => f.State == OrderItemState.Ordered && f.IsDeleted == false);
 
             list.AddRange(restItems
                 .Where(w => w.TimeStamp >= dateFrom && w.TimeStamp < dateTo)
