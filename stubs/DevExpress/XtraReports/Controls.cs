@@ -96,14 +96,30 @@ namespace DevExpress.XtraReports.UI
             return string.IsNullOrEmpty(text) ? Enumerable.Empty<string>() : text.Replace("\r\n", "\n").Split('\n');
         }
 
-        /// <summary>Reads a field path ("[Client].[Name]", "Client.Name" or "Items") from a row; null where a link is missing.</summary>
+        /// <summary>
+        /// Reads a field path ("[Client].[Name]", "Client.Name" or "Items") from a row; a field the
+        /// row of a detail report lacks is read from its parent rows. Null where a link is missing.
+        /// </summary>
         internal static object Value(object row, string path)
         {
             var names = Regex.Matches(path, @"\[([^\]]+)\]").Cast<Match>().Select(m => m.Groups[1].Value).ToArray();
-            foreach (var name in names.Length > 0 ? names : path.Split('.'))
-                row = row?.GetType().GetProperty(name)?.GetValue(row);
-            return row;
+            if (names.Length == 0)
+                names = path.Split('.');
+            var context = row as ReportRow;
+            while (context?.Parent != null && context.Data?.GetType().GetProperty(names[0]) == null)
+                context = context.Parent;
+            var value = context != null ? context.Data : row;
+            foreach (var name in names)
+                value = value?.GetType().GetProperty(name)?.GetValue(value);
+            return value;
         }
+    }
+
+    /// <summary>A data row of a report, with the row of the report above it.</summary>
+    internal class ReportRow
+    {
+        public object Data;
+        public ReportRow Parent;
     }
 
     public class XRLabel : XRControl { }

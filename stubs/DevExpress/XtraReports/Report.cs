@@ -85,13 +85,14 @@ namespace DevExpress.XtraReports.UI
         {
             if (!Visible)
                 return Enumerable.Empty<string>();
-            var rows = Rows(parentRow);
-            if (rows.Count == 0)
-                rows.Add(null); // an empty source prints its bands once, without values
+            var data = Rows(parentRow);
+            if (data.Count == 0)
+                data.Add(null); // an empty source prints its bands once, without values
             var detail = Bands.OfType<DetailBand>().FirstOrDefault();
             foreach (var field in detail?.SortFields ?? new List<GroupField>())
                 if (field.SortOrder != XRColumnSortOrder.None)
-                    rows = (field.SortOrder == XRColumnSortOrder.Ascending ? rows.OrderBy(r => Value(r, field.FieldName)) : rows.OrderByDescending(r => Value(r, field.FieldName))).ToList();
+                    data = (field.SortOrder == XRColumnSortOrder.Ascending ? data.OrderBy(r => Value(r, field.FieldName)) : data.OrderByDescending(r => Value(r, field.FieldName))).ToList();
+            var rows = data.Select(r => new ReportRow { Data = r, Parent = parentRow as ReportRow }).ToList();
             var lines = new List<string>();
             foreach (var band in Bands.OfType<TopMarginBand>().Concat<Band>(Bands.OfType<ReportHeaderBand>()).Concat(Bands.OfType<GroupHeaderBand>()))
                 lines.AddRange(band.Render(rows[0]));
