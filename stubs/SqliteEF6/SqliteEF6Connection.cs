@@ -50,7 +50,8 @@ namespace SqliteEF6
                 throw new InvalidOperationException("The connection is already open.");
             if (Inner == null)
             {
-                Inner = new SqliteConnection(ConnectionString);
+                // Enlist=N: the ambient transaction is joined below, once per scope, not by Mono.Data.Sqlite.
+                Inner = new SqliteConnection(ConnectionString + ";Enlist=N");
                 Inner.Open();
                 using (var pragma = new SqliteCommand("PRAGMA foreign_keys = ON", Inner))
                     pragma.ExecuteNonQuery();
