@@ -16,6 +16,7 @@ namespace SqliteEF6
         {
             SqliteFunction.RegisterFunction(typeof(GetDateFunction));
             SqliteFunction.RegisterFunction(typeof(CharIndexFunction));
+            SqliteFunction.RegisterFunction(typeof(ReverseFunction));
         }
 
         private ConnectionState state = ConnectionState.Closed;
@@ -181,6 +182,20 @@ namespace SqliteEF6
             if (args[0] is DBNull || args[1] is DBNull)
                 return DBNull.Value;
             return args[1].ToString().IndexOf(args[0].ToString(), StringComparison.OrdinalIgnoreCase) + 1;
+        }
+    }
+
+    /// <summary>SQL Server's REVERSE(text).</summary>
+    [SqliteFunction(Name = "REVERSE", Arguments = 1, FuncType = FunctionType.Scalar)]
+    public sealed class ReverseFunction : SqliteFunction
+    {
+        public override object Invoke(object[] args)
+        {
+            if (args[0] is DBNull)
+                return DBNull.Value;
+            var text = args[0].ToString().ToCharArray();
+            Array.Reverse(text);
+            return new string(text);
         }
     }
 }
