@@ -175,6 +175,7 @@ namespace Evlalix.Tests
             var history = new SensitiveInformationAuditManager(admin).GetPage(new Page { Index = 1, Size = 1 }, organization.rowguid);
             Assert.Equal(2, history.TotalCount);
             Assert.Equal(SensitiveInformationAuditAction.Update, history.Collection.Single().Action);
+            Assert.Contains(history.Collection.Single().SensitiveInformationAuditDatas, d => d.PropertyName == "Район" && d.NewValue == "Brest");
         }
 
         [Fact]

@@ -455,9 +455,9 @@ namespace EVLALIX.Core.Managers.Security
         }
 
         /// <summary>
-        /// Assumes the assembly is named after the type's namespace. For example, "A.B.Model" is
-        /// looked up in assembly "A.B". A name with no dot is tried with an empty assembly name.
-        /// Returns null when the type cannot be loaded, and callers skip translation in that case.
+        /// Looks the type up in the assembly named after its namespace ("A.B.Model" in assembly
+        /// "A.B"), then in the loaded assemblies. Returns null when the type cannot be found, and
+        /// callers skip translation in that case.
         /// </summary>
         private static Type GetType(string typeFullName)
         {
@@ -477,7 +477,8 @@ namespace EVLALIX.Core.Managers.Security
 
 
 
-            return Type.GetType(typeFullName + ", " + assemblyName);
+            return Type.GetType(typeFullName + ", " + assemblyName)
+                ?? AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(typeFullName)).FirstOrDefault(t => t != null);
         }
         #endregion
     }
