@@ -2,7 +2,7 @@
 // SqlConnectionFactory): EF6 on SQLite. The provider manifest and the SQL of queries and saves come
 // from System.Data.SQLite.EF6; every command runs through SqliteEF6Connection (Mono.Data.Sqlite), as
 // System.Data.SQLite's own native part has no build here. Creating, checking and deleting a
-// database (a file) is done here. Switched on by a program's config:
+// database (a file) is done here; SQL Server's rowversion comes from RowVersionManifest. Switched on by a program's config:
 //   <defaultConnectionFactory type="SqliteEF6.SqliteEF6ConnectionFactory, SqliteEF6" />
 //   <provider invariantName="SqliteEF6" type="SqliteEF6.SqliteEF6ProviderServices, SqliteEF6" />
 using System;
@@ -46,11 +46,12 @@ namespace SqliteEF6
 
         protected override string GetDbProviderManifestToken(DbConnection connection) => ManifestToken;
 
-        protected override DbProviderManifest GetDbProviderManifest(string manifestToken) => sqlite.GetProviderManifest(manifestToken);
+        protected override DbProviderManifest GetDbProviderManifest(string manifestToken) =>
+            new RowVersionManifest(sqlite.GetProviderManifest(manifestToken));
 
         protected override DbCommandDefinition CreateDbCommandDefinition(DbProviderManifest providerManifest, DbCommandTree commandTree)
         {
-            var generated = sqlite.CreateCommandDefinition(providerManifest, commandTree).CreateCommand();
+            var generated = sqlite.CreateCommandDefinition(((RowVersionManifest)providerManifest).Inner, commandTree).CreateCommand();
             var command = new SqliteEF6Command { CommandText = generated.CommandText, CommandType = generated.CommandType };
             foreach (DbParameter p in generated.Parameters)
                 command.Parameters.Add(SqliteEF6Command.Copy(p));
@@ -111,6 +112,11 @@ namespace SqliteEF6
                                   $"REFERENCES [{TableOf(principal)}] ({string.Join(", ", constraint.FromProperties.Select(c => $"[{c.Name}]"))})");
                 }
                 script.AppendLine($"CREATE TABLE [{TableOf(set)}] (\n  {string.Join(",\n  ", lines)}\n);");
+                // SQL Server renews a rowversion on every insert and update; triggers do it here.
+                foreach (var p in set.ElementType.Properties.Where(p => p.TypeUsage.EdmType.Name == RowVersionManifest.RowVersion))
+                    foreach (var e in new[] { "INSERT", "UPDATE" })
+                        script.AppendLine($"CREATE TRIGGER [{TableOf(set)}_{p.Name}_{e}] AFTER {e} ON [{TableOf(set)}] BEGIN " +
+                                          $"UPDATE [{TableOf(set)}] SET [{p.Name}] = randomblob(8) WHERE rowid = NEW.rowid; END;");
             }
             return script.ToString();
         }
