@@ -3,8 +3,6 @@ using DevExpress.Utils;
 using DevExpress.XtraEditors.Controls;
 using System.Windows.Forms;
 using DevExpress.XtraLayout;
-using DevExpress.XtraBars.Repository;
-using DevExpress.XtraLayout.Utils;
 using DevExpress.XtraEditors.Repository;
 using EVLALIX.Controls.Enums;
 using EVLALIX.Controls.Properties;

@@ -6,8 +6,6 @@ using System.Reflection;
 using System.Windows.Forms;
 using EVLALIX.Controls.Helpers;
 using EVLALIX.Controls.Helpers.Delegates;
-using EVLALIX.Controls.Helpers.Grid;
-using EVLALIX.Controls.Infrastructure;
 using EVLALIX.Controls.ListViews;
 using EVLALIX.Library.Models.Audit;
 using DevExpress.XtraEditors;

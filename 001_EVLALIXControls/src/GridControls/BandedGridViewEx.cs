@@ -230,7 +230,7 @@ namespace EVLALIX.Controls.GridControls
 				         new Sort
 				         {
 					         Property = sortedColumn.FieldName,
-					         Direction = ((sortedColumn.SortOrder != ColumnSortOrder.Ascending) ? SortDirection.DESC : SortDirection.ASC)
+					         Direction = ((sortedColumn.SortOrder != ColumnSortOrder.Ascending) ? SortDirection.Descending : SortDirection.Ascending)
 				         });
 			}
 			return list;

@@ -257,14 +257,14 @@ namespace EVLALIX.Controls.GridControls
 
         /// <summary>
         /// Entries follow SortedColumns order, which is sort priority. Any order other than
-        /// Ascending maps to Desc.
+        /// Ascending maps to Descending.
         /// </summary>
         public List<Sort> GetSortList()
         {
             List<Sort> sortList = new List<Sort>();
             foreach (GridColumn sortedColumn in this.SortedColumns)
             {
-                sortList.Add(new Sort { Property = sortedColumn.FieldName, Direction = sortedColumn.SortOrder == ColumnSortOrder.Ascending ? SortDirection.Asc : SortDirection.Desc });
+                sortList.Add(new Sort { Property = sortedColumn.FieldName, Direction = sortedColumn.SortOrder == ColumnSortOrder.Ascending ? SortDirection.Ascending : SortDirection.Descending });
             }
 
             return sortList;
@@ -287,9 +287,29 @@ namespace EVLALIX.Controls.GridControls
         {
             switch (action)
             {
+                case GridViewExMenuItemAction.Сохранить_шаблон:
+                    System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(LayoutFile));
+                    this.SaveLayoutToXml(LayoutFile);
+                    break;
+                case GridViewExMenuItemAction.Загрузить_шаблоны:
+                    if (System.IO.File.Exists(LayoutFile))
+                        this.RestoreLayoutFromXml(LayoutFile);
+                    break;
                 case GridViewExMenuItemAction.BestFit:
                 case GridViewExMenuItemAction.BestFitAllColumns:
+                    this.BestFitColumns();
                     break;
+            }
+        }
+
+        /// <summary>
+        /// The saved template of this view: one file per screen and view name.
+        /// </summary>
+        internal string LayoutFile
+        {
+            get
+            {
+                return System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "EVLALIX", "Layouts", this.GridControl.Parent.Name + "." + this.Name + ".xml");
             }
         }
 
@@ -373,6 +393,10 @@ namespace EVLALIX.Controls.GridControls
 
                     ColState.ImageIndex = ColState.ImageIndex == 0 ? 2 : 0;
                     this.OnStatusChanged(this, ColState.ImageIndex == 0);
+                }
+                else if (e.Button == MouseButtons.Right && this.ShowReportSettingContextMenu)
+                {
+                    this.DoShowMenu(info);
                 }
             }
         }

@@ -2,7 +2,6 @@ using DevExpressNames = DevExpress.XtraGrid.Registrator;
 using DevExpress.XtraGrid.Registrator;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Base.ViewInfo;
-using DevExpress.XtraGrid.Drawing;
 using DevExpress.XtraGrid.Views.Base.Handler;
 using DevExpress.XtraGrid;
 

@@ -26,6 +26,14 @@ namespace EVLALIX.Controls.GridControls
             this.viewBandedEx = view;
         }
 
+        protected override void CreateItems()
+        {
+            foreach (GridViewExMenuItemAction action in Enum.GetValues(typeof(GridViewExMenuItemAction)))
+            {
+                this.Items.Add(new DXMenuItem(action.ToString().Replace('_', ' ')) { Tag = action });
+            }
+        }
+
         protected override void OnMenuItemClick(object sender, EventArgs e)
         {
             var baseItem = sender as DXMenuItem;
@@ -33,6 +41,10 @@ namespace EVLALIX.Controls.GridControls
             if (baseItem.Tag == null || !(baseItem.Tag is GridViewExMenuItemAction))
             {
                 return;
+            }
+            if (this.viewEx != null)
+            {
+                this.viewEx.ShowWindow((GridViewExMenuItemAction)baseItem.Tag);
             }
         }
     }

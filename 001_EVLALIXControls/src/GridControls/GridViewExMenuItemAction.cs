@@ -6,6 +6,8 @@ namespace EVLALIX.Controls.GridControls
     internal enum GridViewExMenuItemAction
     {
         Сохранить_шаблон,
-        Загрузить_шаблоны
+        Загрузить_шаблоны,
+        BestFit,
+        BestFitAllColumns
     }
 }

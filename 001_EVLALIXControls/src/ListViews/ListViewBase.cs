@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using EVLALIX.Library.SystemModels;
 using DevExpress.XtraBars;
-using DevExpress.XtraBars.Ribbon;
 using EVLALIX.Controls.Containers;
 using EVLALIX.Controls.GridControls;
 using EVLALIX.Controls.Helpers;

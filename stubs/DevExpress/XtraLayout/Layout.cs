@@ -1,0 +1,118 @@
+// Stand-in for DevExpress.XtraLayout and DevExpress.XtraDataLayout: a LayoutControl places each
+// item's caption label and control inside the item's bounds (or one under another when an item
+// has no size), walking the groups from Root.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using DevExpress.Utils;
+
+namespace DevExpress.XtraLayout
+{
+    public class BaseLayoutItem : Component, ISupportInitialize
+    {
+        public string Name { get; set; }
+        public string Text { get; set; }
+        public bool TextVisible { get; set; } = true;
+        public string CustomizationFormText { get; set; }
+        public Point Location { get; set; }
+        public Size Size { get; set; }
+        public AppearanceObject AppearanceItemCaption { get; } = new AppearanceObject();
+        public void BeginInit() { }
+        public void EndInit() { }
+    }
+
+    public class LayoutControlItem : BaseLayoutItem
+    {
+        internal readonly Label Caption = new Label { AutoSize = false, TextAlign = ContentAlignment.MiddleLeft };
+        public Control Control { get; set; }
+        public Size TextSize { get; set; }
+    }
+
+    public class LayoutControlGroup : BaseLayoutItem
+    {
+        public List<BaseLayoutItem> Items { get; } = new List<BaseLayoutItem>();
+        public AppearanceObject AppearanceGroup { get; } = new AppearanceObject();
+        public DefaultBoolean EnableIndentsWithoutBorders { get; set; }
+        public bool GroupBordersVisible { get; set; } = true;
+    }
+
+    public class LayoutAppearance
+    {
+        public AppearanceObject Control { get; } = new AppearanceObject();
+        public AppearanceObject ControlDropDown { get; } = new AppearanceObject();
+        public AppearanceObject ControlReadOnly { get; } = new AppearanceObject();
+        public AppearanceObject DisabledLayoutGroupCaption { get; } = new AppearanceObject();
+        public AppearanceObject DisabledLayoutItem { get; } = new AppearanceObject();
+    }
+
+    public class OptionsFocus { public bool AllowFocusControlOnLabelClick { get; set; } }
+
+    public class OptionsView
+    {
+        public bool AllowHotTrack { get; set; }
+        public bool HighlightDisabledItem { get; set; }
+        public bool HighlightFocusedItem { get; set; }
+    }
+
+    public class OptionsCustomizationForm { public Rectangle DesignTimeCustomizationFormPositionAndSize { get; set; } }
+
+    public class LayoutControl : Panel, ISupportInitialize
+    {
+        LayoutControlGroup root = new LayoutControlGroup { Name = "Root" };
+
+        public bool AllowCustomizationMenu { get; set; } = true;
+        public OptionsFocus OptionsFocus { get; } = new OptionsFocus();
+        public OptionsView OptionsView { get; } = new OptionsView();
+        public OptionsCustomizationForm OptionsCustomizationForm { get; } = new OptionsCustomizationForm();
+        public LayoutAppearance Appearance { get; } = new LayoutAppearance();
+        public LayoutControlGroup Root { get { return root; } set { root = value; PerformLayout(); } }
+
+        protected override void OnLayout(LayoutEventArgs e)
+        {
+            base.OnLayout(e);
+            int y = 0;
+            Place(Root, Point.Empty, ref y);
+        }
+
+        void Place(LayoutControlGroup group, Point origin, ref int y)
+        {
+            origin.Offset(group.Location);
+            foreach (var item in group.Items)
+            {
+                if (item is LayoutControlGroup inner) { Place(inner, origin, ref y); continue; }
+                var lci = (LayoutControlItem)item;
+                if (lci.Control == null) continue;
+                var bounds = lci.Size.IsEmpty ? new Rectangle(0, y, ClientSize.Width, lci.Control.Height)
+                    : new Rectangle(origin.X + lci.Location.X, origin.Y + lci.Location.Y, lci.Size.Width, lci.Size.Height);
+                int textWidth = !lci.TextVisible ? 0 : lci.TextSize.Width > 0 ? lci.TextSize.Width : TextRenderer.MeasureText(lci.Text ?? "", Font).Width;
+                lci.Caption.Text = lci.Text;
+                lci.Caption.Visible = lci.TextVisible;
+                if (Root.AppearanceItemCaption.Options.UseForeColor) lci.Caption.ForeColor = Root.AppearanceItemCaption.ForeColor;
+                lci.Caption.Bounds = new Rectangle(bounds.X, bounds.Y, textWidth, bounds.Height);
+                if (lci.Caption.Parent != this) Controls.Add(lci.Caption);
+                if (lci.Control.Parent != this) Controls.Add(lci.Control);
+                lci.Control.Bounds = new Rectangle(bounds.X + textWidth + (textWidth > 0 ? 5 : 0), bounds.Y, Math.Max(0, bounds.Width - textWidth - 5), lci.Control.Height);
+                y = Math.Max(y, bounds.Bottom + 4);
+            }
+        }
+
+        public void BeginInit() { }
+        public void EndInit() { PerformLayout(); }
+    }
+}
+
+namespace DevExpress.XtraDataLayout
+{
+    public class DataLayoutControl : DevExpress.XtraLayout.LayoutControl
+    {
+        protected override void OnBindingContextChanged(EventArgs e)
+        {
+            base.OnBindingContextChanged(e);
+            OnBindingContextChanged();
+        }
+
+        protected virtual void OnBindingContextChanged() { }
+    }
+}
