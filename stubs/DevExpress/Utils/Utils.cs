@@ -52,7 +52,13 @@ namespace DevExpress.Utils
     /// <summary>An image strip read from a stream; ImageCollection cuts it into ImageSize pieces.</summary>
     public class ImageCollectionStreamer
     {
-        public ImageCollectionStreamer(Stream stream) { Strip = new Bitmap(stream); }
+        public ImageCollectionStreamer(Stream stream)
+        {
+            var copy = new MemoryStream();
+            stream.CopyTo(copy);
+            copy.Position = 0;
+            Strip = new Bitmap(copy);
+        }
         public Image Strip { get; }
     }
 

@@ -56,6 +56,7 @@ namespace DevExpress.XtraGrid
 
         public GridLevelNode LevelTree { get; } = new GridLevelNode();
         public ViewCollection ViewCollection { get; } = new ViewCollection();
+        internal BaseView ShownView => mainView;
 
         public object DataSource
         {
@@ -272,7 +273,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public OptionsSelection OptionsSelection { get; } = new OptionsSelection();
         public object Images { get; set; }
 
-        protected DataGridView Grid => GridControl != null && GridControl.MainView == this ? GridControl.Grid : null;
+        protected DataGridView Grid => GridControl != null && GridControl.ShownView == this ? GridControl.Grid : null;
         public int FocusedRowHandle => Grid?.CurrentCell?.RowIndex ?? -1;
         public IEnumerable<GridColumn> SortedColumns => Columns.Where(c => c.SortOrder != ColumnSortOrder.None);
 
