@@ -99,8 +99,10 @@ namespace DevExpress.Utils.Menu
     public class DXMenuItem
     {
         public DXMenuItem(string caption) { Caption = caption; }
+        public event EventHandler Click;
         public string Caption { get; set; }
         public object Tag { get; set; }
+        public void PerformClick() { Click?.Invoke(this, EventArgs.Empty); }
     }
 }
 

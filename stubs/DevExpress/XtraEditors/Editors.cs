@@ -37,8 +37,10 @@ namespace DevExpress.XtraEditors
         public object StyleController { get; set; }
     }
 
-    public class PanelControl : Panel
+    public class PanelControl : Panel, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         protected override void OnCreateControl()
         {

@@ -456,14 +456,19 @@ namespace DevExpress.XtraGrid.Menu
         public GridView View { get; }
         public List<DevExpress.Utils.Menu.DXMenuItem> Items { get; } = new List<DevExpress.Utils.Menu.DXMenuItem>();
 
-        public void Init(GridHitInfo hitInfo) { Items.Clear(); CreateItems(); }
+        public void Init(GridHitInfo hitInfo)
+        {
+            Items.Clear();
+            CreateItems();
+            foreach (var item in Items) item.Click += OnMenuItemClick;
+        }
         protected virtual void CreateItems() { }
         protected virtual void OnMenuItemClick(object sender, EventArgs e) { }
 
         public void Show(Point point)
         {
             var strip = new ContextMenuStrip();
-            foreach (var item in Items) { var i = item; strip.Items.Add(i.Caption, null, (s, e) => OnMenuItemClick(i, e)); }
+            foreach (var item in Items) { var i = item; strip.Items.Add(i.Caption, null, (s, e) => i.PerformClick()); }
             strip.Show(View.GridControl, point);
         }
     }

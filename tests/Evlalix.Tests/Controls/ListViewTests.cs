@@ -1,0 +1,127 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraGrid.Columns;
+using EVLALIX.Controls.DetailViews;
+using EVLALIX.Controls.GridControls;
+using EVLALIX.Controls.ListViews;
+using EVLALIX.Library.Models.Audit;
+using EVLALIX.Library.SystemModels;
+using Xunit;
+
+namespace Evlalix.Tests.Controls
+{
+    /// <summary>What a service's async call hands back: the page in Result.</summary>
+    public class Loaded<T> : AsyncCompletedEventArgs
+    {
+        public Loaded(PageList<T> result) : base(null, false, null) { Result = result; }
+        public PageList<T> Result { get; }
+    }
+
+    public class Row
+    {
+        public string Name { get; set; }
+        public bool IsDeleted { get; set; }
+    }
+
+    /// <summary>A list of 45 rows loaded page by page, as a screen of the front end does.</summary>
+    public class RowListView : ListViewBase
+    {
+        public readonly GridControlEx Grid = new GridControlEx { Dock = DockStyle.Fill };
+        public readonly List<int> Loads = new List<int>();
+
+        public RowListView()
+        {
+            Name = "RowListView";
+            Controls.Add(Grid);
+            GridView = (GridViewEx)Grid.MainView;
+            GridView.Columns.Add(new GridColumn { FieldName = "Name", Name = "colName", Caption = "Имя", Visible = true, VisibleIndex = 2, Width = 90 });
+            OnListChanged += (s, e) =>
+            {
+                Page page = PagingControl.Page;
+                Loads.Add(page.Index);
+                var rows = Enumerable.Range(1, 45).Skip((page.Index - 1) * page.Size).Take(page.Size).Select(i => new Row { Name = "r" + i }).ToList();
+                var list = new PageList<Row>(page, 45, 45, rows);
+                Grid.DataSource = list.Collection;
+                PagingControl.SetPageInfo(list);
+                LoadComplete(new Loaded<Row>(list));
+            };
+        }
+    }
+
+    [Collection("WinForms")]
+    public class ListViewTests
+    {
+        internal static Form Show(Control control)
+        {
+            var form = new Form { Width = 700, Height = 500 };
+            control.Dock = DockStyle.Fill;
+            form.Controls.Add(control);
+            form.Show();
+            Application.DoEvents();
+            return form;
+        }
+
+        internal static string PageText(PagingControl paging) { return paging.Controls.OfType<Label>().Single().Text; }
+
+        [Fact]
+        public void PageChangeReloadsTheListAndShowsTheNewPage()
+        {
+            var list = new RowListView();
+            using (Show(list))
+            {
+                list.LoadData();
+                Assert.Equal("Страница 1 из 3, записей: 45", PageText(list.PagingControl));
+                HelperTests.Pump(1100); // the paging bar is off until the progress overlay goes
+                list.PagingControl.Controls.OfType<Button>().Single(b => b.Text == ">").PerformClick();
+                Assert.Equal(new[] { 1, 2 }, list.Loads);
+                Assert.Equal("Страница 2 из 3, записей: 45", PageText(list.PagingControl));
+                Assert.Equal("r21", list.GridView.GetCurrentObject<Row>().Name);
+                Assert.Equal(20, list.GridView.StartRowIndexCount);
+            }
+        }
+
+        [Fact]
+        public void GridMenuSavesTheLayoutAndLoadsItBack()
+        {
+            var list = new RowListView();
+            using (Show(list))
+            {
+                list.LoadData();
+                GridColumn name = list.GridView.Columns.Single(c => c.FieldName == "Name");
+                var menu = new GridViewExMenu(list.GridView);
+                menu.Init(list.GridView.CalcHitInfo());
+                Assert.Equal(new[] { "Сохранить шаблон", "Загрузить шаблоны", "BestFit", "BestFitAllColumns" }, menu.Items.Select(i => i.Caption));
+                name.Width = 123;
+                menu.Items[0].PerformClick();
+                name.Width = 40;
+                menu.Items[1].PerformClick();
+                Assert.Equal(123, name.Width);
+            }
+        }
+
+        [Fact]
+        public void AuditDialogLoadsAPageForARecordWithARowguidAndClearsForOneWithout()
+        {
+            using (var view = new SensitiveInformationAuditDetailView())
+            {
+                var paging = view.Controls.OfType<PagingControl>().Single();
+                var source = (BindingSource)view.Controls.OfType<GridControlEx>().Single().DataSource;
+                view.SetAuditObject(new Row());
+                Assert.False(view.LoadData());
+                Assert.Empty(source);
+                Assert.Equal("Страница 1 из 1, записей: 0", PageText(paging));
+
+                view.SetAuditObject(new { rowguid = Guid.NewGuid() });
+                Assert.True(view.LoadData());
+                var audits = new List<SensitiveInformationAudit> { new SensitiveInformationAudit(), new SensitiveInformationAudit() };
+                Assert.True(view.LoadCompleted(new Loaded<SensitiveInformationAudit>(new PageList<SensitiveInformationAudit>(new Page { Index = 2, Size = 20 }, 22, 22, audits))));
+                Assert.Equal(2, source.Count);
+                Assert.Equal("Страница 2 из 2, записей: 22", PageText(paging));
+            }
+        }
+    }
+}
