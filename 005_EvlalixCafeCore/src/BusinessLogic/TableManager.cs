@@ -73,7 +73,7 @@ namespace Evlalix.Cafe.Core.BusinessLogic
             {
                 if (model.Width < 40 || model.Height < 40)
                 {
-                    var r = new ActionResult(ActionResults.ValidMinSize);
+                    return new ActionResult(ActionResults.ValidMinSize);
                 }
 
                 // Names must be unique among non-deleted tables. A modified table excludes its own
