@@ -149,5 +149,33 @@ namespace Evlalix.Tests.Cafe
             renamed.EntityState = EntityState.Modified;
             Assert.Equal(ActionResults.OK, tables.Save(renamed).Result);
         }
+
+        [Fact]
+        public void TechCardCostComesFromItsIngredientsAndPinsAreUniqueAcrossUsers()
+        {
+            var session = CafeDb.New();
+            var category = CafeSetup.Category();
+            var flour = CafeSetup.Food(session, "Мука", FoodType.Ingredient, 0, 0.5m, category);
+            var bun = CafeSetup.Food(session, "Булка", FoodType.TechCard, 40, 7, category);
+            var foods = new FoodManager(session);
+            Assert.Equal(7m, foods.GetModelById(bun.Id).CostPrice);
+            foods.CreateTechnoCardIngredient(new TechCardIngredient { TechCardId = bun.Id, IngredientId = flour.Id, Brutto = 6, Netto = 5 });
+            bun.CostPrice = 99;
+            bun.EntityState = EntityState.Modified;
+            Assert.Equal(ActionResults.OK, foods.Save(bun).Result);
+            Assert.Equal(3m, foods.GetModelById(bun.Id).CostPrice);
+
+            Guid admin, waiter;
+            using (var context = new CafeContext())
+            {
+                admin = context.Set<DbUser>().Single(u => u.UserName == "admin").Id;
+                waiter = context.Set<DbUser>().Single(u => u.UserName == "waiter00").Id;
+            }
+            Assert.Throws<Exception>(() => SecurityManager.SetPIN(admin, "0000"));
+            SecurityManager.SetPIN(waiter, "0000");
+            SecurityManager.SetPIN(admin, "4321");
+            using (var context = new CafeContext())
+                Assert.Equal("4321", context.Set<DbUser>().Single(u => u.Id == admin).IPAddress);
+        }
     }
 }
