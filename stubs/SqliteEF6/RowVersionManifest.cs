@@ -1,6 +1,6 @@
 // Part of SQL Server's stand-in (stubs/SqliteEF6): SQLite's provider manifest with SQL Server's
-// rowversion store type added, which [Timestamp] columns ask for. Such a column is a blob that
-// triggers renew on every insert and update (see SqliteEF6ProviderServices.DbCreateDatabaseScript).
+// rowversion store type added, which [Timestamp] columns ask for. Such a column is a blob with a
+// random default that a trigger renews on every update (see SqliteEF6ProviderServices.DbCreateDatabaseScript).
 using System.Collections.ObjectModel;
 using System.Data.Entity.Core.Common;
 using System.Data.Entity.Core.Metadata.Edm;

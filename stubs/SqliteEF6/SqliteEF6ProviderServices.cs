@@ -114,11 +114,10 @@ namespace SqliteEF6
                                   $"REFERENCES [{TableOf(principal)}] ({string.Join(", ", constraint.FromProperties.Select(c => $"[{c.Name}]"))})");
                 }
                 script.AppendLine($"CREATE TABLE [{TableOf(set)}] (\n  {string.Join(",\n  ", lines)}\n);");
-                // SQL Server renews a rowversion on every insert and update; triggers do it here.
+                // SQL Server renews a rowversion on every update; a trigger does it here.
                 foreach (var p in set.ElementType.Properties.Where(p => p.TypeUsage.EdmType.Name == RowVersionManifest.RowVersion))
-                    foreach (var e in new[] { "INSERT", "UPDATE" })
-                        script.AppendLine($"CREATE TRIGGER [{TableOf(set)}_{p.Name}_{e}] AFTER {e} ON [{TableOf(set)}] BEGIN " +
-                                          $"UPDATE [{TableOf(set)}] SET [{p.Name}] = randomblob(8) WHERE rowid = NEW.rowid; END;");
+                    script.AppendLine($"CREATE TRIGGER [{TableOf(set)}_{p.Name}] AFTER UPDATE ON [{TableOf(set)}] BEGIN " +
+                                      $"UPDATE [{TableOf(set)}] SET [{p.Name}] = randomblob(8) WHERE rowid = NEW.rowid; END;");
             }
             return script.ToString();
         }
