@@ -98,7 +98,8 @@ namespace SqliteEF6
                     if (rowidKey && keys[0] == p)
                         lines.Add($"[{p.Name}] INTEGER PRIMARY KEY AUTOINCREMENT");
                     else
-                        lines.Add($"[{p.Name}] {p.TypeUsage.EdmType.Name}{(p.Nullable ? "" : " NOT NULL")}");
+                        lines.Add($"[{p.Name}] {p.TypeUsage.EdmType.Name}{(p.Nullable ? "" : " NOT NULL")}" +
+                                  (p.TypeUsage.EdmType.Name == RowVersionManifest.RowVersion ? " DEFAULT (randomblob(8))" : ""));
                 }
                 if (!rowidKey)
                     lines.Add($"PRIMARY KEY ({string.Join(", ", keys.Select(k => $"[{k.Name}]"))})");
