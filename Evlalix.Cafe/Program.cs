@@ -6,6 +6,7 @@ using Evlalix.Cafe.Core.BusinessLogic;
 using Evlalix.Cafe.Core.Library;
 using Evlalix.Cafe.Library.Enums;
 using Evlalix.Cafe.Library.Models;
+using Evlalix.Cafe.Report;
 using EVLALIX.Core.SystemCore;
 
 namespace Evlalix.Cafe
@@ -37,6 +38,11 @@ namespace Evlalix.Cafe
             }
             SystemManager.ThrowIfTimeNotSynced();
             AppSettings.LoadAppSettings();
+            // The cheque takes its footer, logo and QR code from the loaded settings.
+            PrintSettings.ChequeFooter = AppSettings.ChequeFooter;
+            PrintSettings.Logo = AppSettings.ClientLogo;
+            PrintSettings.PrintQrCode = AppSettings.PrintQrCode;
+            PrintSettings.QrCodeText = AppSettings.QrCodeText;
 
             var session = Guid.NewGuid().ToString();
             var user = rest.Count == 1 ? StateManager.AuthenticationWithPIN(rest[0], session)
