@@ -73,7 +73,7 @@ namespace Evlalix.Tests.Cafe
         private Guid Table(string name, Guid? timeItem, TablePriceChargeMethod method = TablePriceChargeMethod.Hour)
         {
             var user = new CafeContext().Set<EVLALIX.Core.Library.Security.DbUser>().First(u => u.UserName == "admin");
-            var table = new Table { EntityState = EntityState.Added, Name = name, HallId = 1, DefaultWaiterId = user.Id, PriceForTimeItemId = timeItem, PriceChargeMethod = method };
+            var table = new Table { EntityState = EntityState.Added, Name = name, HallId = 1, Width = 100, Height = 100, DefaultWaiterId = user.Id, PriceForTimeItemId = timeItem, PriceChargeMethod = method };
             Assert.Equal(ActionResults.OK, new TableManager(S).Save(table).Result);
             return table.Id;
         }
