@@ -93,15 +93,21 @@ namespace SqliteEF6
         private static readonly Regex Truncate = new Regex(@"^\s*TRUNCATE\s+TABLE\s+", RegexOptions.IgnoreCase);
         private static readonly Regex DeleteJoin = new Regex(@"^\s*DELETE\s+(\w+)\s+FROM\s+(\S+)\s+(?:AS\s+)?(\w+)\s+(.*)$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
         private static readonly Regex DeleteNoFrom = new Regex(@"^\s*DELETE\s+(?!FROM\b)(\S+)(?=\s+WHERE\b|\s*$)", RegexOptions.IgnoreCase);
+        private static readonly Regex IdentityKey = new Regex(@"\bint\s+IDENTITY\s*\(\s*1\s*,\s*1\s*\)\s+NOT\s+NULL\s+PRIMARY\s+KEY\b", RegexOptions.IgnoreCase);
+        private static readonly Regex MaxLength = new Regex(@"(?<=\b(?:n?varchar|varbinary))\s*\(\s*max\s*\)", RegexOptions.IgnoreCase);
 
         /// <summary>
         /// SQL Server forms into SQLite's: TRUNCATE TABLE t; DELETE t WHERE ...; DELETE a FROM t a
         /// JOIN ... WHERE ... (the rows of t that the join selects); last_rows_affected() of the
-        /// generated identity inserts.
+        /// generated identity inserts; CREATE TABLE with an int IDENTITY(1,1) key and (max) lengths;
+        /// INFORMATION_SCHEMA.TABLES.
         /// </summary>
         internal static string Translate(string sql)
         {
             sql = sql.Replace("last_rows_affected()", "changes()");
+            sql = IdentityKey.Replace(sql, "INTEGER PRIMARY KEY AUTOINCREMENT");
+            sql = MaxLength.Replace(sql, "");
+            sql = sql.Replace("INFORMATION_SCHEMA.TABLES", "(SELECT name AS TABLE_NAME FROM sqlite_master WHERE type = 'table')");
             sql = Truncate.Replace(sql, "DELETE FROM ");
             var join = DeleteJoin.Match(sql);
             if (join.Success && string.Equals(join.Groups[1].Value, join.Groups[3].Value, StringComparison.OrdinalIgnoreCase))

@@ -81,7 +81,8 @@ namespace SqliteEF6
 
         /// <summary>
         /// CREATE TABLE for every entity set of the store model, with its primary key (an identity
-        /// integer key as INTEGER PRIMARY KEY AUTOINCREMENT) and foreign keys.
+        /// integer key as INTEGER PRIMARY KEY AUTOINCREMENT) and foreign keys; a rowversion has a value
+        /// from the insert on, as EF inserts none.
         /// </summary>
         protected override string DbCreateDatabaseScript(string providerManifestToken, StoreItemCollection storeItemCollection)
         {
@@ -98,7 +99,8 @@ namespace SqliteEF6
                     if (rowidKey && keys[0] == p)
                         lines.Add($"[{p.Name}] INTEGER PRIMARY KEY AUTOINCREMENT");
                     else
-                        lines.Add($"[{p.Name}] {p.TypeUsage.EdmType.Name}{(p.Nullable ? "" : " NOT NULL")}");
+                        lines.Add($"[{p.Name}] {p.TypeUsage.EdmType.Name}{(p.Nullable ? "" : " NOT NULL")}" +
+                                  (p.TypeUsage.EdmType.Name == RowVersionManifest.RowVersion ? " DEFAULT (randomblob(8))" : ""));
                 }
                 if (!rowidKey)
                     lines.Add($"PRIMARY KEY ({string.Join(", ", keys.Select(k => $"[{k.Name}]"))})");

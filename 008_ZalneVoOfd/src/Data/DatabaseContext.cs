@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Data.Entity;
 using Evlalix.Cafe.Core.Library;
 using System.ComponentModel.DataAnnotations.Schema;
@@ -18,6 +19,21 @@ namespace ZalneVo.Ofd.Data
                  public DbSet<OFD> OFD { get; set; }
                  public DbSet<DbOrder> Orders { get; set; }
                  public DbSet<DbSetting> Settings { get; set; }
+
+        /// <summary>
+        /// Adds the OFD table (Data/OFD.sql) to the cafe's database when it has none. Runs where
+        /// the program creates its database, after Evlalix.Cafe.Core's CafeContext.MyInitializer.
+        /// </summary>
+        internal class MyInitializer : IDatabaseInitializer<DatabaseContext>
+        {
+            public void InitializeDatabase(DatabaseContext context)
+            {
+                if (context.Database.SqlQuery<int>("SELECT COUNT(*) FROM INFORMATION_SCHEMA.TABLES WHERE TABLE_NAME = 'OFD'").Single() > 0)
+                    return;
+                using (var script = new System.IO.StreamReader(typeof(OFD).Assembly.GetManifestResourceStream("ZalneVo.Ofd.Data.OFD.sql")))
+                    context.Database.ExecuteSqlCommand(script.ReadToEnd());
+            }
+        }
     }
 
     /// <summary>

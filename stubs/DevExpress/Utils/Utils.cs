@@ -30,13 +30,17 @@ namespace DevExpress.Utils
         public bool UseBackColor { get; set; }
         public bool UseForeColor { get; set; }
         public bool UseImage { get; set; }
+        public bool UseTextOptions { get; set; }
     }
+
+    public class TextOptions { public HorzAlignment HAlignment { get; set; } }
 
     public class AppearanceObject
     {
         public event EventHandler Changed;
         Color backColor, foreColor;
         public AppearanceOptions Options { get; } = new AppearanceOptions();
+        public TextOptions TextOptions { get; } = new TextOptions();
         public Color BackColor { get { return backColor; } set { backColor = value; Changed?.Invoke(this, EventArgs.Empty); } }
         public Color ForeColor { get { return foreColor; } set { foreColor = value; Changed?.Invoke(this, EventArgs.Empty); } }
     }

@@ -1,5 +1,6 @@
 // Stand-in for DevExpress.XtraEditors: editors are plain WinForms controls holding EditValue
-// (TextEdit and its kin on a TextBox, PictureEdit on a PictureBox), forms and message boxes.
+// (TextEdit and its kin on a TextBox, CheckEdit on a CheckBox, ComboBoxEdit on a ComboBox, PictureEdit on
+// a PictureBox), buttons, forms and message boxes.
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -54,6 +55,7 @@ namespace DevExpress.XtraEditors
     {
         object editValue;
         public event EventHandler EditValueChanged;
+        public object StyleController { get; set; }
 
         public virtual object EditValue
         {
@@ -69,6 +71,15 @@ namespace DevExpress.XtraEditors
         protected override void OnEnter(EventArgs e) { OldEditValue = EditValue; base.OnEnter(e); }
 
         protected override void OnCreateControl() { base.OnCreateControl(); OnLoaded(); }
+
+        /// <summary>Mono's Binding writes an empty value back as DBNull, which a string property refuses:
+        /// it is written as null, as .NET does for reference types.</summary>
+        protected override void OnBindingContextChanged(EventArgs e)
+        {
+            foreach (Binding b in DataBindings)
+                if (b.DataSourceNullValue == DBNull.Value) b.DataSourceNullValue = null;
+            base.OnBindingContextChanged(e);
+        }
 
         protected virtual void OnLoaded() { }
 
@@ -102,6 +113,13 @@ namespace DevExpress.XtraEditors
         public RepositoryItemTextEdit Properties { get; }
 
         public override string Text { get { return Box.Text; } set { Box.Text = value; } }
+
+        /// <summary>A bound null arrives as DBNull: the editor holds it as null, so it binds back.</summary>
+        public override object EditValue
+        {
+            get { return base.EditValue; }
+            set { base.EditValue = value is DBNull ? null : value; }
+        }
 
         protected virtual object ParseText(string text) { return text; }
         protected virtual string FormatValue(object value) { return Convert.ToString(value); }
@@ -178,6 +196,64 @@ namespace DevExpress.XtraEditors
         }
     }
 
+    public class SimpleButton : Button
+    {
+        public object StyleController { get; set; }
+    }
+
+    /// <summary>A CheckBox captioned Properties.Caption; EditValue is its bool.</summary>
+    public class CheckEdit : BaseEdit
+    {
+        readonly CheckBox box = new CheckBox { Dock = DockStyle.Fill };
+        public CheckEdit()
+        {
+            Controls.Add(box);
+            box.CheckedChanged += (s, e) => { if (!Equals(EditValue, box.Checked)) EditValue = box.Checked; };
+        }
+        public RepositoryItemCheckEdit Properties { get; } = new RepositoryItemCheckEdit();
+
+        protected override void OnEditValueChanged()
+        {
+            box.Checked = EditValue is bool b && b;
+            base.OnEditValueChanged();
+        }
+
+        protected override void OnLoaded()
+        {
+            box.Text = Properties.Caption;
+            box.Enabled = !Properties.ReadOnly;
+            base.OnLoaded();
+        }
+    }
+
+    /// <summary>A ComboBox offering Properties.Items; EditValue is the chosen or typed text.</summary>
+    public class ComboBoxEdit : BaseEdit
+    {
+        readonly ComboBox box = new ComboBox { Dock = DockStyle.Fill };
+        bool fromBox;
+        public ComboBoxEdit()
+        {
+            Controls.Add(box);
+            box.TextChanged += (s, e) => { fromBox = true; try { EditValue = box.Text; } finally { fromBox = false; } };
+            Size = new Size(100, 20);
+        }
+        public RepositoryItemComboBox Properties { get; } = new RepositoryItemComboBox();
+        public override string Text { get { return box.Text; } set { box.Text = value; } }
+
+        protected override void OnEditValueChanged()
+        {
+            if (!fromBox) box.Text = Convert.ToString(EditValue);
+            base.OnEditValueChanged();
+        }
+
+        protected override void OnLoaded()
+        {
+            box.Items.AddRange(Properties.Items.ToArray());
+            box.Enabled = !Properties.ReadOnly;
+            base.OnLoaded();
+        }
+    }
+
     public class PictureEdit : BaseEdit
     {
         readonly PictureBox picture = new PictureBox { Dock = DockStyle.Fill, SizeMode = PictureBoxSizeMode.CenterImage };
@@ -211,6 +287,8 @@ namespace DevExpress.XtraEditors.Controls
         {
             Kind = kind; Caption = caption; Visible = visible; Image = image; Tag = tag;
         }
+
+        public EditorButton(ButtonPredefines kind) { Kind = kind; Visible = true; }
 
         public ButtonPredefines Kind { get; }
         public string Caption { get; }
@@ -273,6 +351,17 @@ namespace DevExpress.XtraEditors.Repository
     }
 
     public class RepositoryItemPictureEdit : RepositoryItem { }
+
+    public class RepositoryItemCheckEdit : RepositoryItem
+    {
+        public string Caption { get; set; }
+        public HorzAlignment GlyphAlignment { get; set; }
+    }
+
+    public class RepositoryItemComboBox : RepositoryItemButtonEdit
+    {
+        public System.Collections.Generic.List<object> Items { get; } = new System.Collections.Generic.List<object>();
+    }
 
     public class RepositoryItemImageComboBox : RepositoryItem
     {

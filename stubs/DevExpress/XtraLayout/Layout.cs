@@ -28,6 +28,16 @@ namespace DevExpress.XtraLayout
         internal readonly Label Caption = new Label { AutoSize = false, TextAlign = ContentAlignment.MiddleLeft };
         public Control Control { get; set; }
         public Size TextSize { get; set; }
+        public TextAlignModeItem TextAlignMode { get; set; }
+        public int TextToControlDistance { get; set; } = 5;
+    }
+
+    public enum TextAlignModeItem { UseParentOptions, AutoSize, CustomSize }
+
+    /// <summary>A place left empty: an item without a control.</summary>
+    public class EmptySpaceItem : LayoutControlItem
+    {
+        public bool AllowHotTrack { get; set; }
     }
 
     public class LayoutControlGroup : BaseLayoutItem
@@ -36,6 +46,7 @@ namespace DevExpress.XtraLayout
         public AppearanceObject AppearanceGroup { get; } = new AppearanceObject();
         public DefaultBoolean EnableIndentsWithoutBorders { get; set; }
         public bool GroupBordersVisible { get; set; } = true;
+        public bool AllowDrawBackground { get; set; } = true;
     }
 
     public class LayoutAppearance
@@ -93,7 +104,8 @@ namespace DevExpress.XtraLayout
                 lci.Caption.Bounds = new Rectangle(bounds.X, bounds.Y, textWidth, bounds.Height);
                 if (lci.Caption.Parent != this) Controls.Add(lci.Caption);
                 if (lci.Control.Parent != this) Controls.Add(lci.Control);
-                lci.Control.Bounds = new Rectangle(bounds.X + textWidth + (textWidth > 0 ? 5 : 0), bounds.Y, Math.Max(0, bounds.Width - textWidth - 5), lci.Control.Height);
+                int gap = textWidth > 0 ? lci.TextToControlDistance : 0;
+                lci.Control.Bounds = new Rectangle(bounds.X + textWidth + gap, bounds.Y, Math.Max(0, bounds.Width - textWidth - gap), lci.Control.Height);
                 y = Math.Max(y, bounds.Bottom + 4);
             }
         }
@@ -107,6 +119,20 @@ namespace DevExpress.XtraDataLayout
 {
     public class DataLayoutControl : DevExpress.XtraLayout.LayoutControl
     {
+        public object DataSource { get; set; }
+
+        /// <summary>Runs each editor's validation and writes its bound values to the data source;
+        /// false when an editor refuses its value.</summary>
+        public bool Validate()
+        {
+            foreach (Control c in Controls)
+            {
+                if (c is DevExpress.XtraEditors.BaseEdit edit && !edit.DoValidate()) return false;
+                foreach (Binding b in c.DataBindings) b.WriteValue();
+            }
+            return true;
+        }
+
         protected override void OnBindingContextChanged(EventArgs e)
         {
             base.OnBindingContextChanged(e);
