@@ -22,9 +22,9 @@ namespace DevExpress.Pdf
 
 namespace DevExpress.XtraPdfViewer
 {
-    public class PdfViewer : Control
+    public class PdfViewer : Panel
     {
-        readonly TextBox page = new TextBox { Dock = DockStyle.Fill, Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Vertical, Font = new System.Drawing.Font(System.Drawing.FontFamily.GenericMonospace, 9) };
+        readonly TextBox page = new TextBox { Multiline = true, AutoSize = false, Dock = DockStyle.Fill, ReadOnly = true, ScrollBars = ScrollBars.Vertical, Font = new System.Drawing.Font(System.Drawing.FontFamily.GenericMonospace, 9) };
         byte[] document;
 
         public PdfViewer() { Controls.Add(page); }

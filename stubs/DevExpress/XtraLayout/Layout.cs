@@ -84,20 +84,22 @@ namespace DevExpress.XtraLayout
         {
             base.OnLayout(e);
             int y = 0;
-            Place(Root, Point.Empty, ref y);
+            // Item bounds are made for the Root's designed size: they are scaled to the control's.
+            var scale = Root.Size.IsEmpty ? new SizeF(1, 1) : new SizeF((float)ClientSize.Width / Root.Size.Width, (float)ClientSize.Height / Root.Size.Height);
+            Place(Root, Point.Empty, scale, ref y);
         }
 
-        void Place(LayoutControlGroup group, Point origin, ref int y)
+        void Place(LayoutControlGroup group, Point origin, SizeF scale, ref int y)
         {
             origin.Offset(group.Location);
             foreach (var item in group.Items)
             {
-                if (item is LayoutControlGroup inner) { Place(inner, origin, ref y); continue; }
+                if (item is LayoutControlGroup inner) { Place(inner, origin, scale, ref y); continue; }
                 var lci = (LayoutControlItem)item;
                 if (lci.Control == null) continue;
                 var bounds = lci.Size.IsEmpty ? new Rectangle(0, y, ClientSize.Width, lci.Control.Height)
-                    : new Rectangle(origin.X + lci.Location.X, origin.Y + lci.Location.Y, lci.Size.Width, lci.Size.Height);
-                int textWidth = !lci.TextVisible ? 0 : lci.TextSize.Width > 0 ? lci.TextSize.Width : TextRenderer.MeasureText(lci.Text ?? "", Font).Width;
+                    : Rectangle.Round(new RectangleF((origin.X + lci.Location.X) * scale.Width, (origin.Y + lci.Location.Y) * scale.Height, lci.Size.Width * scale.Width, lci.Size.Height * scale.Height));
+                int textWidth = !lci.TextVisible ? 0 : lci.TextSize.Width > 0 ? (int)(lci.TextSize.Width * scale.Width) : TextRenderer.MeasureText(lci.Text ?? "", Font).Width;
                 lci.Caption.Text = lci.Text;
                 lci.Caption.Visible = lci.TextVisible;
                 if (Root.AppearanceItemCaption.Options.UseForeColor) lci.Caption.ForeColor = Root.AppearanceItemCaption.ForeColor;
