@@ -77,8 +77,16 @@ namespace DevExpress.XtraEditors
         protected override void OnBindingContextChanged(EventArgs e)
         {
             foreach (Binding b in DataBindings)
-                if (b.DataSourceNullValue == DBNull.Value) b.DataSourceNullValue = null;
+            {
+                b.Parse -= ParseNull;
+                b.Parse += ParseNull;
+            }
             base.OnBindingContextChanged(e);
+        }
+
+        static void ParseNull(object sender, ConvertEventArgs e)
+        {
+            if (e.Value is DBNull && !e.DesiredType.IsValueType) e.Value = null;
         }
 
         protected virtual void OnLoaded() { }
@@ -113,13 +121,6 @@ namespace DevExpress.XtraEditors
         public RepositoryItemTextEdit Properties { get; }
 
         public override string Text { get { return Box.Text; } set { Box.Text = value; } }
-
-        /// <summary>A bound null arrives as DBNull: the editor holds it as null, so it binds back.</summary>
-        public override object EditValue
-        {
-            get { return base.EditValue; }
-            set { base.EditValue = value is DBNull ? null : value; }
-        }
 
         protected virtual object ParseText(string text) { return text; }
         protected virtual string FormatValue(object value) { return Convert.ToString(value); }
