@@ -35,7 +35,7 @@ namespace Evlalix.Tests.Ofd
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
-            Url = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/";
+            Url = "http://localhost:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/";
             listener.Stop();
             var bin = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\')); // tests/Evlalix.Tests/bin/<Configuration>/net48
             var exe = Path.Combine(bin.Parent.Parent.Parent.Parent.Parent.FullName, "stubs", "OfdServer", "bin", bin.Parent.Name, "net48", "OfdServer.exe");
