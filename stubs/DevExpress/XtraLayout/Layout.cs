@@ -28,6 +28,16 @@ namespace DevExpress.XtraLayout
         internal readonly Label Caption = new Label { AutoSize = false, TextAlign = ContentAlignment.MiddleLeft };
         public Control Control { get; set; }
         public Size TextSize { get; set; }
+        public TextAlignModeItem TextAlignMode { get; set; }
+        public int TextToControlDistance { get; set; } = 5;
+    }
+
+    public enum TextAlignModeItem { UseParentOptions, AutoSize, CustomSize }
+
+    /// <summary>A place left empty: an item without a control.</summary>
+    public class EmptySpaceItem : LayoutControlItem
+    {
+        public bool AllowHotTrack { get; set; }
     }
 
     public class LayoutControlGroup : BaseLayoutItem
@@ -36,6 +46,7 @@ namespace DevExpress.XtraLayout
         public AppearanceObject AppearanceGroup { get; } = new AppearanceObject();
         public DefaultBoolean EnableIndentsWithoutBorders { get; set; }
         public bool GroupBordersVisible { get; set; } = true;
+        public bool AllowDrawBackground { get; set; } = true;
     }
 
     public class LayoutAppearance
@@ -73,27 +84,30 @@ namespace DevExpress.XtraLayout
         {
             base.OnLayout(e);
             int y = 0;
-            Place(Root, Point.Empty, ref y);
+            // Item bounds are made for the Root's designed size: they are scaled to the control's.
+            var scale = Root.Size.IsEmpty ? new SizeF(1, 1) : new SizeF((float)ClientSize.Width / Root.Size.Width, (float)ClientSize.Height / Root.Size.Height);
+            Place(Root, Point.Empty, scale, ref y);
         }
 
-        void Place(LayoutControlGroup group, Point origin, ref int y)
+        void Place(LayoutControlGroup group, Point origin, SizeF scale, ref int y)
         {
             origin.Offset(group.Location);
             foreach (var item in group.Items)
             {
-                if (item is LayoutControlGroup inner) { Place(inner, origin, ref y); continue; }
+                if (item is LayoutControlGroup inner) { Place(inner, origin, scale, ref y); continue; }
                 var lci = (LayoutControlItem)item;
                 if (lci.Control == null) continue;
                 var bounds = lci.Size.IsEmpty ? new Rectangle(0, y, ClientSize.Width, lci.Control.Height)
-                    : new Rectangle(origin.X + lci.Location.X, origin.Y + lci.Location.Y, lci.Size.Width, lci.Size.Height);
-                int textWidth = !lci.TextVisible ? 0 : lci.TextSize.Width > 0 ? lci.TextSize.Width : TextRenderer.MeasureText(lci.Text ?? "", Font).Width;
+                    : Rectangle.Round(new RectangleF((origin.X + lci.Location.X) * scale.Width, (origin.Y + lci.Location.Y) * scale.Height, lci.Size.Width * scale.Width, lci.Size.Height * scale.Height));
+                int textWidth = !lci.TextVisible ? 0 : lci.TextSize.Width > 0 ? (int)(lci.TextSize.Width * scale.Width) : TextRenderer.MeasureText(lci.Text ?? "", Font).Width;
                 lci.Caption.Text = lci.Text;
                 lci.Caption.Visible = lci.TextVisible;
                 if (Root.AppearanceItemCaption.Options.UseForeColor) lci.Caption.ForeColor = Root.AppearanceItemCaption.ForeColor;
                 lci.Caption.Bounds = new Rectangle(bounds.X, bounds.Y, textWidth, bounds.Height);
                 if (lci.Caption.Parent != this) Controls.Add(lci.Caption);
                 if (lci.Control.Parent != this) Controls.Add(lci.Control);
-                lci.Control.Bounds = new Rectangle(bounds.X + textWidth + (textWidth > 0 ? 5 : 0), bounds.Y, Math.Max(0, bounds.Width - textWidth - 5), lci.Control.Height);
+                int gap = textWidth > 0 ? lci.TextToControlDistance : 0;
+                lci.Control.Bounds = new Rectangle(bounds.X + textWidth + gap, bounds.Y, Math.Max(0, bounds.Width - textWidth - gap), lci.Control.Height);
                 y = Math.Max(y, bounds.Bottom + 4);
             }
         }
@@ -107,6 +121,20 @@ namespace DevExpress.XtraDataLayout
 {
     public class DataLayoutControl : DevExpress.XtraLayout.LayoutControl
     {
+        public object DataSource { get; set; }
+
+        /// <summary>Runs each editor's validation and writes its bound values to the data source;
+        /// false when an editor refuses its value.</summary>
+        public bool Validate()
+        {
+            foreach (Control c in Controls)
+            {
+                if (c is DevExpress.XtraEditors.BaseEdit edit && !edit.DoValidate()) return false;
+                foreach (Binding b in c.DataBindings) b.WriteValue();
+            }
+            return true;
+        }
+
         protected override void OnBindingContextChanged(EventArgs e)
         {
             base.OnBindingContextChanged(e);
