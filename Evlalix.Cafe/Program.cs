@@ -36,6 +36,11 @@ namespace Evlalix.Cafe
                 // Creates and seeds a missing database (the demo menu from a Menu folder here).
                 new CafeContext.MyInitializer().InitializeDatabase(context);
             }
+            using (var context = new ZalneVo.Ofd.Data.DatabaseContext(AppSettings.ConnectionString))
+            {
+                // The fiscal module's OFD table.
+                new ZalneVo.Ofd.Data.DatabaseContext.MyInitializer().InitializeDatabase(context);
+            }
             SystemManager.ThrowIfTimeNotSynced();
             AppSettings.LoadAppSettings();
             // The cheque takes its footer, logo and QR code from the loaded settings.

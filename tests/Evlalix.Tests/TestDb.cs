@@ -5,6 +5,9 @@ using EVLALIX.Core.Library;
 using EVLALIX.Core.SystemCore;
 using Xunit;
 
+// Reports print under the current folder, which some tests switch: no two tests run at once.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Evlalix.Tests
 {
     /// <summary>Tests on database files share static state (connection string, sessions): one at a time.</summary>

@@ -28,7 +28,7 @@ namespace ZalneVo.Ofd.Data
         {
             public void InitializeDatabase(DatabaseContext context)
             {
-                if (context.Database.SqlQuery<int>("SELECT COUNT(*) FROM INFORMATION_SCHEMA.TABLES WHERE TABLE_NAME = 'OFD'").Single() > 0)
+                if (context.Database.SqlQuery<int>("SELECT COUNT(*) FROM INFORMATION_SCHEMA.TABLES WHERE TABLE_NAME = @p0", "OFD").Single() > 0)
                     return;
                 using (var script = new System.IO.StreamReader(typeof(OFD).Assembly.GetManifestResourceStream("ZalneVo.Ofd.Data.OFD.sql")))
                     context.Database.ExecuteSqlCommand(script.ReadToEnd());
