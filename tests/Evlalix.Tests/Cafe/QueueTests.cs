@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -11,7 +10,6 @@ using Evlalix.Cafe.Core.Library;
 using Evlalix.Cafe.Core.Services;
 using Evlalix.Cafe.Core.Settings;
 using Evlalix.Cafe.Library.Enums;
-using EVLALIX.Core.Library.Security;
 using EVLALIX.Library.Enums;
 using RabbitMQ.Client;
 using RabbitMQ.Client.Exceptions;
@@ -106,26 +104,8 @@ namespace Evlalix.Tests.Cafe
         /// <summary>Opens a shift and an order on a new table of the seeded hall (default waiter: the seeded waiter) and adds 2 of a new food of the first shop.</summary>
         static int NewOrder(string session)
         {
-            var food = new DbFood(Guid.NewGuid()) { Name = "Чай", Type = Models.FoodType.ItemForSale, PiecesInUnit = 1, Rest = 10 };
-            var table = new DbTable(Guid.NewGuid()) { Name = "Стол 1", ServiceType = ServiceType.Table };
-            using (var context = new CafeContext())
-            {
-                var category = new DbFoodCategory { Name = "Напитки" };
-                context.FoodCategories.Add(category);
-                context.SaveChanges();
-                food.CategoryId = category.Id;
-                food.ShopId = context.Shops.OrderBy(s => s.Id).First().Id;
-                context.Foods.Add(food);
-                table.HallId = context.TableHalls.First().Id;
-                table.DefaultWaiterId = context.Set<DbUser>().First(u => u.UserName == "waiter00").Id;
-                context.Tables.Add(table);
-                context.SaveChanges();
-            }
-            new SessionManager().New(AppSettings.CashierId.Value, "admin");
-            var orderId = new OrderManager(session).Create(table.Id).Model.Id;
-            var items = new List<Models.OrderItem> { new Models.OrderItem { FoodId = food.Id, FoodPiecesInUnit = 1, Quantity = 2, State = OrderItemState.SendedToCook } };
-            Assert.Equal(ActionResults.Success, new OrderManager(session).AddItems(orderId, items).Result);
-            return orderId;
+            var food = CafeSetup.Food(session, "Чай", Models.FoodType.ItemForSale, 0, 0, CafeSetup.Category("Напитки"));
+            return CafeSetup.Sell(session, CafeSetup.Table(session, "Стол 1"), (food, 2));
         }
 
         /// <summary>Makes the tests' user on the running server with a new password (rabbitmqctl, as root).</summary>
