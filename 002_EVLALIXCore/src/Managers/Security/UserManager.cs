@@ -145,18 +145,22 @@ namespace EVLALIX.Core.Managers.Security
         {
             using (var context = new DataAccessHelper<EVLALIXContext>()._Context)
             {
-                var dbUser = context.Set<DbUser>().SingleOrDefault(s => s.Id == Id);
-                if (dbUser == null)
-                    return 0;
-                long sum = dbUser.ChangeDate.Ticks;
-                if (dbUser.Role != null)
-                {
-                    sum += dbUser.Role.ChangeDate.Ticks;
-                    foreach (var permission in dbUser.Role.Permissions)
-                        sum += permission.ChangeDate.Ticks + (permission.IsDeleted ? 1 : 0);
-                }
-                return sum;
+                return GetCheckSum(context.Set<DbUser>().SingleOrDefault(s => s.Id == Id));
             }
+        }
+
+        private static long GetCheckSum(DbUser dbUser)
+        {
+            if (dbUser == null)
+                return 0;
+            long sum = dbUser.ChangeDate.Ticks;
+            if (dbUser.Role != null)
+            {
+                sum += dbUser.Role.ChangeDate.Ticks;
+                foreach (var permission in dbUser.Role.Permissions)
+                    sum += permission.ChangeDate.Ticks + (permission.IsDeleted ? 1 : 0);
+            }
+            return sum;
         }
 
         #endregion
@@ -204,13 +208,10 @@ namespace EVLALIX.Core.Managers.Security
                             AllowWrite = rolePermission.AllowWrite
                         });
                     }
+                    CachedModels[Id] = model;
+                    CacheCheckSum = GetCheckSum(dbUser);
+                    IsCacheValidated = true;
                 }
-            }
-            if (model != null)
-            {
-                CachedModels[Id] = model;
-                CacheCheckSum = GetCheckSum(Id);
-                IsCacheValidated = true;
             }
             return model;
         }
