@@ -74,6 +74,8 @@ namespace Evlalix.Cafe.Core
                 PrimaryData.InsertProtectedObject(context, typeof(DbTable), typeof(Table), "Стол", ProtectedObjectGroup.Setting);
                 PrimaryData.InsertProtectedObject(context, typeof(DbOrderItem), typeof(OrderItem), "Товар заказа", ProtectedObjectGroup.Transaction);
                 PrimaryData.InsertProtectedObject(context, typeof(DbOrder), typeof(Order), "Заказ", ProtectedObjectGroup.Transaction);
+                PrimaryData.InsertProtectedObject(context, typeof(DbPayment), typeof(Payment), "Платёж", ProtectedObjectGroup.Transaction);
+                PrimaryData.InsertProtectedObject(context, typeof(DbProductFlow), typeof(ProductFlow), "Движение товара", ProtectedObjectGroup.Transaction);
                 // Two tills and one default hall are added; CashierId in AppSettings picks a till
                 // per machine.
                 context.Set<DbCashier>().Add(new DbCashier("Касса 1"));
@@ -116,7 +118,7 @@ namespace Evlalix.Cafe.Core
                                                {
                                                    Name = di.Name.ToUpper(),
                                                    SortOrder = sortOrder++,
-                                                   ImageId = cp + @"\_category.png"
+                                                   ImageId = Path.Combine(cp, "_category.png")
                                                };
                             context.Set<DbFoodCategory>().Add(category);
                             // Saved straight away so category.Id is filled in before the foods in
@@ -131,7 +133,7 @@ namespace Evlalix.Cafe.Core
                                     {
                                         // The category image in the same folder is skipped so it
                                         // does not also become a food.
-                                        if (fp == cp + @"\_category.png")
+                                        if (fp == Path.Combine(cp, "_category.png"))
                                         {
                                             continue;
                                         }

@@ -310,7 +310,8 @@ namespace Evlalix.Tests.Cafe
             var shift = new SessionManager().GetCurrentSessionId(1);
             Assert.NotNull(shift);
             Assert.Equal(new[] { "размен", "такси" }, payments.GetNotes().OrderBy(n => n));
-            var saved = new CafeContext().Payments.ToList().Select(p => p.GetModel()).ToList();
+            var saved = new PaymentManager(S).GetModelsList(p => p.SessionId == shift.Value);
+            Assert.Equal(3, saved.Count);
             Assert.All(saved, p => Assert.Equal(shift.Value, p.SessionId));
             Assert.All(saved, p => Assert.Equal("admin", p.UserName));
             var totals = new PaymentTotals(500, 250, 40, saved);

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using Evlalix.Cafe.Core;
 using Xunit;
@@ -10,12 +12,30 @@ namespace Evlalix.Tests.Cafe
         [Fact]
         public void MyInitializerCreatesAndSeedsTheCafeDatabase()
         {
-            CafeDb.New();
+            var oldFolder = Environment.CurrentDirectory;
+            var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "evlalix-cafe-" + Guid.NewGuid())).FullName;
+            var menu = Directory.CreateDirectory(Path.Combine(folder, "Menu", "Напитки")).FullName;
+            File.WriteAllText(Path.Combine(menu, "Чай.png"), "");
+            File.WriteAllText(Path.Combine(menu, "_category.png"), "");
+            try
+            {
+                Environment.CurrentDirectory = folder;
+                CafeDb.New();
+            }
+            finally
+            {
+                Environment.CurrentDirectory = oldFolder;
+                Directory.Delete(folder, true);
+            }
             using (var context = new CafeContext())
             {
                 Assert.Equal(2, context.Cashiers.Count());
                 Assert.Equal(5, context.Shops.Count());
                 Assert.Single(context.TableHalls);
+                var category = context.FoodCategories.Single();
+                Assert.Equal("НАПИТКИ", category.Name);
+                Assert.Equal(Path.Combine("Menu", "Напитки", "_category.png"), category.ImageId);
+                Assert.Equal("ЧАЙ", context.Foods.Single().Name);
             }
         }
     }

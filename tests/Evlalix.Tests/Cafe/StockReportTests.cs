@@ -38,6 +38,7 @@ namespace Evlalix.Tests.Cafe
             var writeOff = flows.GetRest().Where(r => r.FoodId == cola.Id).ToList();
             writeOff[0].WriteOff = 1;
             flows.SaveFlow(writeOff);
+            Assert.Equal(2, new ProductFlowManager(session).GetModelsList(f => f.FoodId == cola.Id).Count);
             CafeSetup.Sell(session, CafeSetup.Table(session, "1"), (cola, 3), (bun, 2));
 
             var rests = new ProductFlowManager(session).GetRest();
