@@ -161,8 +161,8 @@ namespace ZalneVo.Ofd
 						Params = new Sale.Request.Param
 						{
 							PaycheckNumber = order.Id.ToString() ?? "",
-							ReceivedCard = ((int)order.Cashless + (int)order.Online) * 100, 
-							ReceivedCash = (int)order.Cash * 100,
+							ReceivedCard = (int)((order.Cashless + order.Online) * 100), 
+							ReceivedCash = (int)(order.Cash * 100),
 							Items = order.Items
 											.Where(item => item.Quantity > 0)
 											.Select(item => new Sale.Request.Item
@@ -172,7 +172,7 @@ namespace ZalneVo.Ofd
 												ClassCode = item.Food.IdentityCode,
 												PackageCode = item.Food.PackageCode?.ToString() ?? "",
 												Price = (int)(item.Amount * 100),
-												Amount = (int)item.Quantity * 1000,
+												Amount = (int)(item.Quantity * 1000),
 												Discount = 0,
 												VatPercent = item.Food.VAT ?? 0
 											}).ToList()

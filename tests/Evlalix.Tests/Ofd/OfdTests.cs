@@ -73,10 +73,10 @@ namespace Evlalix.Tests.Ofd
             Session.ReloadSettings();
         }
 
-        /// <summary>Two portions at 100 on a table with 10% service, paid 220 in cash in a new shift of till 1.</summary>
+        /// <summary>1.5 portions at 101 (10 pieces in a unit) on a table with 10% service, paid 100 in cash and 66.65 by card in a new shift of till 1.</summary>
         private static int PaidOrder(string session)
         {
-            var food = new DbFood(Guid.NewGuid()) { Name = "Плов", Type = FoodType.ItemForSale, Price = 100, PiecesInUnit = 1, ShopId = 1, IdentityCode = "10202001001000000", PackageCode = 1, VAT = 12 };
+            var food = new DbFood(Guid.NewGuid()) { Name = "Плов", Type = FoodType.ItemForSale, Price = 101, PiecesInUnit = 10, ShopId = 1, IdentityCode = "10202001001000000", PackageCode = 1, VAT = 12 };
             var table = new DbTable(Guid.NewGuid()) { Name = "Стол 1", HallId = 1, ServicePercentage = 0.1m };
             using (var db = new CafeContext())
             {
@@ -91,9 +91,10 @@ namespace Evlalix.Tests.Ofd
             var created = orders.Create(table.Id);
             Ok(created);
             var order = created.Model;
-            Ok(orders.AddItems(order.Id, new List<OrderItem> { new OrderItem { FoodId = food.Id, Quantity = 2, State = OrderItemState.SendedToCook } }));
+            Ok(orders.AddItems(order.Id, new List<OrderItem> { new OrderItem { FoodId = food.Id, FoodPiecesInUnit = 10, Quantity = 1.5m, State = OrderItemState.SendedToCook } }));
             Ok(orders.ToPay(order));
-            order.Cash = 220;
+            order.Cash = 100;
+            order.Cashless = 66.65m;
             Ok(orders.Pay(order));
             return order.Id;
         }
@@ -205,7 +206,9 @@ namespace Evlalix.Tests.Ofd
             Session.SendSale(id);
             var receipt = PrintedSince(before).Single();
             Assert.Contains("Za obsluzhivanie", receipt);
-            Assert.Contains("Total: 220.00", receipt);
+            Assert.Contains("Total: 166.65", receipt);
+            Assert.Contains("1.5 x 151.50", receipt);
+            Assert.Contains("Card: 66.65", receipt);
             OFD doc;
             using (var db = new DatabaseContext(AppSettings.ConnectionString))
             {
