@@ -9,9 +9,13 @@ namespace EVLALIX.Library.Enums
     {
         [Description("Операция выполнена успешно")]
         Success = 0,
+        [Description("Операция выполнена успешно")]
         OK = Success,
+        [Description("Операция выполнена успешно")]
         NoErrors = Success,
+        [Description("Операция выполнена успешно")]
         None = Success,
+        [Description("Операция выполнена успешно")]
         Valid = Success,
 
         [Description("Размер стола должен быть не меньше 40")]

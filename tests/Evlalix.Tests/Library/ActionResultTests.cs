@@ -11,6 +11,7 @@ namespace Evlalix.Tests.Library
         public void ResultsCompareByCodeAndCarryTheCodeDescription()
         {
             Assert.True(new ActionResult() == ActionResults.OK);
+            Assert.Equal("Операция выполнена успешно", ActionResults.Success.ToDescription());
             Assert.True(new ActionResult<string>("model") == ActionResults.Success);
             Assert.Equal(new ActionResult(ActionResults.NoLogin, "a"), new ActionResult(ActionResults.NoLogin, "b"));
             Assert.True(new ActionResult(ActionResults.AccessDenied) != ActionResults.NoErrors);
