@@ -103,6 +103,9 @@ namespace EVLALIX.Controls.DetailViews
 
                 if (pageList != null)
                 {
+                    // Mono's grid keeps the current row's index when the page is swapped, which a
+                    // shorter page may not have: the first row is made current beforehand.
+                    modelBindingSource.Position = 0;
                     modelBindingSource.DataSource = pageList.Collection;
                     PagingControl.SetPageInfo(pageList);
                 }

@@ -1,6 +1,7 @@
 // Stand-in for DevExpress.XtraGrid: a GridControl is a DataGridView bound to its DataSource; its
 // MainView (a GridView) gives the columns (FieldName, Caption, VisibleIndex, Width, DisplayFormat),
-// raises the view events from the DataGridView's and saves/restores its column layout as XML.
+// raises the view events from the DataGridView's and saves/restores its column layout as XML. The first
+// detail level shows the focused row's detail rows on a second DataGridView under the first.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -32,11 +33,8 @@ namespace DevExpress.XtraGrid
 
     public class GridControl : Panel, ISupportInitialize
     {
-        internal readonly DataGridView Grid = new DataGridView
-        {
-            Dock = DockStyle.Fill, AutoGenerateColumns = false, ReadOnly = true, AllowUserToAddRows = false,
-            AllowUserToDeleteRows = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect, RowHeadersVisible = false
-        };
+        internal readonly DataGridView Grid = NewGrid();
+        DataGridView detailGrid;
         object dataSource;
         BaseView mainView;
         bool loaded;
@@ -54,9 +52,30 @@ namespace DevExpress.XtraGrid
             Grid.DataError += (s, e) => e.ThrowException = false;
         }
 
+        static DataGridView NewGrid()
+        {
+            return new DataGridView
+            {
+                Dock = DockStyle.Fill, AutoGenerateColumns = false, ReadOnly = true, AllowUserToAddRows = false,
+                AllowUserToDeleteRows = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect, RowHeadersVisible = false
+            };
+        }
+
+        /// <summary>The DataGridView that shows the view: the MainView's, or the first level's detail grid.</summary>
+        internal DataGridView GridOf(BaseView view)
+        {
+            return view == mainView ? Grid : detailGrid != null && view == LevelTree.Nodes[0].LevelTemplate ? detailGrid : null;
+        }
+
+        /// <summary>The focused row's list named by the first level's relation.</summary>
+        void ShowDetail()
+        {
+            var row = Grid.CurrentRow?.DataBoundItem;
+            detailGrid.DataSource = row?.GetType().GetProperty(LevelTree.Nodes[0].RelationName)?.GetValue(row);
+        }
+
         public GridLevelNode LevelTree { get; } = new GridLevelNode();
         public ViewCollection ViewCollection { get; } = new ViewCollection();
-        internal BaseView ShownView => mainView;
 
         public object DataSource
         {
@@ -94,13 +113,28 @@ namespace DevExpress.XtraGrid
 
         protected virtual void RegisterAvailableViewsCore(InfoCollection collection) { collection.Add(new GridInfoRegistrator()); }
 
-        /// <summary>The views learn the grid is loaded once its control is made.</summary>
+        /// <summary>The views learn the grid is loaded once its control is made, and show the columns
+        /// as they are set by then; a detail level gets its grid.</summary>
         protected override void OnCreateControl()
         {
             base.OnCreateControl();
             if (loaded) return;
             loaded = true;
-            foreach (var view in ViewCollection.Union(new[] { MainView }).ToList()) view.GridLoadComplete();
+            var views = ViewCollection.Union(new[] { MainView }).ToList();
+            if (LevelTree.Nodes.Count > 0)
+            {
+                detailGrid = NewGrid();
+                detailGrid.Dock = DockStyle.Bottom;
+                detailGrid.Height = Height / 3;
+                detailGrid.CellFormatting += (s, e) => (LevelTree.Nodes[0].LevelTemplate as ColumnView)?.FormatCell(e);
+                detailGrid.DataError += (s, e) => e.ThrowException = false;
+                Controls.Add(detailGrid);
+                Grid.CurrentCellChanged += (s, e) => ShowDetail();
+                Grid.DataBindingComplete += (s, e) => ShowDetail();
+                ShowDetail();
+            }
+            foreach (var view in views) view.GridLoadComplete();
+            foreach (var view in views.OfType<ColumnView>()) view.RefreshColumns();
         }
 
         public void BeginInit() { }
@@ -273,7 +307,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public OptionsSelection OptionsSelection { get; } = new OptionsSelection();
         public object Images { get; set; }
 
-        protected DataGridView Grid => GridControl != null && GridControl.ShownView == this ? GridControl.Grid : null;
+        protected DataGridView Grid => GridControl?.GridOf(this);
         public int FocusedRowHandle => Grid?.CurrentCell?.RowIndex ?? -1;
         public IEnumerable<GridColumn> SortedColumns => Columns.Where(c => c.SortOrder != ColumnSortOrder.None);
 
@@ -393,7 +427,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             return hit;
         }
 
-        /// <summary>Detail levels are kept, not shown: a relation is empty when its list on the row is.</summary>
+        /// <summary>A relation is empty when its list on the row is.</summary>
         public int GetRelationCount(int rowHandle) { return GridControl?.LevelTree.Nodes.Count ?? 0; }
 
         public bool IsMasterRowEmptyEx(int rowHandle, int relationIndex)

@@ -5,10 +5,12 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraGrid.Columns;
+using EVLALIX.Core.Managers.Security;
 using EVLALIX.Controls.DetailViews;
 using EVLALIX.Controls.GridControls;
 using EVLALIX.Controls.ListViews;
 using EVLALIX.Library.Models.Audit;
+using EVLALIX.Library.Models.Security;
 using EVLALIX.Library.SystemModels;
 using Xunit;
 
@@ -49,6 +51,18 @@ namespace Evlalix.Tests.Controls
                 PagingControl.SetPageInfo(list);
                 LoadComplete(new Loaded<Row>(list));
             };
+        }
+    }
+
+    /// <summary>The audit dialog as the front end fills it: pages of 3 from SensitiveInformationAuditManager.</summary>
+    public class HistoryView : SensitiveInformationAuditDetailView
+    {
+        readonly string session;
+        public HistoryView(string session) { this.session = session; PagingControl.PageSize = 3; }
+
+        public override bool LoadData()
+        {
+            return base.LoadData() && LoadCompleted(new Loaded<SensitiveInformationAudit>(new SensitiveInformationAuditManager(session).GetPage(PagingControl.Page, AuditObjectRowGuid())));
         }
     }
 
@@ -121,6 +135,30 @@ namespace Evlalix.Tests.Controls
                 Assert.True(view.LoadCompleted(new Loaded<SensitiveInformationAudit>(new PageList<SensitiveInformationAudit>(new Page { Index = 2, Size = 20 }, 22, 22, audits))));
                 Assert.Equal(2, source.Count);
                 Assert.Equal("Страница 2 из 2, записей: 22", PageText(paging));
+            }
+
+            TestDb.NewCore();
+            var admin = TestDb.SignIn();
+            var organization = new Organization { Name = "Branch", City = "C0", EntityState = System.Data.EntityState.Added };
+            using (var organizations = new OrganizationManager(admin))
+                for (int i = 0; i < 5; i++, organization.EntityState = System.Data.EntityState.Modified, organization.City = "C" + i)
+                    organizations.Save(organization);
+            using (var view = new HistoryView(admin))
+            {
+                view.SetAuditObject(organization);
+                view.Show();
+                Application.DoEvents();
+                var paging = view.Controls.OfType<PagingControl>().Single();
+                var grids = view.Controls.OfType<GridControlEx>().Single().Controls.OfType<DataGridView>().ToList();
+                Assert.Equal(new[] { "", "Дата изменения", "Пользователь", "IPAddress", "Действие" }, grids[0].Columns.Cast<DataGridViewColumn>().Select(c => c.HeaderText));
+                Assert.Equal(3, grids[0].Rows.Count);
+                grids[0].CurrentCell = grids[0].Rows[2].Cells[1];
+                Assert.Equal(new[] { "", "Свойство", "Старое Значение", "Новое значение" }, grids[1].Columns.Cast<DataGridViewColumn>().Select(c => c.HeaderText));
+                Assert.Contains(grids[1].Rows.Cast<DataGridViewRow>(), r => r.Cells[1].FormattedValue.Equals("Район") && r.Cells[3].FormattedValue.Equals("C2"));
+                HelperTests.Pump(1100); // the paging bar is off until the progress overlay goes
+                paging.Controls.OfType<Button>().Single(b => b.Text == ">").PerformClick();
+                Assert.Equal("Страница 2 из 2, записей: 5", PageText(paging));
+                Assert.Equal(2, grids[0].Rows.Count);
             }
         }
     }
