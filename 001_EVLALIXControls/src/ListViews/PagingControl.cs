@@ -20,6 +20,7 @@ namespace EVLALIX.Controls.ListViews
         private readonly Label infoLabel = new Label { Dock = DockStyle.Fill, TextAlign = System.Drawing.ContentAlignment.MiddleCenter };
         private int pageCount = 1;
         private string filterText;
+        private string pageFilter;
 
         public event VoidEventHandler OnPagingChanged;
 
@@ -61,12 +62,18 @@ namespace EVLALIX.Controls.ListViews
         public int PageSize { get; set; } = 20;
 
         /// <summary>
-        /// Запрос текущей страницы: номер, размер, сортировка таблицы и фильтр.
+        /// Запрос текущей страницы: номер, размер, сортировка таблицы и фильтр. A new filter starts
+        /// at page 1.
         /// </summary>
         public Page Page
         {
             get
             {
+                if (this.FilterText != this.pageFilter)
+                {
+                    this.pageFilter = this.FilterText;
+                    this.PageIndex = 1;
+                }
                 return new Page { Index = this.PageIndex, Size = this.PageSize, Filter = this.FilterText, SortList = this.GridView == null ? null : this.GridView.GetSortList() };
             }
         }

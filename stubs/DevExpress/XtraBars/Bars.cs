@@ -37,6 +37,7 @@ namespace DevExpress.XtraBars
         BarItemVisibility visibility;
         bool enabled = true;
         string caption;
+        int width;
         BarItemLinkAlignment alignment;
 
         public event ItemClickEventHandler ItemClick;
@@ -47,7 +48,7 @@ namespace DevExpress.XtraBars
         public Image LargeGlyph { get; set; }
         public BarShortcut ItemShortcut { get; set; }
         public BarItemPaintStyle PaintStyle { get; set; }
-        public int Width { get; set; }
+        public int Width { get { return width; } set { width = value; Update(); } }
         public string Caption { get { return caption; } set { caption = value; Update(); } }
         public bool Enabled { get { return enabled; } set { enabled = value; Update(); } }
         public BarItemVisibility Visibility { get { return visibility; } set { visibility = value; Update(); } }
@@ -80,7 +81,7 @@ namespace DevExpress.XtraBars
         {
             if (Item is BarEditItem edit)
             {
-                var box = new ToolStripTextBox { Name = Item.Name };
+                var box = new BarEditBox { Name = Item.Name };
                 box.Leave += (s, e) => PostEditor();
                 if (edit.Edit != null) box.KeyDown += (s, e) => edit.Edit.RaiseKeyDown(box.TextBox, e);
                 var buttons = (edit.Edit as RepositoryItemButtonEdit)?.Buttons.Select(b => (ToolStripItem)new ToolStripButton(b.Caption, b.Image, (s, e) =>
@@ -102,7 +103,7 @@ namespace DevExpress.XtraBars
                 t.Enabled = Item.Enabled;
                 t.Alignment = Item.Alignment == BarItemLinkAlignment.Right ? ToolStripItemAlignment.Right : ToolStripItemAlignment.Left;
                 t.ToolTipText = Item.Hint;
-                if (t is ToolStripTextBox box) { box.Text = Convert.ToString((Item as BarEditItem).EditValue); if (Item.Width > 0) box.Width = Item.Width; }
+                if (t is ToolStripTextBox box) { box.Text = Convert.ToString((Item as BarEditItem).EditValue); if (Item.Width > 0) box.TextBox.Width = Item.Width; }
                 else if (t is ToolStripButton && Item is BarButtonItem) t.Text = Item.Caption;
             }
         }
@@ -114,6 +115,12 @@ namespace DevExpress.XtraBars
         }
 
         public void Focus() { Shown.FirstOrDefault()?.Select(); }
+    }
+
+    /// <summary>Mono lays a ToolStripTextBox out 0 px wide: this one asks for its text box's width.</summary>
+    class BarEditBox : ToolStripTextBox
+    {
+        public override Size GetPreferredSize(Size constrainingSize) { return new Size(TextBox.Width, base.GetPreferredSize(constrainingSize).Height); }
     }
 
     public class LinkPersistInfo

@@ -4,7 +4,9 @@ using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using DevExpress.XtraBars;
 using DevExpress.XtraGrid.Columns;
+using EVLALIX.Controls.BarControls;
 using EVLALIX.Core.Managers.Security;
 using EVLALIX.Controls.DetailViews;
 using EVLALIX.Controls.GridControls;
@@ -29,16 +31,21 @@ namespace Evlalix.Tests.Controls
         public bool IsDeleted { get; set; }
     }
 
-    /// <summary>A list of 45 rows loaded page by page, as a screen of the front end does.</summary>
+    /// <summary>A list of 45 rows loaded page by page with its TopBar, as a screen of the front end does.</summary>
     public class RowListView : ListViewBase
     {
         public readonly GridControlEx Grid = new GridControlEx { Dock = DockStyle.Fill };
         public readonly List<int> Loads = new List<int>();
+        readonly BarManagerEx bars = new BarManagerEx { BarType = BarType.TopBar };
 
         public RowListView()
         {
             Name = "RowListView";
             Controls.Add(Grid);
+            var topBar = new TopBar(bars) { RolePermission = new RolePermission { Id = Guid.NewGuid(), AllowRead = true, AllowNavigate = true } };
+            topBar.ButtonClick += (s, action) => LoadData();
+            bars.MainMenu = MainBar = topBar;
+            bars.Form = this;
             GridView = (GridViewEx)Grid.MainView;
             GridView.Columns.Add(new GridColumn { FieldName = "Name", Name = "colName", Caption = "Имя", Visible = true, VisibleIndex = 2, Width = 90 });
             OnListChanged += (s, e) =>
@@ -95,6 +102,15 @@ namespace Evlalix.Tests.Controls
                 Assert.Equal("Страница 2 из 3, записей: 45", PageText(list.PagingControl));
                 Assert.Equal("r21", list.GridView.GetCurrentObject<Row>().Name);
                 Assert.Equal(20, list.GridView.StartRowIndexCount);
+
+                // A find typed into the TopBar's box, its width set by the bar (80 to 300), starts at page 1.
+                var find = list.Controls.OfType<BarDockControl>().Single().Controls.OfType<BarControl>().Single().Items.OfType<ToolStripTextBox>().Single();
+                Assert.Equal(300, find.TextBox.Width);
+                HelperTests.Pump(1100);
+                find.Text = "r1";
+                find.Owner.Items.OfType<ToolStripButton>().Single(b => b.Text == "").PerformClick();
+                Assert.Equal(new[] { 1, 2, 1 }, list.Loads);
+                Assert.Equal("Страница 1 из 3, записей: 45", PageText(list.PagingControl));
             }
         }
 
