@@ -140,7 +140,8 @@ namespace EVLALIX.Controls.Helpers
 
         protected override void OnMove(EventArgs e)
         {
-            this.RecreateHandle();
+            // Recreated once the move is done: under Mono the handle is still in use while it moves.
+            this.BeginInvoke(new MethodInvoker(this.RecreateHandle));
         }
 
         protected override void OnClick(EventArgs e)

@@ -55,6 +55,8 @@ namespace DevExpress.XtraEditors
     {
         object editValue;
         public event EventHandler EditValueChanged;
+
+        public BaseEdit() { SetStyle(ControlStyles.SupportsTransparentBackColor, true); }
         public object StyleController { get; set; }
 
         public virtual object EditValue

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -72,19 +73,25 @@ namespace Evlalix.Tests.Controls
         [Fact]
         public void ProgressControlShowsAndHides()
         {
-            var screen = new UserControl();
-            var paging = new PagingControl { Name = "PagingControl" };
-            screen.Controls.Add(paging);
+            var screen = new RowListView();
+            var paging = screen.PagingControl;
+            var errors = new List<Exception>();
+            System.Threading.ThreadExceptionEventHandler caught = (s, e) => errors.Add(e.Exception);
+            Application.ThreadException += caught;
             using (ListViewTests.Show(screen))
             {
                 ProgressControl.ShowProgress(screen);
                 Assert.False(paging.Enabled);
-                Assert.Single(screen.Controls.OfType<ProgressControl>());
+                Assert.False(screen.Controls.OfType<DevExpress.XtraBars.BarDockControl>().Single().Enabled);
+                Pump(1300); // a load longer than a second shows the overlay over the screen
+                Assert.True(screen.Controls.OfType<ProgressControl>().Single().Visible);
                 ProgressControl.HideProgress(screen);
                 Pump(1300);
                 Assert.Empty(screen.Controls.OfType<ProgressControl>());
                 Assert.True(paging.Enabled);
             }
+            Application.ThreadException -= caught;
+            Assert.Empty(errors);
         }
     }
 }
