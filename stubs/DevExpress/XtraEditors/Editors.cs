@@ -56,7 +56,11 @@ namespace DevExpress.XtraEditors
         object editValue;
         public event EventHandler EditValueChanged;
 
-        public BaseEdit() { SetStyle(ControlStyles.SupportsTransparentBackColor, true); }
+        public BaseEdit()
+        {
+            SetStyle(ControlStyles.SupportsTransparentBackColor, true);
+            DataBindings.CollectionChanged += (s, e) => ParseNulls();
+        }
         public object StyleController { get; set; }
 
         public virtual object EditValue
@@ -74,21 +78,26 @@ namespace DevExpress.XtraEditors
 
         protected override void OnCreateControl() { base.OnCreateControl(); OnLoaded(); }
 
-        /// <summary>Mono's Binding writes an empty value back as DBNull, which a string property refuses:
-        /// it is written as null, as .NET does for reference types.</summary>
+        /// <summary>Mono's Binding writes an empty value back as DBNull, which a string or nullable property
+        /// refuses: it is written as null, as .NET does, for bindings added before or after the editor is placed.</summary>
         protected override void OnBindingContextChanged(EventArgs e)
+        {
+            ParseNulls();
+            base.OnBindingContextChanged(e);
+        }
+
+        void ParseNulls()
         {
             foreach (Binding b in DataBindings)
             {
                 b.Parse -= ParseNull;
                 b.Parse += ParseNull;
             }
-            base.OnBindingContextChanged(e);
         }
 
         static void ParseNull(object sender, ConvertEventArgs e)
         {
-            if (e.Value is DBNull && !e.DesiredType.IsValueType) e.Value = null;
+            if (e.Value is DBNull && (!e.DesiredType.IsValueType || Nullable.GetUnderlyingType(e.DesiredType) != null)) e.Value = null;
         }
 
         protected virtual void OnLoaded() { }

@@ -14,7 +14,7 @@ namespace Evlalix.Tests.Controls
     [Collection("WinForms")]
     public class EditControlTests
     {
-        static string Leave(Form form, TextEditEx edit, string text)
+        static string Leave(Form form, TextEdit edit, string text)
         {
             form.ActiveControl = edit;
             edit.Text = text;
@@ -39,6 +39,33 @@ namespace Evlalix.Tests.Controls
                 edit.MinLength = 5;
                 Assert.Equal("abc", Leave(form, edit, "abc"));
                 Assert.True(edit.HasError);
+            }
+        }
+
+        public class Card
+        {
+            public string Code { get; set; }
+            public DateTime? Until { get; set; } = DateTime.Today;
+        }
+
+        [Fact]
+        public void EmptiedEditorsWriteNullToPropertiesBoundAfterTheyArePlaced()
+        {
+            var card = new Card();
+            var code = new TextEditEx();
+            var until = new DateEditEx { Top = 30 };
+            var form = new Form();
+            form.Controls.AddRange(new Control[] { code, until, new Button { Top = 60 } });
+            using (form)
+            {
+                form.Show();
+                code.DataBindings.Add("EditValue", card, "Code", true);
+                until.DataBindings.Add("EditValue", card, "Until", true);
+                Leave(form, code, "");
+                Assert.IsType<Button>(form.ActiveControl);
+                Leave(form, until, "");
+                Assert.Null(card.Until);
+                Assert.IsType<Button>(form.ActiveControl);
             }
         }
 
