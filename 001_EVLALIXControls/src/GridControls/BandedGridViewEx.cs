@@ -194,6 +194,7 @@ namespace EVLALIX.Controls.GridControls
 			imageComboBox.Name = "imageComboBox";
 			imageComboBox.SmallImages = icEditors;
 			CustomColumnDisplayText += GridViewEx_CustomColumnDisplayText;
+			MouseDown += GridViewEx_MouseDown;
 		}
 
 		public GridHitInfo CalcHitInfo()
@@ -293,6 +294,15 @@ namespace EVLALIX.Controls.GridControls
 				// Passes true when the header now shows the "active" image, false when it shows
 				// "all".
 				OnStatusChanged(this, ColState.ImageIndex == 0);
+			}
+			// As on GridViewEx, a right click in the row area opens the layout menu.
+			else if (e.Button.Equals(MouseButtons.Right) && ShowReportSettingContextMenu
+			         && (bandedGridHitInfo.HitTest == BandedGridHitTest.GroupedRowFocus || bandedGridHitInfo.HitTest == BandedGridHitTest.Row
+			             || bandedGridHitInfo.HitTest == BandedGridHitTest.EmptyRow || bandedGridHitInfo.HitTest == BandedGridHitTest.RowDetail))
+			{
+				GridViewExMenu menu = new GridViewExMenu(this);
+				menu.Init(bandedGridHitInfo);
+				menu.Show(bandedGridHitInfo.HitPoint);
 			}
 		}
 

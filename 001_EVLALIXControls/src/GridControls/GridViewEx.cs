@@ -283,34 +283,34 @@ namespace EVLALIX.Controls.GridControls
             }
         }
 
-        internal void ShowWindow(GridViewExMenuItemAction action)
+        /// <summary>
+        /// Carries out a menu action on a GridViewEx or a BandedGridViewEx.
+        /// </summary>
+        internal static void ShowWindow(GridView view, GridViewExMenuItemAction action)
         {
             switch (action)
             {
                 case GridViewExMenuItemAction.Сохранить_шаблон:
-                    System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(LayoutFile));
-                    this.SaveLayoutToXml(LayoutFile);
+                    System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(LayoutFile(view)));
+                    view.SaveLayoutToXml(LayoutFile(view));
                     break;
                 case GridViewExMenuItemAction.Загрузить_шаблоны:
-                    if (System.IO.File.Exists(LayoutFile))
-                        this.RestoreLayoutFromXml(LayoutFile);
+                    if (System.IO.File.Exists(LayoutFile(view)))
+                        view.RestoreLayoutFromXml(LayoutFile(view));
                     break;
                 case GridViewExMenuItemAction.BestFit:
                 case GridViewExMenuItemAction.BestFitAllColumns:
-                    this.BestFitColumns();
+                    view.BestFitColumns();
                     break;
             }
         }
 
         /// <summary>
-        /// The saved template of this view: one file per screen and view name.
+        /// The saved template of a view: one file per screen and view name.
         /// </summary>
-        internal string LayoutFile
+        internal static string LayoutFile(GridView view)
         {
-            get
-            {
-                return System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "EVLALIX", "Layouts", this.GridControl.Parent.Name + "." + this.Name + ".xml");
-            }
+            return System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "EVLALIX", "Layouts", view.GridControl.Parent.Name + "." + view.Name + ".xml");
         }
 
         #region private event

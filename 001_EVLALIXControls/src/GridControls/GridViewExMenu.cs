@@ -42,10 +42,7 @@ namespace EVLALIX.Controls.GridControls
             {
                 return;
             }
-            if (this.viewEx != null)
-            {
-                this.viewEx.ShowWindow((GridViewExMenuItemAction)baseItem.Tag);
-            }
+            GridViewEx.ShowWindow(this.View, (GridViewExMenuItemAction)baseItem.Tag);
         }
     }
 }

@@ -501,7 +501,7 @@ namespace DevExpress.XtraGrid.Menu
 
         public void Show(Point point)
         {
-            var strip = new ContextMenuStrip();
+            var strip = new ContextMenuStrip { Name = View.Name + "Menu" };
             foreach (var item in Items) { var i = item; strip.Items.Add(i.Caption, null, (s, e) => i.PerformClick()); }
             strip.Show(View.GridControl, point);
         }

@@ -3,9 +3,11 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.XtraBars;
 using DevExpress.XtraGrid.Columns;
+using DevExpress.XtraGrid.Views.BandedGrid;
 using EVLALIX.Controls.BarControls;
 using EVLALIX.Core.Managers.Security;
 using EVLALIX.Controls.DetailViews;
@@ -130,6 +132,30 @@ namespace Evlalix.Tests.Controls
                 name.Width = 40;
                 menu.Items[1].PerformClick();
                 Assert.Equal(123, name.Width);
+            }
+        }
+
+        [Fact]
+        public void BandedGridOpensItsMenuOnARightClickAndItsItemsActOnIt()
+        {
+            var grid = new GridControlEx();
+            var view = new BandedGridViewEx(grid) { Name = "bandedView", ShowReportSettingContextMenu = true };
+            grid.MainView = view;
+            var name = new BandedGridColumn { FieldName = "Name", Name = "colName", Caption = "Имя", Visible = true, VisibleIndex = 2, Width = 90 };
+            view.Columns.Add(name);
+            grid.DataSource = new List<Row> { new Row { Name = "r1" } };
+            using (Show(grid))
+            {
+                var rows = grid.Controls.OfType<DataGridView>().Single();
+                typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(rows, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 10, 300, 0) });
+                var menu = (ContextMenuStrip)ToolStripManager.FindToolStrip("bandedViewMenu");
+                Assert.Equal(new[] { "Сохранить шаблон", "Загрузить шаблоны", "BestFit", "BestFitAllColumns" }, menu.Items.Cast<ToolStripItem>().Select(i => i.Text));
+                name.Width = 123;
+                menu.Items[0].PerformClick();
+                name.Width = 40;
+                menu.Items[1].PerformClick();
+                Assert.Equal(123, name.Width);
+                menu.Close();
             }
         }
 
