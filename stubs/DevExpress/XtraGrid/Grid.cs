@@ -49,16 +49,17 @@ namespace DevExpress.XtraGrid
             Grid.ColumnWidthChanged += (s, e) => { if (e.Column.Tag is GridColumn c) c.Width = e.Column.Width; };
             Grid.KeyDown += (s, e) => (MainView as ColumnView)?.RaiseKeyDown(e);
             Grid.MouseDown += (s, e) => (MainView as ColumnView)?.RaiseMouseDown(e);
-            Grid.DataError += (s, e) => e.ThrowException = false;
         }
 
         static DataGridView NewGrid()
         {
-            return new DataGridView
+            var grid = new DataGridView
             {
                 Dock = DockStyle.Fill, AutoGenerateColumns = false, ReadOnly = true, AllowUserToAddRows = false,
                 AllowUserToDeleteRows = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect, RowHeadersVisible = false
             };
+            grid.DataError += (s, e) => e.ThrowException = false;
+            return grid;
         }
 
         /// <summary>The DataGridView that shows the view: the MainView's, or the first level's detail grid.</summary>
@@ -127,7 +128,6 @@ namespace DevExpress.XtraGrid
                 detailGrid.Dock = DockStyle.Bottom;
                 detailGrid.Height = Height / 3;
                 detailGrid.CellFormatting += (s, e) => (LevelTree.Nodes[0].LevelTemplate as ColumnView)?.FormatCell(e);
-                detailGrid.DataError += (s, e) => e.ThrowException = false;
                 Controls.Add(detailGrid);
                 Grid.CurrentCellChanged += (s, e) => ShowDetail();
                 Grid.DataBindingComplete += (s, e) => ShowDetail();
