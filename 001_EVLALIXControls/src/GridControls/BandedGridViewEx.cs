@@ -286,9 +286,9 @@ namespace EVLALIX.Controls.GridControls
 				return;
 			}
 			BandedGridHitInfo bandedGridHitInfo = CalcHitInfo(new Point(e.X, e.Y));
-			// Only a left click on the state column header button acts, and only when something
+			// Only a left click on the state column header acts, and only when something
 			// listens to OnStatusChanged.
-			if (e.Button.Equals(MouseButtons.Left) && bandedGridHitInfo.HitTest.Equals(BandedGridHitTest.ColumnButton) && object.Equals(bandedGridHitInfo.Column, ColState) && OnStatusChanged != null)
+			if (e.Button.Equals(MouseButtons.Left) && bandedGridHitInfo.HitTest.Equals(BandedGridHitTest.Column) && object.Equals(bandedGridHitInfo.Column, ColState) && OnStatusChanged != null)
 			{
 				ColState.ImageIndex = ((ColState.ImageIndex == 0) ? 2 : 0);
 				// Passes true when the header now shows the "active" image, false when it shows

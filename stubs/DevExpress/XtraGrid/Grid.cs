@@ -472,7 +472,7 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
 
 namespace DevExpress.XtraGrid.Views.BandedGrid.ViewInfo
 {
-    public enum BandedGridHitTest { None, EmptyRow, Row, RowCell, RowDetail, GroupedRowFocus, Column, ColumnButton }
+    public enum BandedGridHitTest { None, EmptyRow, Row, RowCell, RowDetail, GroupedRowFocus, Column }
 
     public class BandedGridHitInfo : GridHitInfo
     {

@@ -136,7 +136,7 @@ namespace Evlalix.Tests.Controls
         }
 
         [Fact]
-        public void BandedGridOpensItsMenuOnARightClickAndItsItemsActOnIt()
+        public void BandedGridOpensItsMenuOnARightClickAndSwitchesStatusOnAHeaderClick()
         {
             var grid = new GridControlEx();
             var view = new BandedGridViewEx(grid) { Name = "bandedView", ShowReportSettingContextMenu = true };
@@ -156,6 +156,15 @@ namespace Evlalix.Tests.Controls
                 menu.Items[1].PerformClick();
                 Assert.Equal(123, name.Width);
                 menu.Close();
+
+                var raised = new List<bool>();
+                view.OnStatusChanged += (s, active) => raised.Add(active);
+                var header = rows.GetCellDisplayRectangle(rows.Columns.Cast<DataGridViewColumn>().Single(c => c.Tag == view.ColState).Index, -1, false);
+                var images = new List<int>();
+                for (int i = 0; i < 2; i++, images.Add(view.ColState.ImageIndex))
+                    typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(rows, new object[] { new MouseEventArgs(MouseButtons.Left, 1, header.X + header.Width / 2, header.Y + header.Height / 2, 0) });
+                Assert.Equal(new[] { false, true }, raised);
+                Assert.Equal(new[] { 2, 0 }, images);
             }
         }
 
