@@ -147,7 +147,8 @@ namespace Evlalix.Tests.Controls
             using (Show(grid))
             {
                 var rows = grid.Controls.OfType<DataGridView>().Single();
-                typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(rows, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 10, 300, 0) });
+                var mouseDown = typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance);
+                mouseDown.Invoke(rows, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 10, 300, 0) });
                 var menu = (ContextMenuStrip)ToolStripManager.FindToolStrip("bandedViewMenu");
                 Assert.Equal(new[] { "Сохранить шаблон", "Загрузить шаблоны", "BestFit", "BestFitAllColumns" }, menu.Items.Cast<ToolStripItem>().Select(i => i.Text));
                 name.Width = 123;
@@ -162,7 +163,7 @@ namespace Evlalix.Tests.Controls
                 var header = rows.GetCellDisplayRectangle(rows.Columns.Cast<DataGridViewColumn>().Single(c => c.Tag == view.ColState).Index, -1, false);
                 var images = new List<int>();
                 for (int i = 0; i < 2; i++, images.Add(view.ColState.ImageIndex))
-                    typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(rows, new object[] { new MouseEventArgs(MouseButtons.Left, 1, header.X + header.Width / 2, header.Y + header.Height / 2, 0) });
+                    mouseDown.Invoke(rows, new object[] { new MouseEventArgs(MouseButtons.Left, 1, header.X + header.Width / 2, header.Y + header.Height / 2, 0) });
                 Assert.Equal(new[] { false, true }, raised);
                 Assert.Equal(new[] { 2, 0 }, images);
             }
