@@ -5,6 +5,7 @@ using System.Linq;
 using System.ServiceModel;
 using EVLALIX.Core.Library;
 using EVLALIX.Core.Library.Audit;
+using EVLALIX.Core.Helpers;
 using EVLALIX.Core.Library.Security;
 using EVLALIX.Core.Managers.Security;
 using EVLALIX.Core.SystemCore;
@@ -49,10 +50,14 @@ namespace Evlalix.Tests
                 Assert.True(admin.Role.IsAdministrator);
                 Assert.Equal(7, admin.Role.Permissions.Count);
             }
-            // A second start finds the database and leaves it as it is.
-            new DataAccessHelper<EVLALIXContext>().CreateDataBaseIfNotExist();
+            // A second start finds the database and leaves it as it is; the helper reads on after it.
+            var helper = new DataAccessHelper<EVLALIXContext>();
+            helper.CreateDataBaseIfNotExist();
+            Assert.Single(helper._Context.Set<DbUser>());
+            // A user added by name gets no fixed password.
             using (var context = new EVLALIXContext())
-                Assert.Single(context.Set<DbUser>());
+                PrimaryData.InsertUser(context, "cook");
+            Assert.Throws<FaultException>(() => TestDb.SignIn("cook"));
         }
 
         [Fact]
@@ -65,6 +70,8 @@ namespace Evlalix.Tests
             Assert.Throws<FaultException>(() => StateManager.Authentication("admin", "", Guid.NewGuid().ToString()));
             Assert.Throws<FaultException>(() => StateManager.Authentication("admin", "P@ssw0rd", ""));
             Assert.Throws<FaultException>(() => StateManager.AuthenticationWithPIN("", Guid.NewGuid().ToString()));
+            Assert.True(StateManager.IsValidUser("admin", "P@ssw0rd"));
+            Assert.False(StateManager.IsValidUser("admin", "wrong"));
 
             // A second sign-in of the same user ends the first session.
             var second = TestDb.SignIn();
@@ -83,12 +90,27 @@ namespace Evlalix.Tests
             Assert.False(StateManager.IsValidSessionId(bySession));
             Assert.DoesNotContain("waiter", StateManager.OnlineUsers().Select(u => u.UserName));
             StateManager.ClientLeave(second);
+
+            // An address list admits its own addresses only.
+            var fixedIp = NewUser(TestDb.SignIn(), "cashier", AdminRole(), pin: "10.0.0.12; 10.0.0.13");
+            using (var users = new UserManager(TestDb.SignIn()))
+                users.ChangePassword(fixedIp.Id, "pass");
+            Assert.Equal("cashier", StateManager.Authentication("cashier", "pass", Guid.NewGuid().ToString(), "10.0.0.13").UserName);
+            Assert.Throws<FaultException>(() => StateManager.Authentication("cashier", "pass", Guid.NewGuid().ToString(), "10.0.0.1"));
         }
 
         [Fact]
         public void SecurityAdminManagesOrganizationsGroupsRolesAndUsers()
         {
             TestDb.NewCore();
+            using (var context = new EVLALIXContext())
+            {
+                // The administrator may change protected objects here.
+                var objectsPermission = context.Set<DbRolePermission>().Single(p => p.ProtectedObjectId == typeof(DbProtectedObject).FullName);
+                objectsPermission.AllowWrite = true;
+                objectsPermission.ChangeDate = DateTime.Now;
+                context.SaveChanges();
+            }
             var admin = TestDb.SignIn();
 
             var organization = new Organization { Name = "Branch", EntityState = EntityState.Added };
@@ -96,6 +118,8 @@ namespace Evlalix.Tests
             {
                 Assert.Equal(ActionResults.OK, organizations.Save(organization).Result);
                 Assert.Equal(ActionResults.DuplicateItem, organizations.Save(new Organization { Name = "Branch", EntityState = EntityState.Added }).Result);
+                // A failed read tells its cause, not the server's stack.
+                Assert.DoesNotContain(" at ", Assert.Throws<FaultException>(() => organizations.GetModelById(Guid.NewGuid())).Message);
             }
             var group = new UserGroup { Name = "Hall", OrganizationId = organization.Id, EntityState = EntityState.Added };
             using (var groups = new UserGroupManager(admin))
@@ -115,7 +139,22 @@ namespace Evlalix.Tests
                 Assert.False(stored.AllowCreate);
             }
             using (var objects = new ProtectedObjectManager(admin))
+            {
                 Assert.Equal(4, objects.GetModelsList().Count); // hidden ones are left out
+                var roleObject = objects.GetModelById(typeof(DbRole).FullName);
+                roleObject.Name = "Роли";
+                roleObject.EntityState = EntityState.Modified;
+                Assert.Equal(ActionResults.OK, objects.Save(roleObject).Result);
+                Assert.Equal("Роли", objects.GetModelById(typeof(DbRole).FullName).Name);
+            }
+            // A hidden object added later does not reach a stored role's caller.
+            using (var context = new EVLALIXContext())
+            {
+                PrimaryData.InsertProtectedObject(context, new DbProtectedObject("Hidden.Object", "Hidden.Model", "Скрытый", ProtectedObjectGroup.None) { IsHidden = true });
+                context.SaveChanges();
+            }
+            using (var roles = new RoleManager(admin))
+                Assert.DoesNotContain(roles.GetModelById(role.Id).Permissions, p => p.ProtectedObject.Id == "Hidden.Object");
 
             var user = NewUser(admin, "reader", role.Id);
             using (var users = new UserManager(admin))
@@ -163,6 +202,7 @@ namespace Evlalix.Tests
                 organization.City = "Brest";
                 organization.EntityState = EntityState.Modified;
                 Assert.Equal(ActionResults.OK, organizations.Save(organization).Result);
+                Assert.Equal("Brest", organizations.GetModelById(organization.Id).City);
             }
             using (var context = new EVLALIXContext())
             {

@@ -99,8 +99,9 @@ namespace EVLALIX.Core.Helpers
         }
 
         /// <summary>
-        /// Any failure, including an empty organization or role table, is swallowed and no user is
-        /// created.
+        /// The user gets a generated password that must be changed at first logon; an administrator
+        /// hands it on by resetting it. Any failure, including an empty organization or role table,
+        /// reaches the caller.
         /// </summary>
         public static void InsertUser(DbContext context, string userName)
         {
@@ -120,12 +121,13 @@ namespace EVLALIX.Core.Helpers
                     ChangeDate = DateTime.Now,
                     SecurityClassification = 2,
                 };
-                user.SetPassword("P@ssw0rd");
+                user.ResetPassword();
                 context.Set<DbUser>().Add(user);
                 context.SaveChanges();
             }
             catch
             {
+                throw;
             }
         }
         /// <summary>

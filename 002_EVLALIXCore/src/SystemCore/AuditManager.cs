@@ -70,13 +70,12 @@ namespace EVLALIX.Core.SystemCore
 
                 Logger.Write(messageError.ToString(), EventLogEntryType.Error);
 
-                // Rethrowing with the variable resets the stack trace to this line.
-                throw dbEx;
+                throw;
             }
             catch (Exception ex)
             {
                 Logger.Write(ex, this._User);
-                throw ex;
+                throw;
             }
         }
 

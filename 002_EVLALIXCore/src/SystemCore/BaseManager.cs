@@ -181,9 +181,7 @@ namespace EVLALIX.Core.SystemCore
             catch (Exception e)
             {
                 Logger.Write(e, user);
-                // The full exception text, stack trace included, goes back to the client in the
-                // fault.
-                throw new FaultException(e.ToString());
+                throw new FaultException(e.Message);
             }
         }
 
@@ -207,7 +205,7 @@ namespace EVLALIX.Core.SystemCore
             catch (Exception e)
             {
                 Logger.Write(e, user);
-                throw new FaultException(e.ToString());
+                throw new FaultException(e.Message);
             }
         }
 
@@ -236,7 +234,7 @@ namespace EVLALIX.Core.SystemCore
             catch (Exception e)
             {
                 Logger.Write(e, user);
-                throw new FaultException(e.ToString());
+                throw new FaultException(e.Message);
             }
         }
 
@@ -330,6 +328,8 @@ namespace EVLALIX.Core.SystemCore
         {
             try
             {
+                // A missing page is the first page of 20.
+                page = page ?? new Page() { Index = 1, Size = 20 };
                 PageList<TModel> pageList = null;
                 IQueryable<TEntity> collTask = collection;
                 // A totalCount of 0 means "not supplied", so it is counted here. An empty set is
@@ -449,6 +449,7 @@ namespace EVLALIX.Core.SystemCore
             // Same rules as GetPage, but it maps with GetShortModel.
             try
             {
+                page = page ?? new Page() { Index = 1, Size = 20 };
                 PageList<ShortModel> pageList = null;
                 IQueryable<TEntity> collTask = collection;
                 if (totalCount == 0)
@@ -693,7 +694,7 @@ namespace EVLALIX.Core.SystemCore
                 Logger.Write(e, user);
                 // Save errors leave as a FaultException. Save catches them and turns them into
                 // OtherException.
-                throw new FaultException(e.ToString());
+                throw new FaultException(e.Message);
             }
         }
 

@@ -32,7 +32,7 @@ namespace EVLALIX.Core.SystemCore
             try
             {
                 // The using block disposes the cached instance itself at its end, not a separate
-                // copy.
+                // copy, so the helper forgets it then and a later read creates a new one.
                 using (var context = _Context)
                 {
                     if (context.Database.Exists() == false)
@@ -50,6 +50,7 @@ namespace EVLALIX.Core.SystemCore
                             EventLogEntryType.Information);
                     }
                 }
+                instance = null;
             }
             catch (Exception err)
             {

@@ -51,7 +51,7 @@ namespace EVLALIX.Core.SystemCore
 					{
 						throw new FaultException(ActionResults.NoLogin.ToDescription());
 					}
-					if (!string.IsNullOrWhiteSpace(dbUser.IPAddress) && !string.IsNullOrWhiteSpace(IPAddress) && !dbUser.IPAddress.Contains(IPAddress))
+					if (!string.IsNullOrWhiteSpace(dbUser.IPAddress) && !string.IsNullOrWhiteSpace(IPAddress) && !dbUser.IPAddress.Split(new char[] { ',', ';', ' ' }, StringSplitOptions.RemoveEmptyEntries).Contains<string>(IPAddress))
 					{
 						throw new FaultException("У Вас нет доступа с данного IP адреса.");
 					}
@@ -227,6 +227,14 @@ namespace EVLALIX.Core.SystemCore
 		public static bool IsValidUser(string userName, string password)
 		{
 			bool flag;
+			using (EVLALIXContext evlalixContext = (new DataAccessHelper<EVLALIXContext>())._Context)
+			{
+				DbUser dbUser = evlalixContext.Set<DbUser>().SingleOrDefault<DbUser>((DbUser user) => user.UserName == userName);
+				if (dbUser == null || !dbUser.ComparePassword(password))
+				{
+					return false;
+				}
+			}
 			lock (StateManager.syncObj)
 			{
 				flag = StateManager.onlineUsers.Values.Any<User>((User f) => f.UserName == userName);

@@ -64,6 +64,9 @@ namespace EVLALIX.Core.Managers.Security
 				organization.LegalAccount = dbOrganization.LegalAccount;
 				organization.Bank = dbOrganization.Bank;
 				organization.BankCode = dbOrganization.BankCode;
+				organization.Region = dbOrganization.Region;
+				organization.City = dbOrganization.City;
+				organization.SalesPoint = dbOrganization.SalesPoint;
 				organization.Notes = dbOrganization.Notes;
 			}
 			return organization;

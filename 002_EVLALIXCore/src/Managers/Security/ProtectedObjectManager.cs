@@ -63,8 +63,7 @@ namespace EVLALIX.Core.Managers.Security
 
         protected override ActionResult ValidateOnSave(ProtectedObject model, Expression<Func<DbProtectedObject, bool>> filter = null)
         {
-            // Every save through this manager returns this error, whatever the model holds.
-            return new ActionResult(ActionResults.Error_RoleManager_DeleteAdministrator);
+            return base.ValidateOnSave(model, filter);
         }
 
         /// <summary>

@@ -129,9 +129,8 @@ namespace EVLALIX.Core.Managers.Security
                 // entry marked Added, with a fresh Id. Saving the role persists it through the
                 // Added branch of GetEntity.
                 var protectedObjectIds = dbRole.Permissions.Select(s => s.ProtectedObjectId).ToList();
-                // Unlike the hidden filter above, this query has no IsHidden filter, so unassigned
-                // hidden objects are listed too.
-                foreach (var item in _DataAccess._Context.Set<DbProtectedObject>().Where(p => protectedObjectIds.Contains(p.Id) == false).ToList())
+                // Hidden objects are left out here too.
+                foreach (var item in _DataAccess._Context.Set<DbProtectedObject>().Where(p => protectedObjectIds.Contains(p.Id) == false && p.IsHidden == false).ToList())
                     role.Permissions.Add(new RolePermission
                     {
                         Id = Guid.NewGuid(),

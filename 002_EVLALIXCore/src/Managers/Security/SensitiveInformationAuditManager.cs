@@ -211,8 +211,7 @@ namespace EVLALIX.Core.Managers.Security
             catch (Exception ex)
             {
                 Logger.Write(ex, _User);
-                // The full exception text is sent to the client as the fault message.
-                throw new FaultException(ex.ToString());
+                throw new FaultException(ex.Message);
             }
         }
 
@@ -255,7 +254,7 @@ namespace EVLALIX.Core.Managers.Security
                 catch (Exception ex)
                 {
                     Logger.Write(ex, _User);
-                    throw new FaultException(ex.ToString());
+                    throw new FaultException(ex.Message);
                 }
             }
             else
@@ -330,7 +329,7 @@ namespace EVLALIX.Core.Managers.Security
                 catch (Exception ex)
                 {
                     Logger.Write(ex, _User);
-                    throw new FaultException(ex.ToString());
+                    throw new FaultException(ex.Message);
                 }
             }
             else

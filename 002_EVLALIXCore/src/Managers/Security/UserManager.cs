@@ -182,7 +182,7 @@ namespace EVLALIX.Core.Managers.Security
                     model.ChangePasswordOnFirstLogon = dbUser.ChangePasswordOnFirstLogon;
                     model.LastPasswordChangeTime = dbUser.LastPasswordChangeTime;
                     model.OrganizationId = dbUser.OrganizationId;
-                    model.Organization = dbUser.Organization.Name;
+                    model.Organization = dbUser.Organization != null ? dbUser.Organization.Name : string.Empty;
 
                     model.GroupId = dbUser.GroupId;
                     model.Group = dbUser.Group != null ? dbUser.Group.Name : string.Empty;
@@ -195,6 +195,7 @@ namespace EVLALIX.Core.Managers.Security
                     model.IPAddress = dbUser.IPAddress;
 
                     model.Permissions = new List<RolePermission>();
+                    if (dbUser.Role != null)
                     foreach (var rolePermission in dbUser.Role.Permissions.Where(w => !w.IsDeleted).ToList())
                     {
                         model.Permissions.Add(new RolePermission
