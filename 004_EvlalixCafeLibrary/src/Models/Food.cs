@@ -90,7 +90,7 @@ public class Food : BaseModel<Guid>
     /// </summary>
     [DataMember]
     [DisplayName("Остаток String")]
-    public string? RestString { get { return SaleIsBlocked ? "нет" : ""; } }
+    public string? RestString { get { return SaleIsBlocked ? "нет" : ""; } private set { } }
 
     /// <summary>
     /// Себестоимость

@@ -143,6 +143,8 @@ namespace Evlalix.Cafe.Library.Models
                 // which "P0" shows as 10 %.
                 return discount / invoice;
             }
+            // The data contract serializer needs a setter; the value is always computed.
+            private set { }
         }
 
         private decimal debt;

@@ -72,6 +72,8 @@ namespace Evlalix.Cafe.Library.Models
                 // to 12, so 120.
                 return Math.Round(sum / precision, 0) * precision;
             }
+            // The data contract serializer needs a setter; the value is always computed.
+            private set { }
         }
         /// <summary>
         /// Editable total with the same rounding as Sum, but it ignores State and is not a data

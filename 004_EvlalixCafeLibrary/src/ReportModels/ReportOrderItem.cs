@@ -70,7 +70,7 @@ namespace Evlalix.Cafe.Library.ReportModels
         /// </summary>
         [DataMember]
         [DisplayName("Доход")]
-        public decimal Revenue { get => State != OrderItemState.Ordered ? 0 : Amount - FoodCostPrice * Quantity; }
+        public decimal Revenue { get => State != OrderItemState.Ordered ? 0 : Amount - FoodCostPrice * Quantity; private set { } }
 
         [DataMember]
         [DisplayName("Статус")]

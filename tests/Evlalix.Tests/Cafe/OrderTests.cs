@@ -4,6 +4,7 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
+using System.Runtime.Serialization;
 using Evlalix.Cafe.Core;
 using Evlalix.Cafe.Core.BusinessLogic;
 using Evlalix.Cafe.Core.Library;
@@ -123,6 +124,13 @@ namespace Evlalix.Tests.Cafe
             order = Get(id);
             Assert.Equal("без лука", order.Notes);
             Assert.Equal(1980m, order.Invoice);
+            // The order goes out as a data contract, items and all.
+            using (var stream = new MemoryStream())
+            {
+                new DataContractSerializer(typeof(Order)).WriteObject(stream, order);
+                stream.Position = 0;
+                Assert.Equal(1980m, ((Order)new DataContractSerializer(typeof(Order)).ReadObject(stream)).Invoice);
+            }
 
             Ok(new OrderManager(S).ToPay(order));
             Assert.Equal(OrderState.ToPay, Get(id).State);
