@@ -22,6 +22,8 @@ namespace Evlalix.Cafe.Report
 
         private static XtraReport GetOrderItemReport(int printerType)
         {
+            // The report of the previous call is done with.
+            _orderItemReport?.Dispose();
             // The layout file next to the executable overrides printerType; it is reloaded from
             // disk on every call, so edits apply without restart.
             var reportPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "OrderPrint.repx");

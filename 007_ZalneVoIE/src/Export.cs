@@ -82,7 +82,7 @@ namespace ZalneVo.IE
         {
             try
             {
-                using (var stream = new FileStream(@file, FileMode.Open))
+                using (var stream = new FileStream(@file, FileMode.Open, FileAccess.Read))
                 {
                     var bytes = new byte[stream.Length];
                     stream.Read(bytes, 0, (int)stream.Length);

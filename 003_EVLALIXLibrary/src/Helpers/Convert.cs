@@ -20,13 +20,13 @@ namespace EVLALIX.Library.Helpers
         }
 
         /// <summary>
-        /// Image.FromFile keeps the file locked until the image is disposed, and this method never
-        /// disposes it.
+        /// Image.FromFile keeps the file locked until the image is disposed, so it is disposed as
+        /// soon as its bytes are taken.
         /// </summary>
         public static byte[] ImageToByteArray(string imagefilePath)
         {
-            Image image = Image.FromFile(imagefilePath);
-            return ImageToByteArraybyImageConverter(image);
+            using (Image image = Image.FromFile(imagefilePath))
+                return ImageToByteArraybyImageConverter(image);
         }
 
         /// <summary>
@@ -42,9 +42,8 @@ namespace EVLALIX.Library.Helpers
 
         public static byte[] ImageToByteArray2(string imagefilePath)
         {
-            Image image = Image.FromFile(imagefilePath);
-
-            return ImageToByteArraybyMemoryStream(image);
+            using (Image image = Image.FromFile(imagefilePath))
+                return ImageToByteArraybyMemoryStream(image);
         }
 
         public static byte[] ImageToByteArraybyMemoryStream(Image image)
@@ -74,10 +73,9 @@ namespace EVLALIX.Library.Helpers
         {
             MemoryStream ms = new MemoryStream(imageByte);
 
-            Image image = Image.FromStream(ms);
-
             // Save with no format argument picks the image's raw format, not the file extension.
-            image.Save(imagefilePath);
+            using (Image image = Image.FromStream(ms))
+                image.Save(imagefilePath);
         }
 
         /// <summary>

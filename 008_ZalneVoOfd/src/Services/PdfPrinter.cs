@@ -14,14 +14,17 @@ namespace ZalneVo.Ofd.Services
         {
             try
             {
-                PdfViewer viewer = new PdfViewer();
-                viewer.LoadDocument(new MemoryStream(contentBytes));
-
-                viewer.Print(new PdfPrinterSettings()
+                using (PdfViewer viewer = new PdfViewer())
+                using (MemoryStream stream = new MemoryStream(contentBytes))
                 {
-                    PageOrientation = PdfPrintPageOrientation.Portrait,
-                    ScaleMode = DevExpress.Pdf.PdfPrintScaleMode.Fit
-                });
+                    viewer.LoadDocument(stream);
+
+                    viewer.Print(new PdfPrinterSettings()
+                    {
+                        PageOrientation = PdfPrintPageOrientation.Portrait,
+                        ScaleMode = DevExpress.Pdf.PdfPrintScaleMode.Fit
+                    });
+                }
             }
             catch { }
         }

@@ -97,6 +97,10 @@ namespace ZalneVo.Ofd.Views
             {
                 dxErrorProvider1.ClearErrors();
 
+                // Pushes values still in the active editor into the Settings object, as Save does.
+                settingsBindingSource.EndEdit();
+                if (!dataLayoutControl1.Validate()) return;
+
                 var settings = (settingsBindingSource.DataSource as Settings);
 
                 if (String.IsNullOrWhiteSpace(settings.API_URL))
