@@ -12,8 +12,8 @@ namespace Evlalix.Cafe.Core.BusinessLogic
 {
     /// <summary>
     /// Exports closed orders in the filter's date window to files, and can delete them or wipe
-    /// sales data. The same window is used for counting, reading and deleting, so every query
-    /// agrees.
+    /// sales data. The same window is used for counting and reading, so every query agrees, and
+    /// deleting takes exactly the orders that were read.
     /// </summary>
     public class OrderExportManager
     {
@@ -60,8 +60,8 @@ namespace Evlalix.Cafe.Core.BusinessLogic
             {
                 using (var context = new CafeContext())
                 {
-                    // This must stay identical to the filters in GetOrders and RemoveOrders so the
-                    // count matches what gets exported and deleted.
+                    // This must stay identical to the filter in GetOrders so the count matches what
+                    // gets exported and deleted.
                     return context.Orders.Where(o => o.OpenedDate > filter.DateFrom
                     && o.ClosedDate.HasValue && o.ClosedDate.Value < filter.DateTo && o.State == OrderState.Closed).Count();
                 }
@@ -117,33 +117,33 @@ namespace Evlalix.Cafe.Core.BusinessLogic
             }
         }
         /// <summary>
-        /// Order matters here. Items go first, then table links are cleared, then orders are
-        /// deleted, so foreign keys from OrderItems and Tables never point at a removed order.
-        /// State 100 stands for closed, as in the LINQ filters.
+        /// Only the orders that were exported are removed, one by one, so an order closed inside
+        /// the window while the files were being written stays. Order matters here. Items go
+        /// first, then table links are cleared, then orders are deleted, so foreign keys from
+        /// OrderItems and Tables never point at a removed order. State 100 stands for closed, as
+        /// in the LINQ filters.
         /// </summary>
-        private void RemoveOrders()
+        private void RemoveOrders(List<ZalneVo.IE.Models.Order> orders)
         {
             try
             {
                 using (var context = new CafeContext())
                 {
-                    context.Database.ExecuteSqlCommand(
-                        "DELETE item FROM OrderItems item JOIN Orders ordr ON item.OrderId = ordr.Id " +
-                        "WHERE ordr.OpenedDate > @dateFrom AND ordr.ClosedDate IS NOT NULL AND ordr.ClosedDate < @dateTo " +
-                        "AND ordr.State = 100",
-                        new SqlParameter("@dateFrom", filter.DateFrom),
-                        new SqlParameter("@dateTo", filter.DateTo));
+                    foreach (var order in orders)
+                    {
+                        context.Database.ExecuteSqlCommand(
+                            "DELETE item FROM OrderItems item JOIN Orders ordr ON item.OrderId = ordr.Id " +
+                            "WHERE ordr.Id = @id AND ordr.State = 100",
+                            new SqlParameter("@id", order.Id));
 
-                    context.Database.ExecuteSqlCommand(
-                        "UPDATE Tables SET CurrentOrderId = NULL WHERE CurrentOrderId IN (SELECT Id FROM Orders WHERE OpenedDate > @dateFrom AND ClosedDate IS NOT NULL AND ClosedDate < @dateTo AND State = 100)",
-                        new SqlParameter("@dateFrom", filter.DateFrom),
-                        new SqlParameter("@dateTo", filter.DateTo));
+                        context.Database.ExecuteSqlCommand(
+                            "UPDATE Tables SET CurrentOrderId = NULL WHERE CurrentOrderId IN (SELECT Id FROM Orders WHERE Id = @id AND State = 100)",
+                            new SqlParameter("@id", order.Id));
 
-                    context.Database.ExecuteSqlCommand(
-                        "DELETE Orders WHERE OpenedDate > @dateFrom AND ClosedDate IS NOT NULL AND ClosedDate < @dateTo " +
-                        "AND State = 100",
-                        new SqlParameter("@dateFrom", filter.DateFrom),
-                        new SqlParameter("@dateTo", filter.DateTo));
+                        context.Database.ExecuteSqlCommand(
+                            "DELETE Orders WHERE Id = @id AND State = 100",
+                            new SqlParameter("@id", order.Id));
+                    }
                 }
             }
             catch (Exception)
@@ -193,7 +193,7 @@ namespace Evlalix.Cafe.Core.BusinessLogic
                     ZalneVo.IE.Export.ExportOrders(orders, directoryPath);
                     if (filter.RemoveItemsFromDb)
                     {
-                        RemoveOrders();
+                        RemoveOrders(orders);
                     }
                 }
 
