@@ -89,14 +89,12 @@ namespace Evlalix.Cafe.Core.BusinessLogic
                     foreach (ProductFlow item in items)
                     {
                         DbFood food = foods.FirstOrDefault(f => f.Id == item.FoodId);
-                        // Stock changes by Income when Income is set; only when Income is null
-                        // does it drop by WriteOff, and it drops by 0 if both are null. So a row
-                        // carrying both values changes stock by its income alone.
-                        food.Rest += item.Income ?? -(item.WriteOff ?? 0);
-                        // Stock has already been adjusted above. Only rows whose Income and
-                        // WriteOff are both explicitly 0 are left unsaved, so a null amount does
-                        // not cause a skip.
-                        if (item.Income == 0 && item.WriteOff == 0) continue;
+                        // Stock rises by Income and drops by WriteOff, a null amount counting as
+                        // 0, as the stored row and the reports count them.
+                        food.Rest += (item.Income ?? 0) - (item.WriteOff ?? 0);
+                        // Stock has already been adjusted above. Rows whose Income and WriteOff
+                        // are both 0 or null move nothing and are left unsaved.
+                        if ((item.Income ?? 0) == 0 && (item.WriteOff ?? 0) == 0) continue;
                         _DataAccess._Context.ProductFlows.Add(GetEntity(item));
                     }
                     _DataAccess._Context.SaveChanges();
@@ -117,15 +115,15 @@ namespace Evlalix.Cafe.Core.BusinessLogic
         {
             var wh = _DataAccess._Context.ProductFlows.AsNoTracking()
                 .Where(f => f.FoodId == productId && f.IsDeleted == false);
-            // Only rows that actually move stock are listed. Rows are picked by DateTime but shown
-            // with ChangeDate.
+            // Only rows that actually move stock are listed, each with its own date and the user
+            // who recorded it.
             var list = wh
                 .Where(f => f.DateTime >= dateFrom && f.DateTime < dateTo && (f.Income != 0 || f.WriteOff != 0))
                 .Select(f => new FlowByProduct
                 {
                     FoodId = f.Id,
-                    DateTime = f.ChangeDate,
-                    UserName = _User.Name,
+                    DateTime = f.DateTime,
+                    UserName = f.UserName,
                     Rest = 0,
                     Income = f.Income == 0 ? null : (decimal?)f.Income,
                     WriteOff = f.WriteOff == 0 ? null : (decimal?)f.WriteOff,

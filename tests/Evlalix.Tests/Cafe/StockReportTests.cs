@@ -64,6 +64,27 @@ namespace Evlalix.Tests.Cafe
         }
 
         [Fact]
+        public void AWriteOffBesideAnIncomeLowersStockAndEachFlowShowsWhoRecordedIt()
+        {
+            var session = CafeDb.New();
+            var cola = CafeSetup.Food(session, "Кола", FoodType.Product, 10, 4, CafeSetup.Category());
+            var flows = new ProductFlowManager(TestDb.SignIn("manager", "0000"));
+            foreach (var (income, writeOff) in new[] { (10m, 2m), (0m, 5m) })
+            {
+                var rest = flows.GetRest();
+                rest[0].Income = income;
+                rest[0].WriteOff = writeOff;
+                flows.SaveFlow(rest);
+            }
+
+            var today = DateTime.Today;
+            Assert.Equal(3m, new ProductFlowManager(session).Get(today, today.AddDays(1)).Single().Rest);
+            Assert.Equal(3m, new ProductFlowManager(session).GetRest().Single().Rest);
+            var history = new ProductFlowManager(session).GetByProduct(cola.Id, today, today.AddDays(1));
+            Assert.Equal(new[] { "Менеджер", "Менеджер" }, history.Skip(1).Take(2).Select(f => f.UserName));
+        }
+
+        [Fact]
         public void ReportsSumOrderItemsByCategoryGoodAndWaiterWithoutCancelledItems()
         {
             var session = CafeDb.New();
