@@ -15,7 +15,8 @@ namespace Evlalix.Cafe.Core.BusinessLogic
     {
         #region[Fields
         /// <summary>
-        /// Hall id to name. It is filled once, from all halls, on the first GetHallName call.
+        /// Hall id to name. It is filled from all halls on the first GetHallName call, and again
+        /// on the first one after a hall is created or renamed.
         /// </summary>
         static Dictionary<int, string> _cashedHalls;
         #endregion[Fields
@@ -33,6 +34,7 @@ namespace Evlalix.Cafe.Core.BusinessLogic
                     var dbTableHall = new DbTableHall(name);
                     context.TableHalls.Add(dbTableHall);
                     context.SaveChanges();
+                    _cashedHalls = null;
                     return (new TableHall{ Id = dbTableHall.Id, Name = dbTableHall.Name});
                 }
             }
@@ -120,6 +122,7 @@ namespace Evlalix.Cafe.Core.BusinessLogic
                     var dbHall = context.TableHalls.Find(hall.Id);
                     dbHall.Edit(hall.Name);
                     context.SaveChanges();
+                    _cashedHalls = null;
                 }
             }
             catch (Exception ex)

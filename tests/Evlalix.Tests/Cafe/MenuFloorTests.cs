@@ -96,8 +96,11 @@ namespace Evlalix.Tests.Cafe
             Assert.True(stored.PrintAnyOrders);
 
             var halls = new TableHallManager();
+            Assert.Equal("Основной", TableHallManager.GetHallName(1));
             var terrace = halls.New("Терраса");
+            Assert.Equal("Терраса", TableHallManager.GetHallName(terrace.Id));
             halls.Edit(new TableHall { Id = terrace.Id, Name = "Веранда" });
+            Assert.Equal("Веранда", TableHallManager.GetHallName(terrace.Id));
             Assert.Equal("Веранда", halls.Get(terrace.Id).Name);
             Assert.Equal(new[] { "Веранда", "Основной" }, TableHallManager.Get().Select(h => h.Name).OrderBy(n => n));
 
