@@ -144,7 +144,7 @@ namespace Evlalix.Cafe.Core
                                         // The food name is the file name without its extension,
                                         // e.g. "cola.png" gives "COLA"; a failure for one file
                                         // only skips that file.
-                                        var name = fileName.Substring(0, fileName.IndexOf(fi.Extension));
+                                        var name = Path.GetFileNameWithoutExtension(fileName);
                                         // Demo foods start with price 1000, cost price 0 and zero
                                         // stock.
                                         var item = new DbFood(Guid.NewGuid())

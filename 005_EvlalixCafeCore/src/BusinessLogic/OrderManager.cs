@@ -111,13 +111,13 @@ namespace Evlalix.Cafe.Core.BusinessLogic
                     ServiceType = table.ServiceType
                 };
 
-                // When the table's default waiter was chosen, that user is looked up in a fresh
+                // When the table's default waiter was chosen, that user is looked up in the manager's
                 // CafeContext; if their SecurityClassification is above zero, the order falls back
                 // to the current user. A WaiterId with no matching user makes the lookup return
                 // null and the next line throw.
                 if (newOrder.WaiterId != _User.Id)
                 {
-                    var userWaiterRestricted = new CafeContext().Set<DbUser>().FirstOrDefault(f => f.Id == newOrder.WaiterId);
+                    var userWaiterRestricted = _DataAccess._Context.Set<DbUser>().FirstOrDefault(f => f.Id == newOrder.WaiterId);
                     if (userWaiterRestricted.SecurityClassification > 0)
                         newOrder.WaiterId = _User.Id;
                 }

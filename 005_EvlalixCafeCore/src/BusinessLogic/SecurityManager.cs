@@ -16,7 +16,7 @@ namespace Evlalix.Cafe.Core.BusinessLogic
         {
             try
             {
-                var context = new CafeContext();
+                using var context = new CafeContext();
                 var role = context.Set<DbRole>().FirstOrDefault(f => f.Id == roleId);
                 if (role == null)
                     return false;
@@ -46,7 +46,7 @@ namespace Evlalix.Cafe.Core.BusinessLogic
         {
             try
             {
-                var context = new CafeContext();
+                using var context = new CafeContext();
                 var role = context.Set<DbRole>().FirstOrDefault(f => f.Id == roleId);
                 if (role == null)
                     return;

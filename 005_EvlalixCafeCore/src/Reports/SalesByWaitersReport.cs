@@ -76,9 +76,8 @@ namespace Evlalix.Cafe.Core.Reports
                     foreach (var item in report)
                     {
                         item.OrdersAvgAmount = item.OrdersAmount / item.OrdersCount;
-                        // If every order in the range sums to zero, this division throws
-                        // DivisionByZero.
-                        item.OrdersAmountPercentage = item.OrdersAmount / ordersAmount;
+                        // If every order in the range sums to zero, every share is zero.
+                        item.OrdersAmountPercentage = ordersAmount == 0 ? 0 : item.OrdersAmount / ordersAmount;
                         // Multiplying by 1.0M forces decimal division. For example, 3 of 12 orders
                         // gives 0.25, which the "p" format shows as 25%.
                         item.OrdersCountPercentage = item.OrdersCount * 1.0M / ordersCount;

@@ -41,6 +41,7 @@ namespace Evlalix.Cafe.Core.Services
                     VirtualHost = settings.VirtualHost
                 };
 
+                Dispose();
                 connection = factory.CreateConnection();
                 channel = connection.CreateModel();
 
@@ -73,8 +74,8 @@ namespace Evlalix.Cafe.Core.Services
             if (!settings.Use)
                 return;
 
-            // This reconnects after the broker closes the channel. Init builds a new connection,
-            // and the earlier connection object is not closed here.
+            // This reconnects after the broker closes the channel. Init closes the earlier
+            // connection and builds a new one.
             if (channel == null || channel.IsClosed)
                 Init();
 

@@ -55,6 +55,7 @@ namespace Evlalix.Cafe.Core.Services
         /// </summary>
         internal static void TestConnection(QueueSettings settings)
         {
+                Current?.Dispose();
                 Current = new MessageService(settings);
                 Current.Init();
                 Settings = settings;
