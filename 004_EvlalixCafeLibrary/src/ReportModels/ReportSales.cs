@@ -55,6 +55,6 @@ public class FlowByProduct
     public string? Notes { get; set; }
 
     [DisplayFormat(DataFormatString = "{0:#.##}")]
-    public decimal Sum => Income ?? -WriteOff ?? -Sale ?? decimal.Zero;
+    public decimal Sum => (Income ?? decimal.Zero) - (WriteOff ?? decimal.Zero) - (Sale ?? decimal.Zero);
     #endregion
 }

@@ -615,8 +615,8 @@ namespace Evlalix.Cafe.Core.BusinessLogic
                 dbItem.ClosedDate = DateTime.Now;
                 var result = Update(dbItem);
                 
-                // This sends to the queue without checking Services.Queue.Use, unlike AddItems and
-                // CancelItem. Any error is only logged after the order is already closed.
+                // SendOrder itself returns when Services.Queue.Use is off. Any error is only logged
+                // after the order is already closed.
                 try
                 {
                     if (dbItem.Items.Any())

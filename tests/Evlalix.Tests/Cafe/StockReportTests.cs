@@ -82,6 +82,7 @@ namespace Evlalix.Tests.Cafe
             Assert.Equal(3m, new ProductFlowManager(session).GetRest().Single().Rest);
             var history = new ProductFlowManager(session).GetByProduct(cola.Id, today, today.AddDays(1));
             Assert.Equal(new[] { "Менеджер", "Менеджер" }, history.Skip(1).Take(2).Select(f => f.UserName));
+            Assert.Equal(3m, history.Last().Rest);
         }
 
         [Fact]
