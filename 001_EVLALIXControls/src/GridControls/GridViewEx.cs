@@ -474,9 +474,12 @@ namespace EVLALIX.Controls.GridControls
         {
             if (e.Control && e.KeyCode == Keys.C)
             {
-                // Copies only the focused cell's formatted text, not the whole selection. Handled
-                // suppresses the grid's own copy.
-                Clipboard.SetText(this.GetFocusedDisplayText());
+                // Copies only the focused cell's formatted text, not the whole selection; an empty
+                // cell or no focused cell leaves the clipboard as it is. Handled suppresses the
+                // grid's own copy.
+                string text = this.GetFocusedDisplayText();
+                if (!string.IsNullOrEmpty(text))
+                    Clipboard.SetText(text);
                 e.Handled = true;
             }
         }

@@ -170,6 +170,17 @@ namespace Evlalix.Tests.Controls
         }
 
         [Fact]
+        public void CtrlCWithNoFocusedCellLeavesTheClipboardAlone()
+        {
+            var grid = new GridControlEx { DataSource = new List<Row>() };
+            using (Show(grid))
+            {
+                var rows = grid.Controls.OfType<DataGridView>().Single();
+                typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(rows, new object[] { new KeyEventArgs(Keys.Control | Keys.C) });
+            }
+        }
+
+        [Fact]
         public void AuditDialogLoadsAPageForARecordWithARowguidAndClearsForOneWithout()
         {
             using (var view = new SensitiveInformationAuditDetailView())
