@@ -17,7 +17,7 @@ namespace EVLALIX.Controls.EditControls
 
         public DateTime? EditValueNullable
         {
-            get { return (DateTime?)this.EditValue; }
+            get { return this.EditValue == DBNull.Value ? null : (DateTime?)this.EditValue; }
             set { this.EditValue = value; }
         }
 
