@@ -179,7 +179,7 @@ namespace EVLALIX.Controls.Helpers
 			// Tag must hold a bool, or the cast throws.
 			if (!(bool)pictureBox.Tag)
 			{
-				new System.Windows.Forms.ErrorProvider().SetError(pictureBox, "Пожалуйста, загрузите фото!");
+				errorProvider.SetError(pictureBox, "Пожалуйста, загрузите фото!");
 				return true;
 			}
 			return false;

@@ -77,6 +77,7 @@ namespace Evlalix.Tests.Controls
             Assert.Null(edit.EditValueNullable);
             edit.EditValue = DBNull.Value;
             Assert.Equal(DBNull.Value, edit.EditValue);
+            Assert.Null(edit.EditValueNullable);
             edit.Text = new DateTime(1700, 5, 1).ToString("d");
             Assert.Null(edit.EditValue);
             edit.Text = new DateTime(2020, 5, 1).ToString("d");
@@ -113,6 +114,13 @@ namespace Evlalix.Tests.Controls
             Assert.True(ValidationHelper.IsNullOrEmpty(new LookUpEdit()));
             Assert.True(ValidationHelper.IsNullOrEmpty(new Panel()));
             Assert.True(ValidationHelper.IsIncorrectEndDate(new DateEdit { DateTime = DateTime.Today }, new DateEdit { DateTime = DateTime.Today.AddDays(-1) }));
+            var photo = new PictureBox { Tag = false };
+            using (ListViewTests.Show(photo))
+            {
+                Assert.True(ValidationHelper.CheckLoadedImage(photo));
+                ValidationHelper.ClearErrors();
+                Assert.DoesNotContain(photo.Parent.Controls.Cast<Control>(), c => c != photo && c.Visible);
+            }
         }
     }
 }
