@@ -29,7 +29,7 @@ namespace EVLALIX.Controls.GridControls
 		}
 	}
 
-	public class BandedGridViewExInfoRegistrator : GridInfoRegistrator
+	public class BandedGridViewExInfoRegistrator : BandedGridInfoRegistrator
 	{
 	    
 		/// <summary>

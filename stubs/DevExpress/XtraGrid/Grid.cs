@@ -159,6 +159,15 @@ namespace DevExpress.XtraGrid.Registrator
         public override string ViewName => "GridView";
         public override BaseView CreateView(GridControl grid) { return new GridView(grid); }
     }
+
+    /// <summary>Makes a banded view with its banded view info and handler.</summary>
+    public class BandedGridInfoRegistrator : GridInfoRegistrator
+    {
+        public override string ViewName => "BandedGridView";
+        public override BaseView CreateView(GridControl grid) { return new DevExpress.XtraGrid.Views.BandedGrid.BandedGridView(grid); }
+        public override DevExpress.XtraGrid.Views.Base.ViewInfo.BaseViewInfo CreateViewInfo(BaseView view) { return new DevExpress.XtraGrid.Views.BandedGrid.ViewInfo.BandedGridViewInfo(view as DevExpress.XtraGrid.Views.BandedGrid.BandedGridView); }
+        public override DevExpress.XtraGrid.Views.Base.Handler.BaseViewHandler CreateHandler(BaseView view) { return new DevExpress.XtraGrid.Views.BandedGrid.Handler.BandedGridHandler(view as DevExpress.XtraGrid.Views.BandedGrid.BandedGridView); }
+    }
 }
 
 namespace DevExpress.XtraGrid.Views.Base.ViewInfo
@@ -472,6 +481,8 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
 
 namespace DevExpress.XtraGrid.Views.BandedGrid.ViewInfo
 {
+    public class BandedGridViewInfo : DevExpress.XtraGrid.Views.Base.ViewInfo.BaseViewInfo { public BandedGridViewInfo(BandedGridView view) : base(view) { } }
+
     public enum BandedGridHitTest { None, EmptyRow, Row, RowCell, RowDetail, GroupedRowFocus, Column }
 
     public class BandedGridHitInfo : GridHitInfo
@@ -479,6 +490,11 @@ namespace DevExpress.XtraGrid.Views.BandedGrid.ViewInfo
         public BandedGridHitInfo(GridHitInfo hit) { base.HitTest = hit.HitTest; Column = hit.Column; HitPoint = hit.HitPoint; RowHandle = hit.RowHandle; }
         public new BandedGridHitTest HitTest => (BandedGridHitTest)Enum.Parse(typeof(BandedGridHitTest), base.HitTest.ToString());
     }
+}
+
+namespace DevExpress.XtraGrid.Views.BandedGrid.Handler
+{
+    public class BandedGridHandler : DevExpress.XtraGrid.Views.Base.Handler.BaseViewHandler { public BandedGridHandler(BandedGridView view) : base(view) { } }
 }
 
 namespace DevExpress.XtraGrid.Menu
