@@ -260,7 +260,7 @@ namespace EVLALIX.Controls.BarControls
             this.RefreshButton.Glyph = global::EVLALIX.Controls.Properties.Resources.refresh;
             this.RefreshButton.LargeGlyph = global::EVLALIX.Controls.Properties.Resources.refresh_32x32;
             this.RefreshButton.Hint = "Обновить";
-            this.RefreshButton.Id = 3;
+            this.RefreshButton.Id = 6;
             this.RefreshButton.ItemShortcut = BarShortcutConvertor.GetBarShortcut(EVLALIXKeys.Refresh);
             this.RefreshButton.Name = "RefreshButton";
             this.RefreshButton.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.ActionButton_ItemClick);
@@ -450,6 +450,8 @@ namespace EVLALIX.Controls.BarControls
                 result += this.MergeButton.Width;
             if (RefreshButton.Visibility == BarItemVisibility.Always)
                 result += RefreshButton.Width;
+            if (HistoryButton.Visibility == BarItemVisibility.Always)
+                result += HistoryButton.Width;
             if (OptionsBar.AllowQuickCustomization)
                 result += 15;
             return result;
@@ -459,14 +461,14 @@ namespace EVLALIX.Controls.BarControls
 
         #region Overrides
 
-        bool implementedBarControlResize;
+        Control resizedBarControl;
 
         protected override void OnBarChanged()
         {
             base.OnBarChanged();
-            if (this.BarControl != null && !this.implementedBarControlResize)
+            if (this.BarControl != null && this.BarControl != this.resizedBarControl)
             {
-                this.implementedBarControlResize = true;
+                this.resizedBarControl = this.BarControl;
                 this.BarControl.Resize += new EventHandler(this.BarControl_Resize);
             }
         }
