@@ -326,7 +326,12 @@ namespace EVLALIX.Controls.GridControls
 		protected override void OnGridControlChanged(GridControl prevControl)
 		{
 			base.OnGridControlChanged(prevControl);
-			// Attaches to each new grid; the previous grid's handlers are not detached here.
+			// Attaches to each new grid and detaches from the previous one.
+			if (prevControl != null)
+			{
+				prevControl.DataSourceChanged -= GridControl_DataSourceChanged;
+				prevControl.BindingContextChanged -= GridControl_BindingContextChanged;
+			}
 			if (base.GridControl != null)
 			{
 				base.GridControl.DataSourceChanged += GridControl_DataSourceChanged;
@@ -340,6 +345,7 @@ namespace EVLALIX.Controls.GridControls
 			// inner source does not raise the grid's own event.
 			if (base.GridControl != null && !IsDesignModeCustom && base.GridControl.DataSource is BindingSource)
 			{
+				(base.GridControl.DataSource as BindingSource).DataSourceChanged -= GridControl_DataSourceChanged;
 				(base.GridControl.DataSource as BindingSource).DataSourceChanged += GridControl_DataSourceChanged;
 			}
 		}

@@ -434,6 +434,11 @@ namespace EVLALIX.Controls.GridControls
         protected override void OnGridControlChanged(GridControl prevControl)
         {
             base.OnGridControlChanged(prevControl);
+            if (prevControl != null)
+            {
+                prevControl.DataSourceChanged -= new EventHandler(this.GridControl_DataSourceChanged);
+                prevControl.BindingContextChanged -= new EventHandler(this.GridControl_BindingContextChanged);
+            }
             if (this.GridControl != null)
             {
                 this.GridControl.DataSourceChanged += new EventHandler(this.GridControl_DataSourceChanged);
@@ -447,6 +452,7 @@ namespace EVLALIX.Controls.GridControls
             // must also refit columns and report the current row.
             if (this.GridControl != null && !IsDesignModeCustom && this.GridControl.DataSource is BindingSource)
             {
+                (this.GridControl.DataSource as BindingSource).DataSourceChanged -= new EventHandler(this.GridControl_DataSourceChanged);
                 (this.GridControl.DataSource as BindingSource).DataSourceChanged += new EventHandler(this.GridControl_DataSourceChanged);
             }
         }
