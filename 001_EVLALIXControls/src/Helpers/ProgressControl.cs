@@ -14,8 +14,8 @@ namespace EVLALIX.Controls.Helpers
         /// <summary>
         /// Set by ShowProgress and written back to the controls when the overlay is removed.
         /// </summary>
-        private static bool barOldEnable;
-        private static bool pagingOldEnable;
+        private bool barOldEnable;
+        private bool pagingOldEnable;
         protected bool IsDeleted;
         Control control;
         private int tickCount;
@@ -49,11 +49,12 @@ namespace EVLALIX.Controls.Helpers
                         return;
                     }
                 }
+                ProgressControl progress = new ProgressControl(control);
                 // The bar dock is only found when it is the screen's last child control.
                 if (control.Controls.Count > 0 && control.Controls[control.Controls.Count - 1] is BarDockControl)
                 {
                     BarDockControl bar = control.Controls[control.Controls.Count - 1] as BarDockControl;
-                    barOldEnable = bar.Enabled;
+                    progress.barOldEnable = bar.Enabled;
                     bar.Enabled = false;
                     if (bar.Manager.Bars[0] as TopBar != null)
                     {
@@ -63,11 +64,10 @@ namespace EVLALIX.Controls.Helpers
                 if (control.Controls["PagingControl"] != null)
                 {
                     Control page = control.Controls["PagingControl"] as PagingControl;
-                    pagingOldEnable = page.Enabled;
+                    progress.pagingOldEnable = page.Enabled;
                     page.Enabled = false;
                 }
 
-                ProgressControl progress = new ProgressControl(control);
                 // Added hidden; the first timer tick, one second later, docks it, shows it and
                 // brings it to the front.
                 progress.Visible = false;
@@ -122,7 +122,8 @@ namespace EVLALIX.Controls.Helpers
                 // Alpha is forced to 255. With the Transparent back colour this fill is opaque
                 // white.
                 Color c = Color.FromArgb(255, this.BackColor);
-                g.FillRectangle(new SolidBrush(c), e.ClipRectangle);
+                using (Brush clip = new SolidBrush(c))
+                    g.FillRectangle(clip, e.ClipRectangle);
                 Brush b = new SolidBrush(Color.FromArgb(255, this.BackColor));
                 foreach (Control cc in this.Controls)
                 {
@@ -131,6 +132,7 @@ namespace EVLALIX.Controls.Helpers
                         g.FillRectangle(b, cc.Bounds);
                     }
                 }
+                b.Dispose();
                 g.Dispose();
             }
             catch
