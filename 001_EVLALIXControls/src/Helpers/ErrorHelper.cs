@@ -64,6 +64,10 @@ namespace EVLALIX.Controls.Helpers
                 Logger.Write(error);
                 return false;
             }
+            finally
+            {
+                screenshot.Dispose();
+            }
 
             return result;
         }
@@ -108,9 +112,8 @@ namespace EVLALIX.Controls.Helpers
 
         private static string getErrorPath()
         {
-            // The "hh" format is a 12-hour clock, so 09:30:00 and 21:30:00 map to the same folder
-            // name; errors within the same second also share one folder and overwrite its files.
-            return System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "EVLALIX", "Errors", DateTime.Now.ToString("yyyyMMddhhmmss"));
+            // Errors within the same second share one folder and overwrite its files.
+            return System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "EVLALIX", "Errors", DateTime.Now.ToString("yyyyMMddHHmmss"));
         }
     }
 }
