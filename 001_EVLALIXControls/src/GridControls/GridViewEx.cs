@@ -217,6 +217,7 @@ namespace EVLALIX.Controls.GridControls
             this.imageComboBox.SmallImages = this.icEditors;
 
             this.CustomColumnDisplayText += new DevExpress.XtraGrid.Views.Base.CustomColumnDisplayTextEventHandler(this.GridViewEx_CustomColumnDisplayText);
+            this.CustomDrawCell += new DevExpress.XtraGrid.Views.Base.RowCellCustomDrawEventHandler(this.GridViewEx_CustomDrawCell);
 
             this.MouseDown += this.GridViewEx_MouseDown;
         }

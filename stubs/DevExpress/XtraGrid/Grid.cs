@@ -240,6 +240,7 @@ namespace DevExpress.XtraGrid.Views.Base
 {
     public delegate void FocusedRowChangedEventHandler(object sender, FocusedRowChangedEventArgs e);
     public delegate void CustomColumnDisplayTextEventHandler(object sender, CustomColumnDisplayTextEventArgs e);
+    public delegate void RowCellCustomDrawEventHandler(object sender, RowCellCustomDrawEventArgs e);
 
     public class FocusedRowChangedEventArgs : EventArgs
     {
@@ -421,6 +422,9 @@ namespace DevExpress.XtraGrid.Views.Grid
         public GridOptionsView OptionsView { get; } = new GridOptionsView();
         public GridOptionsDetail OptionsDetail { get; } = new GridOptionsDetail();
         protected override string ViewName => "GridView";
+
+        /// <summary>Never raised: the detail level is a grid of its own, with no expand buttons to draw.</summary>
+        public event RowCellCustomDrawEventHandler CustomDrawCell { add { } remove { } }
 
         public Point PointToClient(Point p) { return GridControl.Grid.PointToClient(p); }
 
