@@ -217,6 +217,7 @@ namespace EVLALIX.Controls.GridControls
             this.imageComboBox.SmallImages = this.icEditors;
 
             this.CustomColumnDisplayText += new DevExpress.XtraGrid.Views.Base.CustomColumnDisplayTextEventHandler(this.GridViewEx_CustomColumnDisplayText);
+            this.CustomDrawCell += new DevExpress.XtraGrid.Views.Base.RowCellCustomDrawEventHandler(this.GridViewEx_CustomDrawCell);
 
             this.MouseDown += this.GridViewEx_MouseDown;
         }
@@ -434,6 +435,11 @@ namespace EVLALIX.Controls.GridControls
         protected override void OnGridControlChanged(GridControl prevControl)
         {
             base.OnGridControlChanged(prevControl);
+            if (prevControl != null)
+            {
+                prevControl.DataSourceChanged -= new EventHandler(this.GridControl_DataSourceChanged);
+                prevControl.BindingContextChanged -= new EventHandler(this.GridControl_BindingContextChanged);
+            }
             if (this.GridControl != null)
             {
                 this.GridControl.DataSourceChanged += new EventHandler(this.GridControl_DataSourceChanged);
@@ -447,6 +453,7 @@ namespace EVLALIX.Controls.GridControls
             // must also refit columns and report the current row.
             if (this.GridControl != null && !IsDesignModeCustom && this.GridControl.DataSource is BindingSource)
             {
+                (this.GridControl.DataSource as BindingSource).DataSourceChanged -= new EventHandler(this.GridControl_DataSourceChanged);
                 (this.GridControl.DataSource as BindingSource).DataSourceChanged += new EventHandler(this.GridControl_DataSourceChanged);
             }
         }
@@ -474,9 +481,12 @@ namespace EVLALIX.Controls.GridControls
         {
             if (e.Control && e.KeyCode == Keys.C)
             {
-                // Copies only the focused cell's formatted text, not the whole selection. Handled
-                // suppresses the grid's own copy.
-                Clipboard.SetText(this.GetFocusedDisplayText());
+                // Copies only the focused cell's formatted text, not the whole selection; an empty
+                // cell or no focused cell leaves the clipboard as it is. Handled suppresses the
+                // grid's own copy.
+                string text = this.GetFocusedDisplayText();
+                if (!string.IsNullOrEmpty(text))
+                    Clipboard.SetText(text);
                 e.Handled = true;
             }
         }
