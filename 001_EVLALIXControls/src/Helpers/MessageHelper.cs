@@ -49,20 +49,14 @@ namespace EVLALIX.Controls.Helpers
             return XtraMessageBox.Show(message, "Подтверждение", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
         }
 
-        /// <summary>
-        /// Shows only Yes and No buttons and returns true for Yes, despite the method name.
-        /// </summary>
-        public static bool ShowQuestionWithCancelMessageBox(Messages message)
+        public static DialogResult ShowQuestionWithCancelMessageBox(Messages message)
         {
-            return ShowQuestionMessageBox(message.ToDescription());
+            return ShowQuestionWithCancelMessageBox(message.ToDescription());
         }
 
-        /// <summary>
-        /// Same as the Messages overload: no Cancel button, and the result is true only for Yes.
-        /// </summary>
-        public static bool ShowQuestionWithCancelMessageBox(Enum enumValue)
+        public static DialogResult ShowQuestionWithCancelMessageBox(Enum enumValue)
         {
-            return ShowQuestionMessageBox(enumValue.GetEnumDescription());
+            return ShowQuestionWithCancelMessageBox(enumValue.GetEnumDescription());
         }
 
         public static void ShowWarningMessageBox(string message)
