@@ -390,10 +390,6 @@ namespace EVLALIX.Core.SystemCore
                     // totalitems counts after the filter and the active-only restriction;
                     // totalCount before them.
                     var totalitems = orderedColl.Count();
-                    if (page == null)
-                    {
-                        page = new Page() { Index = 1, Size = 20 };
-                    }
                     // Size 0 would divide by zero in the page count, so it falls back to 20.
                     if (page.Size == 0)
                     {
@@ -497,10 +493,6 @@ namespace EVLALIX.Core.SystemCore
                 if (page != null)
                 {
                     var totalitems = orderedColl.Count();
-                    if (page == null)
-                    {
-                        page = new Page() { Index = 1, Size = 20 };
-                    }
                     if (page.Size == 0)
                     {
                         page.Size = 20;
