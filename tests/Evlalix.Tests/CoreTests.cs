@@ -26,7 +26,7 @@ namespace Evlalix.Tests
         {
             var user = new User { Name = userName + " name", UserName = userName, RoleId = roleId, OrganizationId = MainCompany, IPAddress = pin, EntityState = EntityState.Added };
             using (var users = new UserManager(session))
-                Assert.Equal(ActionResults.OK, users.Save(user).Result);
+                Assert.Equal(ActionResults.Success, users.Save(user).Result);
             return user;
         }
 
@@ -116,14 +116,14 @@ namespace Evlalix.Tests
             var organization = new Organization { Name = "Branch", EntityState = EntityState.Added };
             using (var organizations = new OrganizationManager(admin))
             {
-                Assert.Equal(ActionResults.OK, organizations.Save(organization).Result);
+                Assert.Equal(ActionResults.Success, organizations.Save(organization).Result);
                 Assert.Equal(ActionResults.DuplicateItem, organizations.Save(new Organization { Name = "Branch", EntityState = EntityState.Added }).Result);
                 // A failed read tells its cause, not the server's stack.
                 Assert.DoesNotContain(" at ", Assert.Throws<FaultException>(() => organizations.GetModelById(Guid.NewGuid())).Message);
             }
             var group = new UserGroup { Name = "Hall", OrganizationId = organization.Id, EntityState = EntityState.Added };
             using (var groups = new UserGroupManager(admin))
-                Assert.Equal(ActionResults.OK, groups.Save(group).Result);
+                Assert.Equal(ActionResults.Success, groups.Save(group).Result);
 
             // A role that may only read organizations.
             var role = new Role { Name = "Reader", EntityState = EntityState.Added, Permissions = new List<RolePermission>
@@ -131,7 +131,7 @@ namespace Evlalix.Tests
                 new RolePermission { EntityState = EntityState.Added, AllowRead = true, ProtectedObject = new ProtectedObject { Id = typeof(DbOrganization).FullName } }
             } };
             using (var roles = new RoleManager(admin))
-                Assert.Equal(ActionResults.OK, roles.Save(role).Result);
+                Assert.Equal(ActionResults.Success, roles.Save(role).Result);
             using (var roles = new RoleManager(admin))
             {
                 var stored = roles.GetModelById(role.Id).Permissions.Single(p => p.ProtectedObject.Id == typeof(DbOrganization).FullName);
@@ -144,7 +144,7 @@ namespace Evlalix.Tests
                 var roleObject = objects.GetModelById(typeof(DbRole).FullName);
                 roleObject.Name = "Роли";
                 roleObject.EntityState = EntityState.Modified;
-                Assert.Equal(ActionResults.OK, objects.Save(roleObject).Result);
+                Assert.Equal(ActionResults.Success, objects.Save(roleObject).Result);
                 Assert.Equal("Роли", objects.GetModelById(typeof(DbRole).FullName).Name);
             }
             // A hidden object added later does not reach a stored role's caller.
@@ -161,7 +161,7 @@ namespace Evlalix.Tests
             {
                 user.GroupId = group.Id;
                 user.EntityState = EntityState.Modified;
-                Assert.Equal(ActionResults.OK, users.Save(user).Result);
+                Assert.Equal(ActionResults.Success, users.Save(user).Result);
                 Assert.Equal("Hall", users.GetModelById(user.Id).Group);
                 var reset = users.ResetPassword(user.Id);
                 Assert.True(users.GetModelById(user.Id).ChangePasswordOnFirstLogon);
@@ -182,7 +182,7 @@ namespace Evlalix.Tests
             }
             using (var users = new UserManager(admin))
             {
-                Assert.Equal(ActionResults.OK, users.ChangeMyPassword("adm1n-pass"));
+                Assert.Equal(ActionResults.Success, users.ChangeMyPassword("adm1n-pass"));
                 var page = users.GetPage(new Page { Index = 2, Size = 1, SortList = new List<Sort> { new Sort { Property = "UserName", Direction = SortDirection.Descending } } });
                 Assert.Equal(2, page.TotalCount);
                 Assert.Equal("admin", page.Collection.Single().UserName);
@@ -198,10 +198,10 @@ namespace Evlalix.Tests
             var organization = new Organization { Name = "Branch", City = "Minsk", EntityState = EntityState.Added };
             using (var organizations = new OrganizationManager(admin))
             {
-                Assert.Equal(ActionResults.OK, organizations.Save(organization).Result);
+                Assert.Equal(ActionResults.Success, organizations.Save(organization).Result);
                 organization.City = "Brest";
                 organization.EntityState = EntityState.Modified;
-                Assert.Equal(ActionResults.OK, organizations.Save(organization).Result);
+                Assert.Equal(ActionResults.Success, organizations.Save(organization).Result);
                 Assert.Equal("Brest", organizations.GetModelById(organization.Id).City);
             }
             using (var context = new EVLALIXContext())
@@ -228,10 +228,10 @@ namespace Evlalix.Tests
                 var organization = new Organization { Name = "Branch", EntityState = EntityState.Added };
                 organizations.Save(organization);
                 organization.EntityState = EntityState.Deleted;
-                Assert.Equal(ActionResults.OK, organizations.Save(organization).Result);
+                Assert.Equal(ActionResults.Success, organizations.Save(organization).Result);
                 Assert.True(organizations.GetModelById(organization.Id).IsDeleted);
                 Assert.Single(organizations.GetPage(new Page { Index = 1, Size = 10, IsOnlyActiveItems = true }).Collection);
-                Assert.Equal(ActionResults.OK, organizations.Save(organization).Result);
+                Assert.Equal(ActionResults.Success, organizations.Save(organization).Result);
                 Assert.False(organizations.GetModelById(organization.Id).IsDeleted);
             }
         }
@@ -248,7 +248,7 @@ namespace Evlalix.Tests
                     new Organization { Name = "First", EntityState = EntityState.Added },
                     new Organization { Name = "Second", EntityState = EntityState.Added }
                 });
-                Assert.Equal(ActionResults.OK, both.Result);
+                Assert.Equal(ActionResults.Success, both.Result);
                 // The third is saved, then the duplicate fails: the third is rolled back.
                 var failed = organizations.SaveMore(new List<Organization>
                 {

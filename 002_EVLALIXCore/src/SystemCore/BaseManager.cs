@@ -551,7 +551,7 @@ namespace EVLALIX.Core.SystemCore
                     return new ActionResult(ActionResults.DuplicateItem);
                 }
             }
-            return new ActionResult(ActionResults.OK);
+            return new ActionResult(ActionResults.Success);
         }
 
         /// <summary>
@@ -575,7 +575,7 @@ namespace EVLALIX.Core.SystemCore
                 // Saves the whole context, so any other pending change tracked in it is written
                 // and audited too.
                 AuditAndSaveChanges();
-                return ActionResults.OK;
+                return ActionResults.Success;
             }
             else
             {
@@ -597,7 +597,7 @@ namespace EVLALIX.Core.SystemCore
                 // detected from the tracked state rather than by attaching.
                 entity.ChangeDate = DateTime.Now;
                 AuditAndSaveChanges();
-                return ActionResults.OK;
+                return ActionResults.Success;
             }
             else
             {
@@ -620,7 +620,7 @@ namespace EVLALIX.Core.SystemCore
                     // restores it. No row is ever removed.
                     entity.IsDeleted = !entity.IsDeleted;
                 AuditAndSaveChanges();
-                return ActionResults.OK;
+                return ActionResults.Success;
             }
             else
             {
@@ -700,22 +700,22 @@ namespace EVLALIX.Core.SystemCore
             ActionResult result = ValidateOnSave(model, filter);
             // Compares with an ActionResults value, relying on a conversion or operator defined by
             // ActionResult.
-            if (result != ActionResults.OK)
+            if (result != ActionResults.Success)
             {
                 return result;
             }
             
-            ActionResults dbResult = ActionResults.OK;
+            ActionResults dbResult = ActionResults.Success;
             try
             {
                 TEntity dbEntity;
-                // Any other state, such as Unchanged, saves nothing and returns OK.
+                // Any other state, such as Unchanged, saves nothing and returns Success.
                 switch (model.EntityState)
                 {
                     case System.Data.EntityState.Added:
                         dbEntity = GetEntity(model);
                         dbResult = Create(dbEntity);
-                        if (dbResult == ActionResults.OK)
+                        if (dbResult == ActionResults.Success)
                         {
                             // Id and rowguid are copied back only after a successful insert, where
                             // the database has assigned the key.
@@ -767,7 +767,7 @@ namespace EVLALIX.Core.SystemCore
         public virtual ActionResult<TId> SaveAndReturnId(TModel model, Expression<Func<TEntity, bool>> filter = null)
         {
             ActionResult result = Save(model, filter);
-            if (result == ActionResults.OK)
+            if (result == ActionResults.Success)
             {
                 // model.Id was set by Save for inserts. For other states it is the caller's own
                 // Id.
@@ -788,7 +788,7 @@ namespace EVLALIX.Core.SystemCore
         public virtual ActionResult<TModel> SaveAndReturnModel(TModel model, Expression<Func<TEntity, bool>> filter = null)
         {
             ActionResult result = Save(model, filter);
-            if (result == ActionResults.OK)
+            if (result == ActionResults.Success)
             {
                 return new ActionResult<TModel>(model);
             }
@@ -818,12 +818,12 @@ namespace EVLALIX.Core.SystemCore
                     {
                         // No duplicate filter is passed, so batch saves do no duplicate check.
                         result = Save(model);
-                        if (result != ActionResults.OK)
+                        if (result != ActionResults.Success)
                         {
                             break;
                         }
                     }
-                    if (result == ActionResults.OK)
+                    if (result == ActionResults.Success)
                     {
                         tran.Complete();
                     }

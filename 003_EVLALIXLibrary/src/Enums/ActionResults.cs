@@ -3,20 +3,12 @@ using System.ComponentModel;
 namespace EVLALIX.Library.Enums
 {
     /// <summary>
-    /// Outcome codes of the managers. Success, OK, NoErrors, None and Valid are one value: no error.
+    /// Outcome codes of the managers. Success means no error.
     /// </summary>
     public enum ActionResults
     {
         [Description("Операция выполнена успешно")]
         Success = 0,
-        [Description("Операция выполнена успешно")]
-        OK = Success,
-        [Description("Операция выполнена успешно")]
-        NoErrors = Success,
-        [Description("Операция выполнена успешно")]
-        None = Success,
-        [Description("Операция выполнена успешно")]
-        Valid = Success,
 
         [Description("Размер стола должен быть не меньше 40")]
         ValidMinSize,

@@ -48,7 +48,7 @@ namespace Evlalix.Cafe.Core.BusinessLogic
 
         protected override ActionResult ValidateOnSave(ProductFlow model, Expression<Func<DbProductFlow, bool>> filter = null)
         {
-            if (base.ValidateOnSave(model, filter) != EVLALIX.Library.Enums.ActionResults.None)
+            if (base.ValidateOnSave(model, filter) != EVLALIX.Library.Enums.ActionResults.Success)
             {
 
             }

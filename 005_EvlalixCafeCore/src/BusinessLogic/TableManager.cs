@@ -69,7 +69,7 @@ namespace Evlalix.Cafe.Core.BusinessLogic
         protected override ActionResult ValidateOnSave(Table model, Expression<Func<DbTable, bool>> filter = null)
         {
             var vrs = base.ValidateOnSave(model, filter);
-            if (vrs == ActionResults.Valid)
+            if (vrs == ActionResults.Success)
             {
                 if (model.Width < 40 || model.Height < 40)
                 {

@@ -45,7 +45,7 @@ namespace Evlalix.Tests.Cafe
         public static Food Food(string session, string name, FoodType type, decimal price, decimal cost, int category)
         {
             var food = new Food { EntityState = EntityState.Added, Name = name, Type = type, Price = price, CostPrice = cost, CategoryId = category, ShopId = 1, PiecesInUnit = 1 };
-            Assert.Equal(ActionResults.OK, new FoodManager(session).Save(food).Result);
+            Assert.Equal(ActionResults.Success, new FoodManager(session).Save(food).Result);
             return food;
         }
 
@@ -62,7 +62,7 @@ namespace Evlalix.Tests.Cafe
         public static Guid Table(string session, string name, int hall = 1, decimal service = 0, string waiter = "waiter00")
         {
             var table = NewTable(session, name, hall, service, waiter);
-            Assert.Equal(ActionResults.OK, new TableManager(session).Save(table).Result);
+            Assert.Equal(ActionResults.Success, new TableManager(session).Save(table).Result);
             return table.Id;
         }
 

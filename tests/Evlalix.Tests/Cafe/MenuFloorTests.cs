@@ -87,10 +87,10 @@ namespace Evlalix.Tests.Cafe
             var session = CafeDb.New();
             var shops = new ShopManager(session);
             var bakery = new Shop { EntityState = EntityState.Added, Name = "Пекарня", PrinterName = "bakery", PrintAnyOrders = true };
-            Assert.Equal(ActionResults.OK, shops.Save(bakery).Result);
+            Assert.Equal(ActionResults.Success, shops.Save(bakery).Result);
             bakery.PrinterName = "oven";
             bakery.EntityState = EntityState.Modified;
-            Assert.Equal(ActionResults.OK, shops.Save(bakery).Result);
+            Assert.Equal(ActionResults.Success, shops.Save(bakery).Result);
             var stored = shops.GetModelById(bakery.Id);
             Assert.Equal("oven", stored.PrinterName);
             Assert.True(stored.PrintAnyOrders);
@@ -114,7 +114,7 @@ namespace Evlalix.Tests.Cafe
 
             Assert.Throws<Exception>(() => halls.Remove(terrace.Id));
             model.EntityState = EntityState.Deleted;
-            Assert.Equal(ActionResults.OK, tables.Save(model).Result);
+            Assert.Equal(ActionResults.Success, tables.Save(model).Result);
             Assert.Empty(tables.GetModelsList(t => !t.IsDeleted));
 
             Assert.Equal(new[] { "Касса 1", "Касса 2" }, new CashierManager().GetCashiers().Select(c => c.Name));
@@ -131,14 +131,14 @@ namespace Evlalix.Tests.Cafe
             bar.EntityState = EntityState.Modified;
             Assert.Equal(ActionResults.DuplicateItem, shops.Save(bar).Result);
             bar.Name = "Кухня";
-            Assert.Equal(ActionResults.OK, shops.Save(bar).Result);
+            Assert.Equal(ActionResults.Success, shops.Save(bar).Result);
 
             var category = CafeSetup.Category();
             var tea = CafeSetup.Food(session, "Чай", FoodType.Dish, 20, 10, category);
             var foods = new FoodManager(session);
             Assert.Equal(ActionResults.DuplicateItem, foods.Save(new Food { EntityState = EntityState.Added, Name = "Чай", CategoryId = category, ShopId = 1 }).Result);
             tea.EntityState = EntityState.Deleted;
-            Assert.Equal(ActionResults.OK, foods.Save(tea).Result);
+            Assert.Equal(ActionResults.Success, foods.Save(tea).Result);
             Assert.DoesNotContain(foods.GetFoodsForCombo(), f => f.Name == "Чай");
             CafeSetup.Food(session, "Чай", FoodType.Dish, 25, 10, category);
 
@@ -150,7 +150,7 @@ namespace Evlalix.Tests.Cafe
             Assert.Equal(ActionResults.ValidMinSize, tables.Save(second).Result);
             var renamed = tables.GetModelById(first);
             renamed.EntityState = EntityState.Modified;
-            Assert.Equal(ActionResults.OK, tables.Save(renamed).Result);
+            Assert.Equal(ActionResults.Success, tables.Save(renamed).Result);
         }
 
         [Fact]
@@ -165,7 +165,7 @@ namespace Evlalix.Tests.Cafe
             foods.CreateTechnoCardIngredient(new TechCardIngredient { TechCardId = bun.Id, IngredientId = flour.Id, Brutto = 6, Netto = 5 });
             bun.CostPrice = 99;
             bun.EntityState = EntityState.Modified;
-            Assert.Equal(ActionResults.OK, foods.Save(bun).Result);
+            Assert.Equal(ActionResults.Success, foods.Save(bun).Result);
             Assert.Equal(3m, foods.GetModelById(bun.Id).CostPrice);
 
             Guid admin, waiter;

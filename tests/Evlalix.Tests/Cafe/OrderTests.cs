@@ -67,7 +67,7 @@ namespace Evlalix.Tests.Cafe
         private Guid Food(string name, FoodType type, int shopId, decimal price, decimal rest)
         {
             var food = new Food { EntityState = EntityState.Added, Name = name, Type = type, CategoryId = 1, ShopId = shopId, Price = price, Rest = rest };
-            Assert.Equal(ActionResults.OK, new FoodManager(S).Save(food).Result);
+            Assert.Equal(ActionResults.Success, new FoodManager(S).Save(food).Result);
             return food.Id;
         }
 
@@ -75,7 +75,7 @@ namespace Evlalix.Tests.Cafe
         {
             var user = new CafeContext().Set<EVLALIX.Core.Library.Security.DbUser>().First(u => u.UserName == "admin");
             var table = new Table { EntityState = EntityState.Added, Name = name, HallId = 1, Width = 100, Height = 100, DefaultWaiterId = user.Id, PriceForTimeItemId = timeItem, PriceChargeMethod = method };
-            Assert.Equal(ActionResults.OK, new TableManager(S).Save(table).Result);
+            Assert.Equal(ActionResults.Success, new TableManager(S).Save(table).Result);
             return table.Id;
         }
 

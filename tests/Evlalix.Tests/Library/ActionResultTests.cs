@@ -10,11 +10,11 @@ namespace Evlalix.Tests.Library
         [Fact]
         public void ResultsCompareByCodeAndCarryTheCodeDescription()
         {
-            Assert.True(new ActionResult() == ActionResults.OK);
+            Assert.True(new ActionResult() == ActionResults.Success);
             Assert.Equal("Операция выполнена успешно", ActionResults.Success.ToDescription());
             Assert.True(new ActionResult<string>("model") == ActionResults.Success);
             Assert.Equal(new ActionResult(ActionResults.NoLogin, "a"), new ActionResult(ActionResults.NoLogin, "b"));
-            Assert.True(new ActionResult(ActionResults.AccessDenied) != ActionResults.NoErrors);
+            Assert.True(new ActionResult(ActionResults.AccessDenied) != ActionResults.Success);
             Assert.Equal("Нет прав на чтение", new ActionResult(ActionResults.PermissionDenied, ActionResults.PermissionDeniedRead).Description);
             Assert.Equal("Нет прав на чтение", ActionResults.PermissionDeniedRead.ToDescription());
         }

@@ -83,7 +83,7 @@ namespace EVLALIX.Core.Managers.Security
             Expression<Func<EVLALIX.Core.Library.Security.DbUserGroup,
             bool>> filter=null)
         {
-            if (base.ValidateOnSave(model, filter) == ActionResults.NoErrors)
+            if (base.ValidateOnSave(model, filter) == ActionResults.Success)
             {
 
                 switch (model.EntityState)
