@@ -14,9 +14,7 @@ namespace EVLALIX.Library.Helpers
     {
         public static byte[] ImageToByteArrayFromFilePath(string imagefilePath)
         {
-            byte[] imageByte = File.ReadAllBytes(imagefilePath);
-
-            return imageByte;
+            return File.ReadAllBytes(imagefilePath);
         }
 
         /// <summary>
@@ -63,10 +61,7 @@ namespace EVLALIX.Library.Helpers
         {
             MemoryStream ms = new MemoryStream(imageByte);
 
-            Image image = Image.FromStream(ms);
-
-            return image;
-
+            return Image.FromStream(ms);
         }
 
         public static void ByteArrayToImageFilebyMemoryStream(byte[] imageByte, string imagefilePath)
@@ -115,9 +110,9 @@ namespace EVLALIX.Library.Helpers
             // Upper-casing comes first so that lower-case look-alikes match the upper-case map.
             text = text.Trim().Replace(" ", "").ToUpper();
 
-            foreach (var map2 in mapDigits)
-                foreach (var map1 in map2.Value)
-                    text = text.Replace(map1, map2.Key);
+            foreach (var map in mapDigits)
+                foreach (var lookAlike in map.Value)
+                    text = text.Replace(lookAlike, map.Key);
 
             return GetOnlyDigits(text);
         }
