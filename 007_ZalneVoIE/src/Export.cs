@@ -28,7 +28,6 @@ namespace ZalneVo.IE
             // closed after it is filed under its opening day.
             var ordersInDays = orders
                 .GroupBy(order => new { order.OpenDate.Year, order.OpenDate.Month, order.OpenDate.Day })
-                .Select(ordersGroup => ordersGroup)
                 .ToList();
             foreach (var ordersInDay in ordersInDays)
             {
@@ -82,7 +81,7 @@ namespace ZalneVo.IE
         {
             try
             {
-                using (var stream = new FileStream(@file, FileMode.Open, FileAccess.Read))
+                using (var stream = new FileStream(file, FileMode.Open, FileAccess.Read))
                 {
                     var bytes = new byte[stream.Length];
                     stream.Read(bytes, 0, (int)stream.Length);
