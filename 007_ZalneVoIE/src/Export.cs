@@ -85,9 +85,7 @@ namespace ZalneVo.IE
                 {
                     var bytes = new byte[stream.Length];
                     stream.Read(bytes, 0, (int)stream.Length);
-                    var ordersInDay = Serializer.Deserialize<OrdersInDay>(ByteCompressor.DecompressBytes(bytes));
-
-                    return ordersInDay;
+                    return Serializer.Deserialize<OrdersInDay>(ByteCompressor.DecompressBytes(bytes));
                 }
             }
             catch (Exception ex)
@@ -110,18 +108,16 @@ namespace ZalneVo.IE
                 // check. A property of a rejected type still exports but then fails to import.
                 format.Binder = new AllowedTypesBinder(typeof(TData).Assembly);
                 stream.Seek(0, SeekOrigin.Begin);
-                var deserializedData = (TData)format.Deserialize(stream);
-
-                return deserializedData;
+                return (TData)format.Deserialize(stream);
             }
         }
 
-        public static byte[] Serialize<TData>(TData settings)
+        public static byte[] Serialize<TData>(TData data)
         {
             using (var stream = new MemoryStream())
             {
                 var format = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-                format.Serialize(stream, settings);
+                format.Serialize(stream, data);
                 stream.Flush();
                 stream.Position = 0;
 
