@@ -55,11 +55,10 @@ namespace ZalneVo.IE
         public static string Encrypt<T>(string value, string password, string salt) where T : SymmetricAlgorithm, new()
         {
             var key = new Rfc2898DeriveBytes(password, Encoding.Unicode.GetBytes(salt));
-            var algorithm = (SymmetricAlgorithm)new T();
+            var algorithm = new T();
             byte[] rgbKey = key.GetBytes(algorithm.KeySize >> 3);
             byte[] rgbIV = key.GetBytes(algorithm.BlockSize >> 3);
             var transform = algorithm.CreateEncryptor(rgbKey, rgbIV);
-            var result = string.Empty;
             using (var buf = new MemoryStream())
             {
                 // Text is written as UTF-16; disposing the writer flushes it and writes the final
@@ -68,26 +67,23 @@ namespace ZalneVo.IE
                 {
                     stm.Write(value);
                 }
-                result = System.Convert.ToBase64String(buf.ToArray());
+                return System.Convert.ToBase64String(buf.ToArray());
             }
-            return result;
         }
 
         public static string Decrypt<T>(string text, string password, string salt) where T : SymmetricAlgorithm, new()
         {
             var key = new Rfc2898DeriveBytes(password, Encoding.Unicode.GetBytes(salt));
-            var algorithm = (SymmetricAlgorithm)new T();
+            var algorithm = new T();
             byte[] rgbKey = key.GetBytes(algorithm.KeySize >> 3);
             byte[] rgbIV = key.GetBytes(algorithm.BlockSize >> 3);
             var transform = algorithm.CreateDecryptor(rgbKey, rgbIV);
-            var result = string.Empty;
             using (var buf = new MemoryStream(System.Convert.FromBase64String(text)))
             {
                 // Decoding must use UTF-16 to match Encrypt; malformed Base64 throws
                 // FormatException before any decryption.
-                result = new StreamReader(new CryptoStream(buf, transform, CryptoStreamMode.Read), Encoding.Unicode).ReadToEnd();
+                return new StreamReader(new CryptoStream(buf, transform, CryptoStreamMode.Read), Encoding.Unicode).ReadToEnd();
             }
-            return result;
         }
     }
 }
