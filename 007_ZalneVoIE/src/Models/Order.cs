@@ -80,7 +80,7 @@ namespace ZalneVo.IE.Models
         /// generated from this type.
         /// </summary>
         [Browsable(false)]
-        public System.Guid Id { get; set; }
+        public Guid Id { get; set; }
         [Browsable(false)]
         public int OrderId { get; set; }
 
