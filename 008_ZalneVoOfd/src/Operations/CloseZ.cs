@@ -36,8 +36,7 @@ namespace ZalneVo.Ofd.Operations
                 Token = _settings.Token,
                 Method = "closeZreport"
             };
-            var resp = _client.PostWithReturn<Response>(req);
-            return resp;
+            return _client.PostWithReturn<Response>(req);
         }
 
         #region //// INFRASTRACTURE ////

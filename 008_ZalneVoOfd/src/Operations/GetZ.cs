@@ -35,8 +35,7 @@ namespace ZalneVo.Ofd.Operations
             // as zero.
             req.PrinterSize = _settings.PrinterSize;
             req.ZReportId = zIndex;
-            var response = _client.PostWithReturn<Response>(req);
-            return response;
+            return _client.PostWithReturn<Response>(req);
         }
 
         public class Request : RequestBase

@@ -35,8 +35,7 @@ namespace ZalneVo.Ofd.Operations
             request.CompanyAddress = _settings.CompanyAddress;
             request.PrinterSize = _settings.PrinterSize;
 
-            var response = _client.PostWithReturn<Sale.Response>(request);
-            return response;
+            return _client.PostWithReturn<Response>(request);
         }
 
         public class Request : RequestBase

@@ -47,9 +47,7 @@ namespace ZalneVo.Ofd.Services
                 return default(T);
             }
 
-            var result = JsonConvert.DeserializeObject<T>(answer);
-
-            return result;
+            return JsonConvert.DeserializeObject<T>(answer);
         }
     }
 }

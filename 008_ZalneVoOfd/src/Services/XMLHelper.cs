@@ -26,8 +26,7 @@ namespace ZalneVo.Ofd.Services
             using (MemoryStream memStm = new MemoryStream(Encoding.UTF8.GetBytes(xml)))
             {
                 var serializer = new DataContractSerializer(typeof(T));
-                var result = serializer.ReadObject(memStm);
-                return (T)result;
+                return (T)serializer.ReadObject(memStm);
             }
         }
     }
