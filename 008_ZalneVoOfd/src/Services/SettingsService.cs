@@ -16,7 +16,7 @@ namespace ZalneVo.Ofd.Services
         {
             using (var _db = new DatabaseContext(Session.ConnectionString))
             {
-                var id = GenereteId(cashierId);
+                var id = GenerateId(cashierId);
                 var dbSettings = _db.Settings.FirstOrDefault(f => f.Key == id);
                 if (dbSettings == null || string.IsNullOrWhiteSpace(dbSettings.Value))
                     return new Settings();
@@ -32,7 +32,7 @@ namespace ZalneVo.Ofd.Services
         /// </summary>
         public static void SaveToDb(int cashierId, Settings settings)
         {
-            var id = GenereteId(cashierId);
+            var id = GenerateId(cashierId);
             string xmlSetting = XMLHelper.SerializeEntity(settings);
             using (var _db = new DatabaseContext(Session.ConnectionString))
             {
@@ -55,6 +55,6 @@ namespace ZalneVo.Ofd.Services
         /// Example: cashier 7 gives "VIRTUAL_CASHIER_7". Changing this format orphans previously
         /// saved settings.
         /// </summary>
-        private static string GenereteId(int cashierID) => string.Format("VIRTUAL_CASHIER_{0}",cashierID);
+        private static string GenerateId(int cashierId) => string.Format("VIRTUAL_CASHIER_{0}",cashierId);
     }
 }
