@@ -16,9 +16,9 @@ namespace ZalneVo.Ofd.Data
             Database.SetInitializer<DatabaseContext>(null);
         }
 
-                 public DbSet<OFD> OFD { get; set; }
-                 public DbSet<DbOrder> Orders { get; set; }
-                 public DbSet<DbSetting> Settings { get; set; }
+        public DbSet<OFD> OFD { get; set; }
+        public DbSet<DbOrder> Orders { get; set; }
+        public DbSet<DbSetting> Settings { get; set; }
 
         /// <summary>
         /// Adds the OFD table (Data/OFD.sql) to the cafe's database when it has none. Runs where
