@@ -160,7 +160,7 @@ namespace ZalneVo.Ofd
 						Method = "sale",
 						Params = new Sale.Request.Param
 						{
-							PaycheckNumber = order.Id.ToString() ?? "",
+							PaycheckNumber = order.Id.ToString(),
 							ReceivedCard = (int)((order.Cashless + order.Online) * 100), 
 							ReceivedCash = (int)(order.Cash * 100),
 							Items = order.Items
