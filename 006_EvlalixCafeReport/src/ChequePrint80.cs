@@ -182,7 +182,7 @@ namespace Evlalix.Cafe.Report
             if (PrintSettings.PrintQrCode && !string.IsNullOrWhiteSpace(PrintSettings.QrCodeText))
             {
                 sub_TelegramBot.Visible = true;
-                qrcode_TelegramBot.Text = $"{string.Format(PrintSettings.QrCodeText, order.Number)}";
+                qrcode_TelegramBot.Text = string.Format(PrintSettings.QrCodeText, order.Number);
             }
             else
             {
