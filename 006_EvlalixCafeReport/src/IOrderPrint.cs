@@ -10,6 +10,6 @@ namespace Evlalix.Cafe.Report
         /// <summary>
         /// Set reprint true when this order was already printed once.
         /// </summary>
-        void SetDataSource(OrderRequest item, bool reprint = false);
+        void SetDataSource(OrderRequest request, bool reprint = false);
     }
 }

@@ -29,10 +29,10 @@ namespace Evlalix.Cafe.Report
         /// <summary>
         /// A reprinted request carries the "ПОВТОРНО" mark.
         /// </summary>
-        public void SetDataSource(OrderRequest item, bool reprint = false)
+        public void SetDataSource(OrderRequest request, bool reprint = false)
         {
             label_Reprint.Visible = reprint;
-            DataSource = item;
+            DataSource = request;
         }
 
         #region Designer generated code
