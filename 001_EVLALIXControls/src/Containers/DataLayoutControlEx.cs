@@ -70,9 +70,9 @@ namespace EVLALIX.Controls.Containers
         /// The base handler runs first so the gray captions are applied after it and are the values
         /// left in place.
         /// </summary>
-        protected override void OnBindingContextChanged()
+        protected override void OnBindingContextChanged(EventArgs e)
         {
-            base.OnBindingContextChanged();
+            base.OnBindingContextChanged(e);
             SeDefaultValues();
         }
     }

@@ -134,13 +134,5 @@ namespace DevExpress.XtraDataLayout
             }
             return true;
         }
-
-        protected override void OnBindingContextChanged(EventArgs e)
-        {
-            base.OnBindingContextChanged(e);
-            OnBindingContextChanged();
-        }
-
-        protected virtual void OnBindingContextChanged() { }
     }
 }
