@@ -58,7 +58,7 @@ namespace EVLALIX.Controls.Containers
         /// Sets only the foreground colors and their Use flags; the white backgrounds set in the
         /// constructor are left untouched.
         /// </summary>
-        private void SeDefaultValues()
+        private void SetDefaultValues()
         {
             this.Root.AppearanceGroup.ForeColor = Color.Gray;
             this.Root.AppearanceGroup.Options.UseForeColor = true;
@@ -73,7 +73,7 @@ namespace EVLALIX.Controls.Containers
         protected override void OnBindingContextChanged(EventArgs e)
         {
             base.OnBindingContextChanged(e);
-            SeDefaultValues();
+            SetDefaultValues();
         }
     }
 }
