@@ -21,10 +21,10 @@ namespace EVLALIX.Controls.BarControls
                     // designer-saved bar is kept.
                     if (this.Bars.Count == 0 || !(this.Bars[0] is TopBar))
                     {
-                        this.ClearBars();
+                        this.Bars.Clear();
                         TopBar topBar = new TopBar();
                         topBar.BarName = "MainMenu";
-                        this.AddBar(topBar);
+                        this.Bars.Add(topBar);
                         topBar.DockStyle = BarDockStyle.Top;
                         this.MainMenu = topBar;
                     }
@@ -33,10 +33,10 @@ namespace EVLALIX.Controls.BarControls
                 case BarType.BottomBar:
                     if (this.Bars.Count == 0 || !(this.Bars[0] is BottomBar))
                     {
-                        this.ClearBars();
+                        this.Bars.Clear();
                         BottomBar bottomBar = new BottomBar();
                         bottomBar.BarName = "BottomMenu";
-                        this.AddBar(bottomBar);
+                        this.Bars.Add(bottomBar);
                         bottomBar.DockStyle = BarDockStyle.Bottom;
                         this.MainMenu = bottomBar;
                     }

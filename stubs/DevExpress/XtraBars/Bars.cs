@@ -146,7 +146,7 @@ namespace DevExpress.XtraBars
     public class Bar : Component
     {
         public Bar() { }
-        public Bar(BarManager manager) { manager.AddBar(this); }
+        public Bar(BarManager manager) { manager.Bars.Add(this); }
 
         public BarManager Manager { get; internal set; }
         public string BarName { get; set; }
@@ -186,13 +186,21 @@ namespace DevExpress.XtraBars
         public BarManager Manager { get; }
     }
 
+    /// <summary>The bars of a manager: a bar added to them takes the manager.</summary>
+    public class Bars : System.Collections.ObjectModel.Collection<Bar>
+    {
+        readonly BarManager manager;
+        internal Bars(BarManager manager) { this.manager = manager; }
+        protected override void InsertItem(int index, Bar item) { item.Manager = manager; base.InsertItem(index, item); }
+    }
+
     public class BarManager : Component, ISupportInitialize
     {
         Control form;
-        public BarManager() { }
-        public BarManager(IContainer container) { container?.Add(this); }
+        public BarManager() { Bars = new Bars(this); }
+        public BarManager(IContainer container) : this() { container?.Add(this); }
 
-        public List<Bar> Bars { get; } = new List<Bar>();
+        public Bars Bars { get; }
         public Bar MainMenu { get; set; }
         public bool AllowShowToolbarsPopup { get; set; } = true;
         public bool AllowQuickCustomization { get; set; } = true;
@@ -215,9 +223,6 @@ namespace DevExpress.XtraBars
             form.HandleCreated -= FormHandleCreated;
             OnLoaded();
         }
-
-        public void AddBar(Bar bar) { bar.Manager = this; Bars.Add(bar); }
-        public void ClearBars() { Bars.Clear(); }
 
         /// <summary>Docks the bars: one BarDockControl added last to the form, one ToolStrip per bar.</summary>
         protected virtual void OnLoaded()
