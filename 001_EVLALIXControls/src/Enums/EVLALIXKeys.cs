@@ -8,15 +8,15 @@ namespace EVLALIX.Controls.Enums
     /// </summary>
     public enum EVLALIXKeys
     {
-        Save = 131085,
-        SaveAs = 196691,
+        Save = (int)(Keys.Enter | Keys.Control),
+        SaveAs = (int)(Keys.S | Keys.Shift | Keys.Control),
         Close = (int)Keys.F9,
         Edit = (int)Keys.F4,
         Delete = (int)Keys.Delete,
-        Add = 131150,
-        AddLegal = 196686,
+        Add = (int)(Keys.N | Keys.Control),
+        AddLegal = (int)(Keys.N | Keys.Shift | Keys.Control),
         AddFromEditControl = (int)Keys.F2,
-        Merge = 131149,
+        Merge = (int)(Keys.M | Keys.Control),
         Refresh = (int)Keys.F5,
         LookUpRefresh = (int)(Keys.F5 | Keys.Control),
         Find = (int)Keys.F3,
