@@ -22,7 +22,7 @@ namespace EVLALIX.Controls.Helpers
             string errorPath = getErrorPath();
             ScreenCapture sc = new ScreenCapture();
 
-            if (saveErorToFolder(errorPath, sc.CaptureScreen(), error))
+            if (saveErrorToFolder(errorPath, sc.CaptureScreen(), error))
                 showErrorForm(errorPath, error.Message, systemName, user);
         }
 
@@ -34,7 +34,7 @@ namespace EVLALIX.Controls.Helpers
             string errorPath = getErrorPath();
             ScreenCapture sc = new ScreenCapture();
 
-            if (saveErorToFolder(errorPath, sc.CaptureWindow(handle), error))
+            if (saveErrorToFolder(errorPath, sc.CaptureWindow(handle), error))
                 showErrorForm(errorPath, error.Message, systemName, user);
         }
 
@@ -42,7 +42,7 @@ namespace EVLALIX.Controls.Helpers
         /// Returns false if any step throws; the exception goes to Logger.Write, which shows a
         /// message box.
         /// </summary>
-        private static bool saveErorToFolder(string path, System.Drawing.Image screenshot, Exception errorMessage)
+        private static bool saveErrorToFolder(string path, System.Drawing.Image screenshot, Exception errorMessage)
         {
             bool result = false;
 
