@@ -287,7 +287,7 @@ namespace EVLALIX.Controls.GridControls
         /// <summary>
         /// Carries out a menu action on a GridViewEx or a BandedGridViewEx.
         /// </summary>
-        internal static void ShowWindow(GridView view, GridViewExMenuItemAction action)
+        internal static void DoMenuAction(GridView view, GridViewExMenuItemAction action)
         {
             switch (action)
             {

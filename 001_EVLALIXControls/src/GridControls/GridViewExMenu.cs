@@ -42,7 +42,7 @@ namespace EVLALIX.Controls.GridControls
             {
                 return;
             }
-            GridViewEx.ShowWindow(this.View, (GridViewExMenuItemAction)baseItem.Tag);
+            GridViewEx.DoMenuAction(this.View, (GridViewExMenuItemAction)baseItem.Tag);
         }
     }
 }
