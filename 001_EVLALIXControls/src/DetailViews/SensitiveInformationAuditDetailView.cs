@@ -81,17 +81,16 @@ namespace EVLALIX.Controls.DetailViews
             ProgressControl.HideProgress(this);
             if (CompletedEventArgs != null)
             {
-                AsyncCompletedEventArgs e = (CompletedEventArgs as AsyncCompletedEventArgs);
-                if (e.Error != null)
+                if (CompletedEventArgs.Error != null)
                 {
-                    if (e.Error is System.TimeoutException)
+                    if (CompletedEventArgs.Error is System.TimeoutException)
                     {
                         MessageHelper.ShowWarningMessageBox("Операция займет много времени. Пока вы можете продолжать другии действии.");
 
                     }
                     else
                     {
-                        MessageHelper.ShowError(e.Error);
+                        MessageHelper.ShowError(CompletedEventArgs.Error);
                     }
                     return false;
 
@@ -99,7 +98,7 @@ namespace EVLALIX.Controls.DetailViews
 
                 // T only guarantees AsyncCompletedEventArgs, so the page is read from a "Result"
                 // property by reflection.
-                EVLALIX.Library.SystemModels.PageList<EVLALIX.Library.Models.Audit.SensitiveInformationAudit> pageList = PropertyInfoEx.GetProperty<EVLALIX.Library.SystemModels.PageList<SensitiveInformationAudit>>(e, "Result");
+                EVLALIX.Library.SystemModels.PageList<EVLALIX.Library.Models.Audit.SensitiveInformationAudit> pageList = PropertyInfoEx.GetProperty<EVLALIX.Library.SystemModels.PageList<SensitiveInformationAudit>>(CompletedEventArgs, "Result");
 
                 if (pageList != null)
                 {
