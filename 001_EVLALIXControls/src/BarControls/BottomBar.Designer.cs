@@ -3,7 +3,6 @@ using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
 using EVLALIX.Controls.Enums;
 using EVLALIX.Controls.Helpers.Delegates;
-using DevExpress.Utils;
 
 namespace EVLALIX.Controls.BarControls
 { 
@@ -59,8 +58,6 @@ namespace EVLALIX.Controls.BarControls
 
         private void InitializeComponent()
         {
-            var serializableAppearanceObject1 = new SerializableAppearanceObject();
-            var serializableAppearanceObject2 = new SerializableAppearanceObject();
             SaveButton = new BarButtonItem();
             CancelButton = new BarButtonItem();
             SaveButton.Caption = "Сохранить";
