@@ -1,4 +1,3 @@
-using DevExpressNames = DevExpress.XtraGrid.Registrator;
 using DevExpress.XtraGrid.Registrator;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Base.ViewInfo;
