@@ -8,20 +8,20 @@ namespace EVLALIX.Controls.Helpers
 		/// </summary>
 		public static T GetProperty<T>(object obj, string PropertyName) where T : class
 		{
-			object ex = obj.GetType().GetProperty(PropertyName).GetValue(obj, null);
-			if (ex != null && ex is T)
+			object value = obj.GetType().GetProperty(PropertyName).GetValue(obj, null);
+			if (value != null && value is T)
 			{
-				return (T)ex;
+				return (T)value;
 			}
 			return default(T);
 		}
 
 		public static T GetPropertyEnum<T>(object obj, string PropertyName) where T : struct
 		{
-			object ex = obj.GetType().GetProperty(PropertyName).GetValue(obj, null);
-			if (ex != null && ex is T)
+			object value = obj.GetType().GetProperty(PropertyName).GetValue(obj, null);
+			if (value != null && value is T)
 			{
-				return (T)ex;
+				return (T)value;
 			}
 			return default(T);
 		}
