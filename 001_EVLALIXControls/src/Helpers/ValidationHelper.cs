@@ -95,14 +95,14 @@ namespace EVLALIX.Controls.Helpers
 		public static bool IsCorrectBirthday(DateEdit dateEdit, int minAge = 16)
 		{
 			ClearErrors();
-			DateTime dateTime = dateEdit.DateTime;
-			DateTime value = DateTime.Today;
-			int num = value.Year - dateTime.Year;
-			if (dateTime > value.AddYears(-num))
+			DateTime birthday = dateEdit.DateTime;
+			DateTime today = DateTime.Today;
+			int age = today.Year - birthday.Year;
+			if (birthday > today.AddYears(-age))
 			{
-				num--;
+				age--;
 			}
-			if (num < minAge)
+			if (age < minAge)
 			{
 				errorProvider.SetError(dateEdit, $"Возраст должен быть больше {minAge}!");
 				return true;
@@ -187,13 +187,13 @@ namespace EVLALIX.Controls.Helpers
 
 		public static void DoValidateEditControls(System.Windows.Forms.Control containerControl)
 		{
-			ContainerControl containerControl2 = containerControl as ContainerControl;
+			ContainerControl container = containerControl as ContainerControl;
 			// Follows ActiveControl down through nested containers until it reaches the focused
 			// non-container control.
-			while (containerControl2 != null)
+			while (container != null)
 			{
-				containerControl = containerControl2.ActiveControl;
-				containerControl2 = (containerControl as ContainerControl);
+				containerControl = container.ActiveControl;
+				container = (containerControl as ContainerControl);
 				if (containerControl is BaseEdit)
 				{
 					DoValidateEditControl(containerControl as BaseEdit);
