@@ -74,7 +74,7 @@ namespace EVLALIX.Controls.Helpers
                 control.Controls.Add(progress);
 
             }
-            catch (Exception exx)
+            catch (Exception)
             {
             }
         }
