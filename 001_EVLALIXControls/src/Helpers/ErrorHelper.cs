@@ -42,7 +42,7 @@ namespace EVLALIX.Controls.Helpers
         /// Returns false if any step throws; the exception goes to Logger.Write, which shows a
         /// message box.
         /// </summary>
-        private static bool saveErrorToFolder(string path, System.Drawing.Image screenshot, Exception errorMessage)
+        private static bool saveErrorToFolder(string path, System.Drawing.Image screenshot, Exception exception)
         {
             bool result = false;
 
@@ -55,7 +55,7 @@ namespace EVLALIX.Controls.Helpers
                 System.Text.StringBuilder sb = new System.Text.StringBuilder();
                 // The local info line is currently empty, so the file starts with a blank line.
                 sb.AppendLine(getLocalInfo());
-                sb.AppendLine(errorMessage.ToString());
+                sb.AppendLine(exception.ToString());
 
                 result = saveStringToFile(sb.ToString(), path);
             }
