@@ -58,7 +58,7 @@ namespace EVLALIX.Controls.Containers
         /// Sets only the foreground colors and their Use flags; the white backgrounds set in the
         /// constructor are left untouched.
         /// </summary>
-        private void SeDefaultValues()
+        private void SetDefaultValues()
         {
             this.Root.AppearanceGroup.ForeColor = Color.Gray;
             this.Root.AppearanceGroup.Options.UseForeColor = true;
@@ -70,10 +70,10 @@ namespace EVLALIX.Controls.Containers
         /// The base handler runs first so the gray captions are applied after it and are the values
         /// left in place.
         /// </summary>
-        protected override void OnBindingContextChanged()
+        protected override void OnBindingContextChanged(EventArgs e)
         {
-            base.OnBindingContextChanged();
-            SeDefaultValues();
+            base.OnBindingContextChanged(e);
+            SetDefaultValues();
         }
     }
 }
