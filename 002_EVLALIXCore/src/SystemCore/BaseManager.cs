@@ -70,8 +70,8 @@ namespace EVLALIX.Core.SystemCore
             {
                 // The Id is read through the context entry's current values, so the entity must be
                 // tracked by this manager's context.
-                var dbEntity = _DataAccess._Context.Entry(entity);
-                shortModel.Id = dbEntity.CurrentValues.GetValue<Guid>("Id");
+                var entry = _DataAccess._Context.Entry(entity);
+                shortModel.Id = entry.CurrentValues.GetValue<Guid>("Id");
                 shortModel.rowguid = entity.rowguid;
                 shortModel.ChangeDate = entity.ChangeDate;
             }
@@ -331,23 +331,22 @@ namespace EVLALIX.Core.SystemCore
                 // A missing page is the first page of 20.
                 page = page ?? new Page() { Index = 1, Size = 20 };
                 PageList<TModel> pageList = null;
-                IQueryable<TEntity> collTask = collection;
                 // A totalCount of 0 means "not supplied", so it is counted here. An empty set is
                 // simply counted again.
                 if (totalCount == 0)
                 {
-                    totalCount = collTask.Count();
+                    totalCount = collection.Count();
                 }
 
                 //----------------------------Filter-----------------
                 if (page.IsOnlyActiveItems)
                 {
-                    collTask = collTask.Where(w => w.IsDeleted == false);
+                    collection = collection.Where(w => w.IsDeleted == false);
                 }
 
                 // DefaultSortField gives a stable order even when SortList is empty or names no
                 // usable property.
-                IOrderedQueryable<TEntity> orderedColl = collTask.OrderBy(DefaultSortField);
+                IOrderedQueryable<TEntity> orderedColl = collection.OrderBy(DefaultSortField);
                 //------------------------Apply Sorting---------------
                 if (page.SortList != null)
                 {
@@ -447,19 +446,18 @@ namespace EVLALIX.Core.SystemCore
             {
                 page = page ?? new Page() { Index = 1, Size = 20 };
                 PageList<ShortModel> pageList = null;
-                IQueryable<TEntity> collTask = collection;
                 if (totalCount == 0)
                 {
-                    totalCount = collTask.Count();
+                    totalCount = collection.Count();
                 }
 
                 //----------------------------Filter-----------------
                 if (page.IsOnlyActiveItems)
                 {
-                    collTask = collTask.Where(w => w.IsDeleted == false);
+                    collection = collection.Where(w => w.IsDeleted == false);
                 }
 
-                IOrderedQueryable<TEntity> orderedColl = collTask.OrderBy(DefaultSortField);
+                IOrderedQueryable<TEntity> orderedColl = collection.OrderBy(DefaultSortField);
                 //------------------------Apply Sorting---------------
                 if (page.SortList != null)
                 {
@@ -592,7 +590,6 @@ namespace EVLALIX.Core.SystemCore
         {
             if (permission.AllowWrite)
             {
-                DbSet dbSet = _DataAccess._Context.Set(typeof(TEntity));
                 // The entity must already be tracked (found through this context). Changes are
                 // detected from the tracked state rather than by attaching.
                 entity.ChangeDate = DateTime.Now;
@@ -614,7 +611,6 @@ namespace EVLALIX.Core.SystemCore
         {
             if (permission.AllowDelete)
             {
-                DbSet dbSet = _DataAccess._Context.Set(typeof(TEntity));
                     entity.ChangeDate = DateTime.Now;
                     // Soft delete flips the flag, so deleting a record that is already deleted
                     // restores it. No row is ever removed.
