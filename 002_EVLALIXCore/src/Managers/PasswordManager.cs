@@ -15,8 +15,8 @@ namespace EVLALIX.Core.Managers
 
 		private static string CreatePassword(int length)
 		{
-			string text = "1234567890";
-			string text2 = "";
+			string validChars = "1234567890";
+			string password = "";
 			using (RandomNumberGenerator random = RandomNumberGenerator.Create())
 			{
 				byte[] buffer = new byte[1];
@@ -27,10 +27,10 @@ namespace EVLALIX.Core.Managers
 						random.GetBytes(buffer);
 					}
 					while (buffer[0] >= 250);
-					text2 += text[buffer[0] % text.Length];
+					password += validChars[buffer[0] % validChars.Length];
 				}
 			}
-			return text2;
+			return password;
 		}
 
 		internal static string GeneratePassword()
@@ -41,47 +41,47 @@ namespace EVLALIX.Core.Managers
 		internal static string HashPassword(string password)
 		{
 			byte[] salt;
-			byte[] array;
-			using (Rfc2898DeriveBytes rfc2898DeriveBytes = new Rfc2898DeriveBytes(password, 16, 1000))
+			byte[] subkey;
+			using (Rfc2898DeriveBytes rfc2898DeriveBytes = new Rfc2898DeriveBytes(password, SaltSize, PBKDF2IterCount))
 			{
 				salt = rfc2898DeriveBytes.Salt;
-				array = rfc2898DeriveBytes.GetBytes(32);
+				subkey = rfc2898DeriveBytes.GetBytes(PBKDF2SubkeyLength);
 			}
-			byte[] array2 = new byte[49];
-			Buffer.BlockCopy(salt, 0, array2, 1, 16);
-			Buffer.BlockCopy(array, 0, array2, 17, 32);
-			return Convert.ToBase64String(array2);
+			byte[] outputBytes = new byte[49];
+			Buffer.BlockCopy(salt, 0, outputBytes, 1, SaltSize);
+			Buffer.BlockCopy(subkey, 0, outputBytes, 17, PBKDF2SubkeyLength);
+			return Convert.ToBase64String(outputBytes);
 		}
 
 		internal static bool VerifyHashedPassword(string hashedPassword, string password)
 		{
-			bool flag;
+			bool isValid;
 			try
 			{
-				byte[] array = Convert.FromBase64String(hashedPassword);
-				if (array.Length != 49 || array[0] != (byte)0)
+				byte[] hashedPasswordBytes = Convert.FromBase64String(hashedPassword);
+				if (hashedPasswordBytes.Length != 49 || hashedPasswordBytes[0] != 0)
 				{
-					flag = false;
+					isValid = false;
 				}
 				else
 				{
-					byte[] array2 = new byte[16];
-					Buffer.BlockCopy(array, 1, array2, 0, 16);
-					byte[] array3 = new byte[32];
-					Buffer.BlockCopy(array, 17, array3, 0, 32);
-					byte[] bytes;
-					using (Rfc2898DeriveBytes rfc2898DeriveBytes = new Rfc2898DeriveBytes(password, array2, 1000))
+					byte[] salt = new byte[SaltSize];
+					Buffer.BlockCopy(hashedPasswordBytes, 1, salt, 0, SaltSize);
+					byte[] storedSubkey = new byte[PBKDF2SubkeyLength];
+					Buffer.BlockCopy(hashedPasswordBytes, 17, storedSubkey, 0, PBKDF2SubkeyLength);
+					byte[] generatedSubkey;
+					using (Rfc2898DeriveBytes rfc2898DeriveBytes = new Rfc2898DeriveBytes(password, salt, PBKDF2IterCount))
 					{
-						bytes = rfc2898DeriveBytes.GetBytes(32);
+						generatedSubkey = rfc2898DeriveBytes.GetBytes(PBKDF2SubkeyLength);
 					}
-					flag = array3.SequenceEqual(bytes);
+					isValid = storedSubkey.SequenceEqual(generatedSubkey);
 				}
 			}
 			catch
 			{
-				flag = false;
+				isValid = false;
 			}
-			return flag;
+			return isValid;
 		}
 	}
 }
