@@ -30,7 +30,7 @@ namespace EVLALIX.Core.SystemCore
 
 		public static User Authentication(string userName, string password, string SessionId, string IPAddress = null)
 		{
-			User userBySessionId;
+			User authenticatedUser;
 			try
 			{
 				if (string.IsNullOrEmpty(userName) || string.IsNullOrEmpty(password))
@@ -61,32 +61,29 @@ namespace EVLALIX.Core.SystemCore
 					}
 					lock (StateManager.syncObj)
 					{
-						string sessionId = SessionId;
 						User user = null;
-						User value;
-						if (!StateManager.onlineUsers.ContainsKey(sessionId))
+						if (!StateManager.onlineUsers.ContainsKey(SessionId))
 						{
-							foreach (string str in (
+							foreach (string staleSessionId in (
 								from u in StateManager.onlineUsers
 								where u.Value.Id == dbUser.Id
 								select u.Key).ToList<string>())
 							{
-								if (str == null)
+								if (staleSessionId == null)
 								{
 									continue;
 								}
-								StateManager.onlineUsers.Remove(str);
+								StateManager.onlineUsers.Remove(staleSessionId);
 							}
-							user = ((!UserManager.IsCacheValidated ? true : UserManager.CacheCheckSum != UserManager.GetCheckSum(dbUser.Id)) ? UserManager.GetModel(dbUser.Id) : UserManager.CachedModels[dbUser.Id]);
+							user = ((!UserManager.IsCacheValidated || UserManager.CacheCheckSum != UserManager.GetCheckSum(dbUser.Id)) ? UserManager.GetModel(dbUser.Id) : UserManager.CachedModels[dbUser.Id]);
 							user.IPAddress = IPAddress;
-							StateManager.onlineUsers.Add(sessionId, user);
-							value = user;
+							StateManager.onlineUsers.Add(SessionId, user);
 						}
 						else
 						{
 							throw new FaultException(ActionResults.NoMultiSessionsOfUsers.ToDescription());
 						}
-						userBySessionId = value;
+						authenticatedUser = user;
 					}
 				}
 			}
@@ -94,12 +91,12 @@ namespace EVLALIX.Core.SystemCore
 			{
 				throw new FaultException(exception.Message);
 			}
-			return userBySessionId;
+			return authenticatedUser;
 		}
 
 		public static User AuthenticationWithPIN(string pin, string SessionId)
 		{
-			User userBySessionId;
+			User authenticatedUser;
 			try
 			{
 				if (string.IsNullOrEmpty(pin))
@@ -126,25 +123,24 @@ namespace EVLALIX.Core.SystemCore
 					}
 					lock (StateManager.syncObj)
 					{
-						string sessionId = SessionId;
-						if (StateManager.onlineUsers.ContainsKey(sessionId))
+						if (StateManager.onlineUsers.ContainsKey(SessionId))
 						{
 							throw new FaultException(ActionResults.NoMultiSessionsOfUsers.ToDescription());
 						}
-						foreach (string str in (
+						foreach (string staleSessionId in (
 							from u in StateManager.onlineUsers
 							where u.Value.Id == dbUser.Id
 							select u.Key).ToList<string>())
 						{
-							if (str == null)
+							if (staleSessionId == null)
 							{
 								continue;
 							}
-							StateManager.onlineUsers.Remove(str);
+							StateManager.onlineUsers.Remove(staleSessionId);
 						}
-						User model = (!UserManager.IsCacheValidated ? true : UserManager.CacheCheckSum != UserManager.GetCheckSum(dbUser.Id)) ? UserManager.GetModel(dbUser.Id) : UserManager.CachedModels[dbUser.Id];
-						StateManager.onlineUsers.Add(sessionId, model);
-						userBySessionId = model;
+						User model = (!UserManager.IsCacheValidated || UserManager.CacheCheckSum != UserManager.GetCheckSum(dbUser.Id)) ? UserManager.GetModel(dbUser.Id) : UserManager.CachedModels[dbUser.Id];
+						StateManager.onlineUsers.Add(SessionId, model);
+						authenticatedUser = model;
 					}
 				}
 			}
@@ -152,17 +148,16 @@ namespace EVLALIX.Core.SystemCore
 			{
 				throw new FaultException(exception.Message);
 			}
-			return userBySessionId;
+			return authenticatedUser;
 		}
 
 		public static void ClientLeave(string SessionId)
 		{
 			lock (StateManager.syncObj)
 			{
-				string sessionId = SessionId;
-				if (StateManager.onlineUsers.ContainsKey(sessionId))
+				if (StateManager.onlineUsers.ContainsKey(SessionId))
 				{
-					StateManager.onlineUsers.Remove(sessionId);
+					StateManager.onlineUsers.Remove(SessionId);
 				}
 			}
 		}
@@ -186,11 +181,10 @@ namespace EVLALIX.Core.SystemCore
 				}
 				else
 				{
-					RolePermission rolePermission1 = (
+					rolePermission = (
 						from w in StateManager.onlineUsers[SessionId].Permissions
 						where w.ProtectedObject.Id == ProtectedObject.Id
-						select w).FirstOrDefault<RolePermission>();
-					rolePermission = rolePermission1 ?? new RolePermission()
+						select w).FirstOrDefault<RolePermission>() ?? new RolePermission()
 					{
 						ProtectedObject = ProtectedObject,
 						AllowCreate = false,
@@ -206,27 +200,27 @@ namespace EVLALIX.Core.SystemCore
 
 		internal static User GetUserBySessionId(string SessionId)
 		{
-			User item;
+			User user;
 			lock (StateManager.syncObj)
 			{
-				item = (!StateManager.onlineUsers.ContainsKey(SessionId) ? null : StateManager.onlineUsers[SessionId]);
+				user = (StateManager.onlineUsers.ContainsKey(SessionId) ? StateManager.onlineUsers[SessionId] : null);
 			}
-			return item;
+			return user;
 		}
 
 		public static bool IsValidSessionId(string SessionId)
 		{
-			bool flag;
+			bool isValid;
 			lock (StateManager.syncObj)
 			{
-				flag = (!StateManager.onlineUsers.ContainsKey(SessionId) ? false : true);
+				isValid = StateManager.onlineUsers.ContainsKey(SessionId);
 			}
-			return flag;
+			return isValid;
 		}
 
 		public static bool IsValidUser(string userName, string password)
 		{
-			bool flag;
+			bool isOnline;
 			using (EVLALIXContext evlalixContext = (new DataAccessHelper<EVLALIXContext>())._Context)
 			{
 				DbUser dbUser = evlalixContext.Set<DbUser>().SingleOrDefault<DbUser>((DbUser user) => user.UserName == userName);
@@ -237,9 +231,9 @@ namespace EVLALIX.Core.SystemCore
 			}
 			lock (StateManager.syncObj)
 			{
-				flag = StateManager.onlineUsers.Values.Any<User>((User f) => f.UserName == userName);
+				isOnline = StateManager.onlineUsers.Values.Any<User>((User f) => f.UserName == userName);
 			}
-			return flag;
+			return isOnline;
 		}
 
 		public static List<User> OnlineUsers()
