@@ -34,14 +34,14 @@ namespace EVLALIX.Core.Helpers
                 context.Set<DbProtectedObject>().Add(new DbProtectedObject(typeof(DbUserGroup).FullName, typeof(EVLALIX.Library.Models.Security.UserGroup).FullName, "Группа пользователей", ProtectedObjectGroup.None));
                 context.Set<DbProtectedObject>().Add(new DbProtectedObject(typeof(DbUser).FullName, typeof(EVLALIX.Library.Models.Security.User).FullName, "Пользователь", ProtectedObjectGroup.None));
                 //add organization
-                var obj = new DbOrganization(Guid.Parse("11111111-1111-1111-1111-111111111111")) { Name = "Main Company", Type = OrganizationTypes.Proizvoditel, rowguid = Guid.NewGuid(), ChangeDate = DateTime.Now };
-                context.Set<DbOrganization>().Add(obj);
+                var organization = new DbOrganization(Guid.Parse("11111111-1111-1111-1111-111111111111")) { Name = "Main Company", Type = OrganizationTypes.Proizvoditel, rowguid = Guid.NewGuid(), ChangeDate = DateTime.Now };
+                context.Set<DbOrganization>().Add(organization);
                 // The organization is saved before the role and user so the admin user's
                 // OrganizationId points at a stored row.
                 context.SaveChanges();
                 //add admin role
-                var obj2 = new DbRole(Guid.NewGuid()) { Name = "Администратор", IsAdministrator = true };
-                context.Set<DbRole>().Add(obj2);
+                var adminRole = new DbRole(Guid.NewGuid()) { Name = "Администратор", IsAdministrator = true };
+                context.Set<DbRole>().Add(adminRole);
                 context.SaveChanges();
                 // Reads the protected objects back from the database, so the seven added above
                 // were already saved by the earlier SaveChanges and all get a permission row.
@@ -57,7 +57,7 @@ namespace EVLALIX.Core.Helpers
                         AllowNavigate = protectedObject.IsNavigatable,
                         AllowRead = protectedObject.IsReadable,
                         AllowWrite = protectedObject.IsWriteable,
-                        RoleId = obj2.Id,
+                        RoleId = adminRole.Id,
                         ProtectedObjectId = protectedObject.Id,
                         rowguid = Guid.NewGuid(),
                         ChangeDate = DateTime.Now,
@@ -66,18 +66,18 @@ namespace EVLALIX.Core.Helpers
                 }
                 context.SaveChanges();
                 //add admin
-                var obj3 = new DbUser(Guid.NewGuid())
+                var admin = new DbUser(Guid.NewGuid())
                 {
                     Name = "Системный Администратор",
-                    OrganizationId = obj.Id,
-                    RoleId = obj2.Id,
+                    OrganizationId = organization.Id,
+                    RoleId = adminRole.Id,
                     UserName = "admin",
                     rowguid = Guid.NewGuid(),
                     ChangeDate = DateTime.Now,
                     SecurityClassification = 2,
                 };
-                obj3.SetPassword("P@ssw0rd");
-                context.Set<DbUser>().Add(obj3);
+                admin.SetPassword("P@ssw0rd");
+                context.Set<DbUser>().Add(admin);
                 context.SaveChanges();
             }
             catch (DbEntityValidationException ex)
