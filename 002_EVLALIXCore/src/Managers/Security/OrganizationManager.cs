@@ -75,15 +75,13 @@ namespace EVLALIX.Core.Managers.Security
 		public Organization GetProviderOrganization()
 		{
 			DbOrganization dbOrganization = _DataAccess._Context.Set<DbOrganization>().FirstOrDefault<DbOrganization>((DbOrganization f) => f.Type == 0);
-			Organization organization = (dbOrganization != null ? this.GetModel(dbOrganization) : null);
-			return organization;
+			return dbOrganization != null ? this.GetModel(dbOrganization) : null;
 		}
 
 		protected override ActionResult ValidateOnSave(Organization model, Expression<Func<DbOrganization, bool>> filter = null)
 		{
-			ActionResult empty = null;
-			empty = base.ValidateOnSave(model, filter);
-			if (empty == ActionResults.Success && filter == null)
+			ActionResult result = base.ValidateOnSave(model, filter);
+			if (result == ActionResults.Success && filter == null)
 			{
 				EntityState entityState = model.EntityState;
 				if (entityState == EntityState.Added)
