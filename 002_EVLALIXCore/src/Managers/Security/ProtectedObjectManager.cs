@@ -108,8 +108,7 @@ namespace EVLALIX.Core.Managers.Security
         /// </summary>
         public ProtectedObject GetModelByType(Type type)
         {
-            var modelId = type.FullName;
-            return GetModelById(modelId);
+            return GetModelById(type.FullName);
         }
     }
 }
