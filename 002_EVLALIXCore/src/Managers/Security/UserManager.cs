@@ -95,7 +95,7 @@ namespace EVLALIX.Core.Managers.Security
 
         protected override ActionResult ValidateOnSave(User model, System.Linq.Expressions.Expression<Func<DbUser, bool>> filter = null)
         {
-            if (base.ValidateOnSave(model, filter) == 0 && filter == null)
+            if (base.ValidateOnSave(model, filter) == ActionResults.Success && filter == null)
             {
                 switch (model.EntityState)
                 {
@@ -116,11 +116,6 @@ namespace EVLALIX.Core.Managers.Security
             return base.ValidateOnSave(model, filter);
         }
 
-        /// <summary>
-        ///     Возвращает объект <see cref="User"/>
-        /// </summary>
-        /// <param name="Id">Идентификатор пользователя</param>
-        /// <returns></returns>
         #region Cache
 
         /// <summary>
@@ -165,6 +160,11 @@ namespace EVLALIX.Core.Managers.Security
 
         #endregion
 
+        /// <summary>
+        ///     Возвращает объект <see cref="User"/>
+        /// </summary>
+        /// <param name="Id">Идентификатор пользователя</param>
+        /// <returns></returns>
         public static new User GetModel(Guid Id)
         {
             User model = null;
@@ -230,8 +230,8 @@ namespace EVLALIX.Core.Managers.Security
                 var model = GetModel(dbUser);
 
                 model.Permissions = new List<RolePermission>();
-                var man = new RoleManager(SessionId);
-                model.Permissions.AddRange(man.GetModelById(dbUser.RoleId).Permissions);
+                var roleManager = new RoleManager(SessionId);
+                model.Permissions.AddRange(roleManager.GetModelById(dbUser.RoleId).Permissions);
 
                 return model;
             }
