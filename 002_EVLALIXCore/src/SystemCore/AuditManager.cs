@@ -86,13 +86,13 @@ namespace EVLALIX.Core.SystemCore
         private void auditCreateOperation(DbEntityEntry entry)
         {
 
-            DbSensitiveInformationAudit sensitiveInformationAucit = new DbSensitiveInformationAudit();
-            sensitiveInformationAucit.Id = Guid.NewGuid();
-            sensitiveInformationAucit.Action = SensitiveInformationAuditAction.Create;
-            sensitiveInformationAucit.ModifiedOn = DateTime.Now;
-            sensitiveInformationAucit.UserName = cut(_User.UserName, 20);
-            sensitiveInformationAucit.IPAddress = cut(_User.IPAddress, 20);
-            sensitiveInformationAucit.ProtectedObjectId = cut(this.GetEntityId(entry), 100);
+            DbSensitiveInformationAudit sensitiveInformationAudit = new DbSensitiveInformationAudit();
+            sensitiveInformationAudit.Id = Guid.NewGuid();
+            sensitiveInformationAudit.Action = SensitiveInformationAuditAction.Create;
+            sensitiveInformationAudit.ModifiedOn = DateTime.Now;
+            sensitiveInformationAudit.UserName = cut(_User.UserName, 20);
+            sensitiveInformationAudit.IPAddress = cut(_User.IPAddress, 20);
+            sensitiveInformationAudit.ProtectedObjectId = cut(this.GetEntityId(entry), 100);
 
             foreach (var propertyName in entry.CurrentValues.PropertyNames)
             {
@@ -100,7 +100,7 @@ namespace EVLALIX.Core.SystemCore
                 // field.
                 if (propertyName == "rowguid")
                 {
-                    sensitiveInformationAucit.AuditedObjectId = entry.CurrentValues.GetValue<Guid?>(propertyName);
+                    sensitiveInformationAudit.AuditedObjectId = entry.CurrentValues.GetValue<Guid?>(propertyName);
                 }
                 else
                 {
@@ -112,7 +112,7 @@ namespace EVLALIX.Core.SystemCore
                     {
                         var strNewValue = newValue != null ? newValue.ToString() : string.Empty;
 
-                        sensitiveInformationAucit.SensitiveInformationAuditDatas.Add(new DbSensitiveInformationAuditData()
+                        sensitiveInformationAudit.SensitiveInformationAuditDatas.Add(new DbSensitiveInformationAuditData()
                         {
                             Id = Guid.NewGuid(),
                             PropertyName = cut(propertyName, 50),
@@ -122,7 +122,7 @@ namespace EVLALIX.Core.SystemCore
                     }
                 }
             }
-            this._DataAccess._Context.Set<DbSensitiveInformationAudit>().Add(sensitiveInformationAucit);
+            this._DataAccess._Context.Set<DbSensitiveInformationAudit>().Add(sensitiveInformationAudit);
         }
 
         /// <summary>
@@ -131,19 +131,19 @@ namespace EVLALIX.Core.SystemCore
         /// </summary>
         private void auditDeleteOperation(DbEntityEntry entry)
         {
-            DbSensitiveInformationAudit sensitiveInformationAucit = new DbSensitiveInformationAudit();
-            sensitiveInformationAucit.Id = Guid.NewGuid();
-            sensitiveInformationAucit.Action = SensitiveInformationAuditAction.Delete;
-            sensitiveInformationAucit.ModifiedOn = DateTime.Now;
-            sensitiveInformationAucit.UserName = cut(_User.UserName, 20);
-            sensitiveInformationAucit.IPAddress = cut(_User.IPAddress, 20);
-            sensitiveInformationAucit.ProtectedObjectId = cut(this.GetEntityId(entry), 100);
+            DbSensitiveInformationAudit sensitiveInformationAudit = new DbSensitiveInformationAudit();
+            sensitiveInformationAudit.Id = Guid.NewGuid();
+            sensitiveInformationAudit.Action = SensitiveInformationAuditAction.Delete;
+            sensitiveInformationAudit.ModifiedOn = DateTime.Now;
+            sensitiveInformationAudit.UserName = cut(_User.UserName, 20);
+            sensitiveInformationAudit.IPAddress = cut(_User.IPAddress, 20);
+            sensitiveInformationAudit.ProtectedObjectId = cut(this.GetEntityId(entry), 100);
 
             foreach (var propertyName in entry.OriginalValues.PropertyNames)
             {
                 if (propertyName == "rowguid")
                 {
-                    sensitiveInformationAucit.AuditedObjectId = entry.OriginalValues.GetValue<Guid?>(propertyName);
+                    sensitiveInformationAudit.AuditedObjectId = entry.OriginalValues.GetValue<Guid?>(propertyName);
                 }
                 else
                 {
@@ -153,7 +153,7 @@ namespace EVLALIX.Core.SystemCore
                     {
                         var strOldValue = oldValue != null ? oldValue.ToString() : string.Empty;
 
-                        sensitiveInformationAucit.SensitiveInformationAuditDatas.Add(new DbSensitiveInformationAuditData()
+                        sensitiveInformationAudit.SensitiveInformationAuditDatas.Add(new DbSensitiveInformationAuditData()
                                                                                      {
                                                                                          Id = Guid.NewGuid(),
                                                                                          PropertyName = cut(propertyName, 50),
@@ -163,7 +163,7 @@ namespace EVLALIX.Core.SystemCore
                     }
                 }
             }
-            this._DataAccess._Context.Set<DbSensitiveInformationAudit>().Add(sensitiveInformationAucit);
+            this._DataAccess._Context.Set<DbSensitiveInformationAudit>().Add(sensitiveInformationAudit);
         }
 
         /// <summary>
@@ -172,13 +172,13 @@ namespace EVLALIX.Core.SystemCore
         /// </summary>
         private void auditUpdateOperation(DbEntityEntry entry)
         {
-            DbSensitiveInformationAudit sensitiveInformationAucit = new DbSensitiveInformationAudit();
-            sensitiveInformationAucit.Id = Guid.NewGuid();
-            sensitiveInformationAucit.Action = SensitiveInformationAuditAction.Update;
-            sensitiveInformationAucit.ModifiedOn = DateTime.Now;
-            sensitiveInformationAucit.UserName = cut(_User.UserName, 20);
-            sensitiveInformationAucit.IPAddress = cut(_User.IPAddress, 20);
-            sensitiveInformationAucit.ProtectedObjectId = cut(this.GetEntityId(entry), 100);
+            DbSensitiveInformationAudit sensitiveInformationAudit = new DbSensitiveInformationAudit();
+            sensitiveInformationAudit.Id = Guid.NewGuid();
+            sensitiveInformationAudit.Action = SensitiveInformationAuditAction.Update;
+            sensitiveInformationAudit.ModifiedOn = DateTime.Now;
+            sensitiveInformationAudit.UserName = cut(_User.UserName, 20);
+            sensitiveInformationAudit.IPAddress = cut(_User.IPAddress, 20);
+            sensitiveInformationAudit.ProtectedObjectId = cut(this.GetEntityId(entry), 100);
 
             foreach (var propertyName in entry.OriginalValues.PropertyNames)
             {
@@ -186,7 +186,7 @@ namespace EVLALIX.Core.SystemCore
                 {
                     // The id is taken from the current value here, while delete reads the original
                     // value.
-                    sensitiveInformationAucit.AuditedObjectId = entry.CurrentValues.GetValue<Guid?>(propertyName);
+                    sensitiveInformationAudit.AuditedObjectId = entry.CurrentValues.GetValue<Guid?>(propertyName);
                 }
                 else
                 {
@@ -201,7 +201,7 @@ namespace EVLALIX.Core.SystemCore
                     // numbers or strings count as unchanged, and null equals null.
                     if (!Object.Equals(originalValue, currentValue))
                     {
-                        sensitiveInformationAucit.SensitiveInformationAuditDatas.Add(new DbSensitiveInformationAuditData()
+                        sensitiveInformationAudit.SensitiveInformationAuditDatas.Add(new DbSensitiveInformationAuditData()
                         {
                             Id = Guid.NewGuid(),
                             PropertyName = cut(propertyName, 50),
@@ -211,7 +211,7 @@ namespace EVLALIX.Core.SystemCore
                     }
                 }
             }
-            this._DataAccess._Context.Set<DbSensitiveInformationAudit>().Add(sensitiveInformationAucit);
+            this._DataAccess._Context.Set<DbSensitiveInformationAudit>().Add(sensitiveInformationAudit);
         }
 
         /// <summary>
@@ -220,14 +220,14 @@ namespace EVLALIX.Core.SystemCore
         /// </summary>
         private string GetTableName(DbEntityEntry entry)
         {
-            var tableAttribute = ((object)entry.Entity).GetType().GetCustomAttributes(typeof(TableAttribute), true).SingleOrDefault() as TableAttribute;
+            var tableAttribute = entry.Entity.GetType().GetCustomAttributes(typeof(TableAttribute), true).SingleOrDefault() as TableAttribute;
 
             if (tableAttribute != null)
             {
                 return tableAttribute.Name;
             }
 
-            Type entityType = ((object)entry.Entity).GetType();
+            Type entityType = entry.Entity.GetType();
 
             // Climbing stops the walk at a subclass or proxy type, so it is reported under its
             // base entity type.
@@ -245,7 +245,7 @@ namespace EVLALIX.Core.SystemCore
         /// </summary>
         private string GetEntityId(DbEntityEntry entry)
         {
-            Type entityType = ((object)entry.Entity).GetType();
+            Type entityType = entry.Entity.GetType();
 
             // The walk also stops below the generic BaseObject`1 and DocBase. A type with none of
             // these in its chain stops just below Object.
