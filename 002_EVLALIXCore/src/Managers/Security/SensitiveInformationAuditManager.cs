@@ -123,13 +123,10 @@ namespace EVLALIX.Core.Managers.Security
                 PageList<SensitiveInformationAudit>
                     result = null;
 
-                var
-                    data = collection;
-
                 if (totalCount == 0)
                 {
                     totalCount =
-                        data.Count();
+                        collection.Count();
                 }
 
                 if (page == null)
@@ -140,7 +137,7 @@ namespace EVLALIX.Core.Managers.Security
 
                 var
                     orderedData =
-                        data.OrderByDescending(o => o.ModifiedOn);
+                        collection.OrderByDescending(o => o.ModifiedOn);
 
                 if (page != null)
                 {
@@ -239,17 +236,17 @@ namespace EVLALIX.Core.Managers.Security
                             data.Count();
 
                     var
-                        orgPage =
+                        auditPage =
                             GetPage(page, data, totalCount);
 
                     // Translate is skipped when nothing matched, which saves a protected-object
                     // query per group.
                     if (totalCount > 0)
                     {
-                        Translate(orgPage);
+                        Translate(auditPage);
                     }
                     
-                    return orgPage;
+                    return auditPage;
                 }
                 catch (Exception ex)
                 {
@@ -316,15 +313,15 @@ namespace EVLALIX.Core.Managers.Security
                             data.Count();
 
                     var
-                        orgPage =
+                        auditPage =
                             GetPage(page, data, totalCount);
 
                     if (totalCount >0)
                     {
-                        Translate(orgPage);
+                        Translate(auditPage);
                     }
 
-                    return orgPage;
+                    return auditPage;
                 }
                 catch (Exception ex)
                 {
@@ -379,15 +376,15 @@ namespace EVLALIX.Core.Managers.Security
                                 if (property != null)
                                 {
                                     var
-                                        attributies =
+                                        attributes =
                                             property.GetCustomAttributes(typeof(DisplayNameAttribute), false).ToList();
 
-                                    if (attributies != null && attributies.Count > 0)
+                                    if (attributes != null && attributes.Count > 0)
                                     {
                                         // Only the first DisplayNameAttribute is used.
-                                        if (attributies[0] is DisplayNameAttribute)
+                                        if (attributes[0] is DisplayNameAttribute)
                                         {
-                                            auditData.PropertyName = (attributies[0] as DisplayNameAttribute).DisplayName;
+                                            auditData.PropertyName = (attributes[0] as DisplayNameAttribute).DisplayName;
                                         }
                                     }
 
