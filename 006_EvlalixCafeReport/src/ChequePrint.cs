@@ -48,7 +48,7 @@ namespace Evlalix.Cafe.Report
                 order.ClosedDate = DateTime.Now;
             }
 
-            order.Items = order.Items.Where(w => w.State == OrderItemState.Printed && !w.IsDeleted).ToList();
+            order.Items = order.Items.Where(w => w.State == OrderItemState.Ordered && !w.IsDeleted).ToList();
             DataSource = order;
 
             Label_Cafe.Text = PrintSettings.Cafe;

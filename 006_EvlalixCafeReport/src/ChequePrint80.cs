@@ -137,7 +137,7 @@ namespace Evlalix.Cafe.Report
             // This replaces the caller's Items list, so only printed, non-deleted items are listed
             // and counted. It must come before binding, because the Items detail band reads this
             // list.
-            order.Items = order.Items.Where(w => w.State == OrderItemState.Printed && !w.IsDeleted).ToList();
+            order.Items = order.Items.Where(w => w.State == OrderItemState.Ordered && !w.IsDeleted).ToList();
             bindingSource1.DataSource = order;
 
             Label_Cafe.Text = PrintSettings.Cafe;

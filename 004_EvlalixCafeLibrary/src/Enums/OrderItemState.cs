@@ -11,13 +11,6 @@ namespace Evlalix.Cafe.Library.Enums
         Editing = 0,
         [Description("Заказано")]
         Ordered = 100,
-        // The names the managers and reports use for a booked line
-        [Description("Заказано")]
-        New = Ordered,
-        [Description("Заказано")]
-        Printed = Ordered,
-        [Description("Заказано")]
-        Close = Ordered,
         // The state in which the front end hands over a line to book and send to the kitchen
         [Description("Отправлено на кухню")]
         SendedToCook = 1,

@@ -191,7 +191,7 @@ namespace Evlalix.Cafe.Core.BusinessLogic
                         FoodPrice = foodItem.Price,
                         TimeStamp = DateTime.Now,
                         PrintNumber = 0,
-                        State = OrderItemState.New
+                        State = OrderItemState.Ordered
                     };
                     _DataAccess._Context.Set<DbOrderItem>().Add(orderItem);
                 }
@@ -232,7 +232,7 @@ namespace Evlalix.Cafe.Core.BusinessLogic
         /// <summary>
         /// Adds the items to the order, takes their stock off, then prints kitchen tickets. Only
         /// incoming models that are SendedToCook, not deleted and have a non-zero quantity are
-        /// booked. Each is stored as a new item in the New state.
+        /// booked. Each is stored as a new item in the Ordered state.
         /// </summary>
         internal ActionResult AddItems(int orderId, List<Evlalix.Cafe.Library.Models.OrderItem> items)
         {
@@ -298,7 +298,7 @@ namespace Evlalix.Cafe.Core.BusinessLogic
                                             TimeStamp = DateTime.Now,
                                             PrintNumber = 0,
                                             Notes = techCardIngredientItem.Item.Notes,
-                                            State = OrderItemState.New
+                                            State = OrderItemState.Ordered
                                         };
                                         _DataAccess._Context.Set<DbOrderItem>().Add(orderNewItem);
                                     }
@@ -318,7 +318,7 @@ namespace Evlalix.Cafe.Core.BusinessLogic
                                     TimeStamp = DateTime.Now,
                                     PrintNumber = 0,
                                     Notes = model.Notes,
-                                    State = OrderItemState.New
+                                    State = OrderItemState.Ordered
                                 };
                                 _DataAccess._Context.Set<DbOrderItem>().Add(orderItem);
                             }
@@ -359,7 +359,7 @@ namespace Evlalix.Cafe.Core.BusinessLogic
         }
 
         /// <summary>
-        /// Prints one ticket per shop for New items that have not been printed yet (PrintNumber 0).
+        /// Prints one ticket per shop for Ordered items that have not been printed yet (PrintNumber 0).
         /// Time-charge lines are skipped. The result is that of the last shop group, so an earlier
         /// group's failure can be hidden.
         /// </summary>
@@ -374,7 +374,7 @@ namespace Evlalix.Cafe.Core.BusinessLogic
                 }
 
                 var result = new ActionResult();
-                foreach (var itemsGroup in order.Items.Where(i => i.State == OrderItemState.New && i.PrintNumber == 0 && i.Food.Type != FoodType.ItemForTime).
+                foreach (var itemsGroup in order.Items.Where(i => i.State == OrderItemState.Ordered && i.PrintNumber == 0 && i.Food.Type != FoodType.ItemForTime).
                             GroupBy(i => i.Food.Shop).
                             Select(itemsGroup => new { Shop = itemsGroup.Key, Items = itemsGroup }).ToList())
                 {
@@ -391,7 +391,7 @@ namespace Evlalix.Cafe.Core.BusinessLogic
         }
 
         /// <summary>
-        /// Prints a ticket again for a single item: a kitchen ticket if it is New, a cancellation
+        /// Prints a ticket again for a single item: a kitchen ticket if it is Ordered, a cancellation
         /// ticket if it is Cancelled. The existing PrintNumber is kept and the ticket is marked as
         /// a reprint.
         /// </summary>
@@ -417,7 +417,7 @@ namespace Evlalix.Cafe.Core.BusinessLogic
                     return new ActionResult();
                 }
 
-                if (item.State == OrderItemState.New)
+                if (item.State == OrderItemState.Ordered)
                 {
                     var table = _DataAccess._Context.TableHalls.First(f => f.Id == item.Order.Table.HallId);
                     var request = new OrderRequest()
@@ -456,7 +456,7 @@ namespace Evlalix.Cafe.Core.BusinessLogic
         }
 
         /// <summary>
-        /// Returns the item's stock and, only for a New item, marks it Cancelled and prints a
+        /// Returns the item's stock and, only for an Ordered item, marks it Cancelled and prints a
         /// cancellation ticket.
         /// </summary>
         internal ActionResult CancelItem(Guid orderItemId)
@@ -476,7 +476,7 @@ namespace Evlalix.Cafe.Core.BusinessLogic
                 var food = _DataAccess._Context.Set<DbFood>().FirstOrDefault(f => f.Id == orderItem.FoodId);
 
                 // Stock is returned for every state, including SendedToCook and already Cancelled
-                // items. It is saved only on the New branch below, where SaveChanges runs. Combo
+                // items. It is saved only on the Ordered branch below, where SaveChanges runs. Combo
                 // and time-charge foods return no stock here.
                 switch (food.Type)
                 {
@@ -494,7 +494,7 @@ namespace Evlalix.Cafe.Core.BusinessLogic
 
                 switch (orderItem.State)
                 {
-                    case OrderItemState.New:
+                    case OrderItemState.Ordered:
                         orderItem.State = OrderItemState.Cancelled;
                         _DataAccess._Context.SaveChanges();
                         PrintOrderItemCancelling(orderItem);
@@ -845,7 +845,7 @@ namespace Evlalix.Cafe.Core.BusinessLogic
         }
 
         /// <summary>
-        /// Prints the guest cheque. Only New, non-deleted items are shown, and identical lines
+        /// Prints the guest cheque. Only Ordered, non-deleted items are shown, and identical lines
         /// (same food, price, cost, notes) are merged with their quantities summed. Errors are
         /// shown in a message box and not thrown.
         /// </summary>
@@ -860,7 +860,7 @@ namespace Evlalix.Cafe.Core.BusinessLogic
 
                 IReport report = null;
                 var order = model.GetModel(true);
-                var items = order.Items.Where(item => !item.IsDeleted && item.State == OrderItemState.New).
+                var items = order.Items.Where(item => !item.IsDeleted && item.State == OrderItemState.Ordered).
                                                     GroupBy(item => new { item.FoodId, item.Food, item.FoodCostPrice, item.FoodPiecesInUnit, item.FoodPrice, item.Notes, item.State }).
                                                     OrderBy(g_items => g_items.Key.Food).
                                                     Select(g_items => new Evlalix.Cafe.Library.Models.OrderItem()
@@ -945,12 +945,12 @@ namespace Evlalix.Cafe.Core.BusinessLogic
         }
 
         /// <summary>
-        /// Only items still in the New state are counted, grouped by food name. The amount is
+        /// Only items still in the Ordered state are counted, grouped by food name. The amount is
         /// recomputed as quantity × price instead of using the stored Amount.
         /// </summary>
         internal List<SalesOfGood> GetSalesOfGoods(DateTime dateFrom, DateTime dateTo)
         {
-            var result = _DataAccess._Context.Set<DbOrderItem>().Where(i => i.TimeStamp >= dateFrom && i.TimeStamp <= dateTo && i.State == OrderItemState.New).
+            var result = _DataAccess._Context.Set<DbOrderItem>().Where(i => i.TimeStamp >= dateFrom && i.TimeStamp <= dateTo && i.State == OrderItemState.Ordered).
                 GroupBy(i => i.Food.Name).OrderBy(ig => ig.Key).
                 Select(ig => new SalesOfGood()
                 {

@@ -54,7 +54,7 @@ namespace Evlalix.Cafe.Core.Reports
                     // keeps OrdersCount from being zero for any waiter that appears in the report.
                     var grp = cafe.Orders.Where(order => order.State == OrderState.Closed &&
                     !order.IsDeleted &&
-                    order.Items.Any(w => w.State == OrderItemState.Close && w.IsDeleted == false) &&
+                    order.Items.Any(w => w.State == OrderItemState.Ordered && w.IsDeleted == false) &&
                     (!filter.DateFrom.HasValue || order.ClosedDate > filter.DateFrom) && (!filter.DateTo.HasValue || order.ClosedDate <= filter.DateTo)
                     ).GroupBy(order => order.Waiter.Name);
 
@@ -63,8 +63,8 @@ namespace Evlalix.Cafe.Core.Reports
                         {
                             Waiter = w_orders.Key,
                             OrdersCount = w_orders.Count(),
-                            OrdersAmount = w_orders.Sum(i => i.Items.Where(w => w.State == OrderItemState.Close && w.IsDeleted == false).Sum(s => s.FoodPrice * s.Quantity) * (1 + i.TableServicePercentage)),
-                            ServicePercentageAmount = w_orders.Sum(i => i.Items.Where(w => w.State == OrderItemState.Close && w.IsDeleted == false).Sum(s => s.FoodPrice * s.Quantity) * i.TableServicePercentage)
+                            OrdersAmount = w_orders.Sum(i => i.Items.Where(w => w.State == OrderItemState.Ordered && w.IsDeleted == false).Sum(s => s.FoodPrice * s.Quantity) * (1 + i.TableServicePercentage)),
+                            ServicePercentageAmount = w_orders.Sum(i => i.Items.Where(w => w.State == OrderItemState.Ordered && w.IsDeleted == false).Sum(s => s.FoodPrice * s.Quantity) * i.TableServicePercentage)
                         })
                         .ToList();
 

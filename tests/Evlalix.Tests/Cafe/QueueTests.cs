@@ -51,7 +51,7 @@ namespace Evlalix.Tests.Cafe
                 Assert.Equal("Бар", item.Shop);
                 Assert.Equal("Чай", item.Food);
                 Assert.Equal(2m, item.Quantity);
-                Assert.Equal(OrderItemState.New, item.State);
+                Assert.Equal(OrderItemState.Ordered, item.State);
 
                 Assert.Equal(ActionResults.Success, new OrderManager(session).CancelItem(item.Id).Result);
                 Assert.Equal(OrderItemState.Cancelled, Assert.Single(kitchen.Next().Items).State);

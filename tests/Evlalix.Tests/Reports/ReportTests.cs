@@ -46,9 +46,9 @@ namespace Evlalix.Tests.Reports
             PrintSettings.QrCodeText = "https://t.me/bot?start={0}";
             var order = new Order { Number = 7, Table = "Стол 5", Waiter = "Анна", Notes = "без лука", Cash = 300,
                 Client = new Client { Name = "Иван", Phone = "+7 900", AddressLine = "Лесная, 1" } };
-            order.Items.Add(new OrderItem { Food = "Плов", FoodPrice = 150, Quantity = 2, State = OrderItemState.Printed });
+            order.Items.Add(new OrderItem { Food = "Плов", FoodPrice = 150, Quantity = 2, State = OrderItemState.Ordered });
             order.Items.Add(new OrderItem { Food = "Чай", FoodPrice = 50, Quantity = 1, State = OrderItemState.Cancelled });
-            order.Items.Add(new OrderItem(new Deleted()) { Food = "Суп", FoodPrice = 90, Quantity = 1, State = OrderItemState.Printed });
+            order.Items.Add(new OrderItem(new Deleted()) { Food = "Суп", FoodPrice = 90, Quantity = 1, State = OrderItemState.Ordered });
             return order;
         }
 
