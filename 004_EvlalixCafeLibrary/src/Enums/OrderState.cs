@@ -11,10 +11,6 @@ namespace Evlalix.Cafe.Library.Enums
         Reserved = 0,
         [Description("Открыт")]
         InProcess = 1,
-        [Description("Открыт")]
-        ActiveWaiter = InProcess,
-        [Description("Открыт")]
-        Opened = InProcess,
         [Description("К оплате")]
         ToPay = 10,
         [Description("Закрыт")]

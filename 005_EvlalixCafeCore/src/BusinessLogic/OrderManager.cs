@@ -70,10 +70,10 @@ namespace Evlalix.Cafe.Core.BusinessLogic
                 }
 
 
-                // An order in ActiveWaiter, Opened or ToPay state counts as open; only one open,
+                // An order in InProcess or ToPay state counts as open; only one open,
                 // non-deleted order may exist per table, so a second Create on the same table is
                 // refused.
-                var orders = GetAll().Where(o => o.TableId == tableId && (o.State == OrderState.ActiveWaiter || o.State == OrderState.Opened || o.State == OrderState.ToPay) && o.IsDeleted == false);
+                var orders = GetAll().Where(o => o.TableId == tableId && (o.State == OrderState.InProcess || o.State == OrderState.ToPay) && o.IsDeleted == false);
                 if (orders.Any())
                 {
                     // Repairs a table that has an open order but lost its CurrentOrderId link,
@@ -106,7 +106,7 @@ namespace Evlalix.Cafe.Core.BusinessLogic
                     TableId = table.Id,
                     WaiterId = (_User.SecurityClassification == 0) ? this._User.Id : table.DefaultWaiterId,
                     OpenDate = DateTime.Now,
-                    State = OrderState.ActiveWaiter,
+                    State = OrderState.InProcess,
                     TableServicePercentage = table.ServicePercentage,
                     ServiceType = table.ServiceType
                 };

@@ -46,7 +46,7 @@ namespace Evlalix.Tests.Cafe
                     Assert.Equal(order.Waiter.Name, added.Waiter);
                 }
                 Assert.Equal(ZalneVo.Shared.OrderServiceType.Hall, added.ServiceType);
-                Assert.Equal(OrderState.Opened, added.State);
+                Assert.Equal(OrderState.InProcess, added.State);
                 var item = Assert.Single(added.Items);
                 Assert.Equal("Бар", item.Shop);
                 Assert.Equal("Чай", item.Food);
