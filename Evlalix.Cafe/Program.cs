@@ -82,7 +82,7 @@ namespace Evlalix.Cafe
             }
             if (tableId == Guid.Empty)
             {
-                var table = new Table { EntityState = System.Data.EntityState.Added, Name = "Стол 1", Width = 100, Height = 100, HallId = TableHallManager.Get().First().Id, DefaultWaiterId = user.Id, ServiceType = ServiceType.Service };
+                var table = new Table { EntityState = System.Data.EntityState.Added, Name = "Стол 1", Width = 100, Height = 100, HallId = TableHallManager.Get().First().Id, DefaultWaiterId = user.Id, ServiceType = ServiceType.SelfService };
                 Check(new TableManager(session).Save(table));
                 tableId = table.Id;
             }

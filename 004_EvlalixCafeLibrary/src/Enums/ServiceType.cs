@@ -15,13 +15,5 @@ namespace Evlalix.Cafe.Library.Enums
         SelfService = 2,
         [Description("Доставка")]
         Delivery = 3,
-        [Description("C официантом")]
-        Table = ByWaiter,
-        [Description("Самовывоз")]
-        TakeOut = Pickup,
-        [Description("Самообслуживание")]
-        Hall = SelfService,
-        [Description("Самообслуживание")]
-        Service = SelfService,
     }
 }

@@ -432,11 +432,11 @@ namespace Evlalix.Cafe.Core.BusinessLogic
                     };
                     request.Items.Add(item.GetModel());
 
-                    if (item.Order.ServiceType == ServiceType.Service)
+                    if (item.Order.ServiceType == ServiceType.SelfService)
                     {
                         PrintOrderItem(request, "", true);
                     }
-                    if ((item.Order.ServiceType != ServiceType.Service || item.Food.Shop.PrintAnyOrders) && !string.IsNullOrWhiteSpace(item.Food.Shop.PrinterName))
+                    if ((item.Order.ServiceType != ServiceType.SelfService || item.Food.Shop.PrintAnyOrders) && !string.IsNullOrWhiteSpace(item.Food.Shop.PrinterName))
                     {
                         PrintOrderItem(request, item.Food.Shop.PrinterName, true);
                     }
@@ -766,13 +766,13 @@ namespace Evlalix.Cafe.Core.BusinessLogic
                     }
                 }
                 _DataAccess._Context.SaveChanges();
-                // A Service table prints to the default printer. The shop printer is also used for
-                // non-Service tables, or when the shop prints every order.
-                if (order.Table.ServiceType == ServiceType.Service)
+                // A self-service table prints to the default printer. The shop printer is also used for
+                // other tables, or when the shop prints every order.
+                if (order.Table.ServiceType == ServiceType.SelfService)
                 {
                     PrintOrderItem(request, "");
                 }
-                if (order.Table.ServiceType != ServiceType.Service || shop.PrintAnyOrders)
+                if (order.Table.ServiceType != ServiceType.SelfService || shop.PrintAnyOrders)
                 {
                     if (!string.IsNullOrWhiteSpace(shop.PrinterName))
                     {
@@ -930,11 +930,11 @@ namespace Evlalix.Cafe.Core.BusinessLogic
                 }
 
                 var reportPrint = new DevExpress.XtraReports.UI.ReportPrintTool(report);
-                if (orderItem.Order.Table.ServiceType == ServiceType.Service)
+                if (orderItem.Order.Table.ServiceType == ServiceType.SelfService)
                 {
                     reportPrint.Print();
                 }
-                if (orderItem.Order.Table.ServiceType != ServiceType.Service || orderItem.Food.Shop.PrintAnyOrders)
+                if (orderItem.Order.Table.ServiceType != ServiceType.SelfService || orderItem.Food.Shop.PrintAnyOrders)
                 {
                     if (!string.IsNullOrWhiteSpace(orderItem.Food.Shop.PrinterName))
                     {

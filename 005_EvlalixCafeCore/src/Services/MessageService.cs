@@ -127,12 +127,12 @@ namespace Evlalix.Cafe.Core.Services
         {
             switch (serviceType)
             {
-                case ServiceType.TakeOut:
+                case ServiceType.Pickup:
                     return OrderServiceType.TakeOut;
-                case ServiceType.Hall:
+                case ServiceType.SelfService:
                     return OrderServiceType.Hall;
-                // Table service is reported to the kitchen as Hall.
-                case ServiceType.Table:
+                // Service by a waiter is reported to the kitchen as Hall.
+                case ServiceType.ByWaiter:
                     return OrderServiceType.Hall;
                 case ServiceType.Delivery:
                     return OrderServiceType.Delivery;
