@@ -10,20 +10,12 @@ namespace Evlalix.Cafe.Library.Models
         [Description("Товар")]
         Product = 0,
         [Description("Техно карта")]
-        TechnoCard = 1,
+        TechCard = 1,
         [Description("Ингредиент")]
         Ingredient = 2,
         [Description("Combo")]
         Combo = 4,
         [Description("Цена за время")]
-        PriceForTime = 10,
-        [Description("Товар")]
-        ItemForSale = Product,
-        [Description("Товар")]
-        Dish = Product,
-        [Description("Техно карта")]
-        TechCard = TechnoCard,
-        [Description("Цена за время")]
-        ItemForTime = PriceForTime
+        ItemForTime = 10
     }
 }

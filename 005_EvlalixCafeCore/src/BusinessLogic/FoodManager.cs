@@ -255,7 +255,7 @@ namespace Evlalix.Cafe.Core.BusinessLogic
             {
                 // Only dishes and recipe cards not marked deleted can be combo parts, so a combo
                 // never contains another combo.
-                var itemList = _DataAccess._Context.Foods.Where(w => (w.Type == FoodType.Dish || w.Type == FoodType.TechCard) && w.IsDeleted == false).ToList();
+                var itemList = _DataAccess._Context.Foods.Where(w => (w.Type == FoodType.Product || w.Type == FoodType.TechCard) && w.IsDeleted == false).ToList();
                 List<Food> returnValue = new List<Food>();
                 foreach (var item in itemList)
                 {

@@ -267,7 +267,7 @@ namespace Evlalix.Cafe.Core.BusinessLogic
                             }
                             switch (food.Type)
                             {
-                                case FoodType.ItemForSale:
+                                case FoodType.Product:
                                 case FoodType.Ingredient:
                                     food.Rest -= model.Quantity;
                                     break;
@@ -480,7 +480,7 @@ namespace Evlalix.Cafe.Core.BusinessLogic
                 // and time-charge foods return no stock here.
                 switch (food.Type)
                 {
-                    case FoodType.ItemForSale:
+                    case FoodType.Product:
                     case FoodType.Ingredient:
                         food.Rest += orderItem.Quantity;
                         break;

@@ -46,7 +46,7 @@ namespace Evlalix.Tests.Cafe
             var flour = CafeSetup.Food(session, "Мука", FoodType.Ingredient, 0, 0.2m, category);
             var egg = CafeSetup.Food(session, "Яйцо", FoodType.Ingredient, 0, 1.5m, category);
             var bun = CafeSetup.Food(session, "Булка", FoodType.TechCard, 40, 0, category);
-            var tea = CafeSetup.Food(session, "Чай", FoodType.Dish, 20, 10, category);
+            var tea = CafeSetup.Food(session, "Чай", FoodType.Product, 20, 10, category);
             var lunch = CafeSetup.Food(session, "Обед", FoodType.Combo, 0, 0, category);
             var foods = new FoodManager(session);
 
@@ -134,13 +134,13 @@ namespace Evlalix.Tests.Cafe
             Assert.Equal(ActionResults.OK, shops.Save(bar).Result);
 
             var category = CafeSetup.Category();
-            var tea = CafeSetup.Food(session, "Чай", FoodType.Dish, 20, 10, category);
+            var tea = CafeSetup.Food(session, "Чай", FoodType.Product, 20, 10, category);
             var foods = new FoodManager(session);
             Assert.Equal(ActionResults.DuplicateItem, foods.Save(new Food { EntityState = EntityState.Added, Name = "Чай", CategoryId = category, ShopId = 1 }).Result);
             tea.EntityState = EntityState.Deleted;
             Assert.Equal(ActionResults.OK, foods.Save(tea).Result);
             Assert.DoesNotContain(foods.GetFoodsForCombo(), f => f.Name == "Чай");
-            CafeSetup.Food(session, "Чай", FoodType.Dish, 25, 10, category);
+            CafeSetup.Food(session, "Чай", FoodType.Product, 25, 10, category);
 
             var tables = new TableManager(session);
             var first = CafeSetup.Table(session, "1");

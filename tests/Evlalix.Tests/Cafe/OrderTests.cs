@@ -50,7 +50,7 @@ namespace Evlalix.Tests.Cafe
                 context.Shops.Find(2).PrinterName = "kitchen";
                 context.SaveChanges();
             }
-            Tea = Food("ЧАЙ", FoodType.ItemForSale, 1, 100, 10);
+            Tea = Food("ЧАЙ", FoodType.Product, 1, 100, 10);
             Rice = Food("РИС", FoodType.Ingredient, 2, 0, 5);
             Pilaf = Food("ПЛОВ", FoodType.TechCard, 2, 500, 0);
             Lunch = Food("ОБЕД", FoodType.Combo, 1, 0, 0);

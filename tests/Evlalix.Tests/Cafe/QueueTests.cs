@@ -104,7 +104,7 @@ namespace Evlalix.Tests.Cafe
         /// <summary>Opens a shift and an order on a new table of the seeded hall (default waiter: the seeded waiter) and adds 2 of a new food of the first shop.</summary>
         static int NewOrder(string session)
         {
-            var food = CafeSetup.Food(session, "Чай", Models.FoodType.ItemForSale, 0, 0, CafeSetup.Category("Напитки"));
+            var food = CafeSetup.Food(session, "Чай", Models.FoodType.Product, 0, 0, CafeSetup.Category("Напитки"));
             return CafeSetup.Sell(session, CafeSetup.Table(session, "Стол 1"), (food, 2));
         }
 

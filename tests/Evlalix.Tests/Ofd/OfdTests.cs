@@ -76,7 +76,7 @@ namespace Evlalix.Tests.Ofd
         /// <summary>1.5 portions at 101 (10 pieces in a unit) on a table with 10% service, paid 100 in cash and 66.65 by card in a new shift of till 1.</summary>
         private static int PaidOrder(string session)
         {
-            var food = new DbFood(Guid.NewGuid()) { Name = "Плов", Type = FoodType.ItemForSale, Price = 101, PiecesInUnit = 10, ShopId = 1, IdentityCode = "10202001001000000", PackageCode = 1, VAT = 12 };
+            var food = new DbFood(Guid.NewGuid()) { Name = "Плов", Type = FoodType.Product, Price = 101, PiecesInUnit = 10, ShopId = 1, IdentityCode = "10202001001000000", PackageCode = 1, VAT = 12 };
             var table = new DbTable(Guid.NewGuid()) { Name = "Стол 1", HallId = 1, ServicePercentage = 0.1m };
             using (var db = new CafeContext())
             {
