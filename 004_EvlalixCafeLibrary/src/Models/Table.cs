@@ -74,10 +74,6 @@ namespace Evlalix.Cafe.Library.Models
         ByMinutes = 0,
         [System.ComponentModel.Description("Почасовой")]
         ByHours = 1,
-        [System.ComponentModel.Description("Поминутный")]
-        Minute = ByMinutes,
-        [System.ComponentModel.Description("Почасовой")]
-        Hour = ByHours,
     }
 
     /// <summary>

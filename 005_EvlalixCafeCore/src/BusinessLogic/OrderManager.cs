@@ -203,13 +203,13 @@ namespace Evlalix.Cafe.Core.BusinessLogic
                 double quantity = 0;
                 switch (order.Table.PriceChargeMethod)
                 {
-                    case TablePriceChargeMethod.Minute:
+                    case TablePriceChargeMethod.ByMinutes:
                         // Any started unit is charged in full. For example, 61.2 minutes becomes
-                        // 62 under Minute, and 1 hour 1 minute becomes 2 under Hour.
+                        // 62 under ByMinutes, and 1 hour 1 minute becomes 2 under ByHours.
                         quantity = (closedDate - order.OpenedDate).TotalMinutes;
                         quantity = Math.Ceiling(quantity);
                         break;
-                    case TablePriceChargeMethod.Hour:
+                    case TablePriceChargeMethod.ByHours:
                         quantity = (closedDate - order.OpenedDate).TotalHours;
                         quantity = Math.Ceiling(quantity);
                         break;

@@ -71,7 +71,7 @@ namespace Evlalix.Tests.Cafe
             return food.Id;
         }
 
-        private Guid Table(string name, Guid? timeItem, TablePriceChargeMethod method = TablePriceChargeMethod.Hour)
+        private Guid Table(string name, Guid? timeItem, TablePriceChargeMethod method = TablePriceChargeMethod.ByHours)
         {
             var user = new CafeContext().Set<EVLALIX.Core.Library.Security.DbUser>().First(u => u.UserName == "admin");
             var table = new Table { EntityState = EntityState.Added, Name = name, HallId = 1, Width = 100, Height = 100, DefaultWaiterId = user.Id, PriceForTimeItemId = timeItem, PriceChargeMethod = method };
@@ -257,7 +257,7 @@ namespace Evlalix.Tests.Cafe
         {
             NewCafe();
             var byHour = Open(BilliardTable);
-            var byMinute = Open(Table("Бильярд 2", Billiards, TablePriceChargeMethod.Minute));
+            var byMinute = Open(Table("Бильярд 2", Billiards, TablePriceChargeMethod.ByMinutes));
             foreach (var id in new[] { byHour, byMinute })
             {
                 using (var context = new CafeContext()) { var o = context.Orders.Find(id); o.OpenedDate = o.OpenedDate.AddMinutes(-61.5); context.SaveChanges(); }
