@@ -233,7 +233,7 @@ namespace Evlalix.Cafe.Library.Models
                 // also gives 0.
                 if (Items == null) return decimal.Zero;
                 // Cancelled and deleted lines do not count toward the sum.
-                return Items.Where(s => s.State != OrderItemState.Cancelled && !s.IsDeleted).Sum(s => (decimal?)s.Sum) ?? decimal.Zero;
+                return Items.Where(s => s.State != OrderItemState.Cancelled && !s.IsDeleted).Sum(s => s.Sum);
             }
         }
 

@@ -62,7 +62,7 @@ namespace Evlalix.Cafe.Library.Models
         {
             get
             {
-                decimal sum = State != Enums.OrderItemState.Cancelled ? FoodPrice * Quantity : 0;
+                decimal sum = State != OrderItemState.Cancelled ? FoodPrice * Quantity : 0;
                 int precision = AppSettings.RoundingPrecision;
                 // A RoundingPrecision of zero or below means the sum is returned unrounded.
                 if (precision < 1) return sum;
