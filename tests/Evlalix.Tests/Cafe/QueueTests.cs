@@ -46,12 +46,12 @@ namespace Evlalix.Tests.Cafe
                     Assert.Equal(order.Waiter.Name, added.Waiter);
                 }
                 Assert.Equal(ZalneVo.Shared.OrderServiceType.Hall, added.ServiceType);
-                Assert.Equal(OrderState.Opened, added.State);
+                Assert.Equal(OrderState.InProcess, added.State);
                 var item = Assert.Single(added.Items);
                 Assert.Equal("Бар", item.Shop);
                 Assert.Equal("Чай", item.Food);
                 Assert.Equal(2m, item.Quantity);
-                Assert.Equal(OrderItemState.New, item.State);
+                Assert.Equal(OrderItemState.Ordered, item.State);
 
                 Assert.Equal(ActionResults.Success, new OrderManager(session).CancelItem(item.Id).Result);
                 Assert.Equal(OrderItemState.Cancelled, Assert.Single(kitchen.Next().Items).State);
@@ -104,7 +104,7 @@ namespace Evlalix.Tests.Cafe
         /// <summary>Opens a shift and an order on a new table of the seeded hall (default waiter: the seeded waiter) and adds 2 of a new food of the first shop.</summary>
         static int NewOrder(string session)
         {
-            var food = CafeSetup.Food(session, "Чай", Models.FoodType.ItemForSale, 0, 0, CafeSetup.Category("Напитки"));
+            var food = CafeSetup.Food(session, "Чай", Models.FoodType.Product, 0, 0, CafeSetup.Category("Напитки"));
             return CafeSetup.Sell(session, CafeSetup.Table(session, "Стол 1"), (food, 2));
         }
 
