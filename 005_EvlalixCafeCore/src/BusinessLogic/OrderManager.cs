@@ -285,19 +285,19 @@ namespace Evlalix.Cafe.Core.BusinessLogic
                                     // combo's component price. Components with quantity zero or
                                     // below are skipped, and no line is stored for the combo
                                     // itself.
-                                    foreach (var techCardIngredientItem in _DataAccess._Context.ComboItems.Include(i => i.Item).Where(i => i.ComboId == food.Id && i.Quantity > 0).ToList())
+                                    foreach (var comboItem in _DataAccess._Context.ComboItems.Include(i => i.Item).Where(i => i.ComboId == food.Id && i.Quantity > 0).ToList())
                                     {
-                                        techCardIngredientItem.Item.Rest -= model.Quantity * techCardIngredientItem.Quantity;
+                                        comboItem.Item.Rest -= model.Quantity * comboItem.Quantity;
                                         var orderNewItem = new DbOrderItem(Guid.NewGuid())
                                         {
                                             OrderId = orderId,
-                                            FoodId = techCardIngredientItem.ItemId,
-                                            FoodCostPrice = techCardIngredientItem.Item.CostPrice,
-                                            FoodPrice = techCardIngredientItem.Price,
-                                            Quantity = model.Quantity * techCardIngredientItem.Quantity,
+                                            FoodId = comboItem.ItemId,
+                                            FoodCostPrice = comboItem.Item.CostPrice,
+                                            FoodPrice = comboItem.Price,
+                                            Quantity = model.Quantity * comboItem.Quantity,
                                             TimeStamp = DateTime.Now,
                                             PrintNumber = 0,
-                                            Notes = techCardIngredientItem.Item.Notes,
+                                            Notes = comboItem.Item.Notes,
                                             State = OrderItemState.New
                                         };
                                         _DataAccess._Context.Set<DbOrderItem>().Add(orderNewItem);
@@ -419,12 +419,12 @@ namespace Evlalix.Cafe.Core.BusinessLogic
 
                 if (item.State == OrderItemState.New)
                 {
-                    var table = _DataAccess._Context.TableHalls.First(f => f.Id == item.Order.Table.HallId);
+                    var hall = _DataAccess._Context.TableHalls.First(f => f.Id == item.Order.Table.HallId);
                     var request = new OrderRequest()
                     {
                         OrderId = item.OrderId,
                         OrderNumber = item.Order.Number,
-                        Table = item.Order.Table.Name + " (" + table.Name + ")",
+                        Table = item.Order.Table.Name + " (" + hall.Name + ")",
                         Waiter = item.Order.Waiter.Name,
                         Shop = item.Food.Shop.Name,
                         PrintNumber = item.PrintNumber,
@@ -685,7 +685,7 @@ namespace Evlalix.Cafe.Core.BusinessLogic
                     Food = (i.Food != null) ? i.Food.Name : string.Empty,
                     FoodCostPrice = i.FoodCostPrice,
                     FoodPrice = i.FoodPrice,
-                    FoodPiecesInUnit = (i.Food != null) ? (Decimal)i.Food.PiecesInUnit : 1m,
+                    FoodPiecesInUnit = (i.Food != null) ? i.Food.PiecesInUnit : 1m,
                     Quantity = i.Quantity,
                     Amount = i.Amount,
                     TimeStamp = i.TimeStamp,
@@ -744,12 +744,12 @@ namespace Evlalix.Cafe.Core.BusinessLogic
                 }
 
 
-                var table = _DataAccess._Context.TableHalls.First(f => f.Id == order.Table.HallId);
+                var hall = _DataAccess._Context.TableHalls.First(f => f.Id == order.Table.HallId);
                 var request = new OrderRequest()
                 {
                     OrderId = order.Id,
                     OrderNumber = order.Number,
-                    Table = order.Table.Name + " (" + table.Name + ")",
+                    Table = order.Table.Name + " (" + hall.Name + ")",
                     Waiter = order.Waiter.Name,
                     Shop = shop.Name,
                     PrintNumber = printNumber,
