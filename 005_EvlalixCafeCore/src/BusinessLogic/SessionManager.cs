@@ -1,3 +1,4 @@
+using Evlalix.Cafe.Library.Enums;
 using Evlalix.Cafe.Library.Models;
 using EVLALIX.Core.SystemCore;
 using System;
@@ -172,7 +173,7 @@ namespace Evlalix.Cafe.Core.BusinessLogic
                     }
 
                     // Each total is one subquery in a single database query. Orders count only
-                    // when State is 100 and not deleted. Payments count only when Type is 1, and
+                    // when Closed and not deleted. Payments count only when Type is Cash, and
                     // the sign of Amount tells deposits from withdrawals.
                     return sessions.Select(i => new SessionTotals()
                     {
@@ -181,15 +182,15 @@ namespace Evlalix.Cafe.Core.BusinessLogic
                         OpenedTime = i.OpenedTime,
                         ClosedTime = i.ClosedTime,
                         UserName = i.UserName,
-                        OrdersCount = db.Orders.Where(o => o.SessionId == i.Id && (int)o.State == 100 && !o.IsDeleted).Count(),
-                        BeginCash = (from o in db.Orders join s in db.Sessions on o.SessionId equals s.Id where s.CashierId == i.CashierId && o.SessionId < i.Id && (int)o.State == 100 && !o.IsDeleted select o.Cash).Sum() +
-                        (from p in db.Payments join s in db.Sessions on p.SessionId equals s.Id where s.CashierId == i.CashierId && p.SessionId < i.Id && (int)p.Type == 1 select p.Amount).Sum(),
-                        OrdersAmount = (from o in db.Orders where o.SessionId == i.Id && (int)o.State == 100 && !o.IsDeleted select o.Amount).Sum(),
-                        OrdersCash = (from o in db.Orders where o.SessionId == i.Id && (int)o.State == 100 && !o.IsDeleted select o.Cash).Sum(),
-                        OrdersCashless = (from o in db.Orders where o.SessionId == i.Id && (int)o.State == 100 && !o.IsDeleted select o.Cashless).Sum(),
-                        OrdersOnline = (from o in db.Orders where o.SessionId == i.Id && (int)o.State == 100 && !o.IsDeleted select o.Online).Sum(),
-                        IncomeCash = (from p in db.Payments where p.SessionId == i.Id && (int)p.Type == 1 && p.Amount > 0 select p.Amount).Sum(),
-                        OutcomeCash = (from p in db.Payments where p.SessionId == i.Id && (int)p.Type == 1 && p.Amount < 0 select p.Amount).Sum()
+                        OrdersCount = db.Orders.Where(o => o.SessionId == i.Id && o.State == OrderState.Closed && !o.IsDeleted).Count(),
+                        BeginCash = (from o in db.Orders join s in db.Sessions on o.SessionId equals s.Id where s.CashierId == i.CashierId && o.SessionId < i.Id && o.State == OrderState.Closed && !o.IsDeleted select o.Cash).Sum() +
+                        (from p in db.Payments join s in db.Sessions on p.SessionId equals s.Id where s.CashierId == i.CashierId && p.SessionId < i.Id && p.Type == PaymentType.Cash select p.Amount).Sum(),
+                        OrdersAmount = (from o in db.Orders where o.SessionId == i.Id && o.State == OrderState.Closed && !o.IsDeleted select o.Amount).Sum(),
+                        OrdersCash = (from o in db.Orders where o.SessionId == i.Id && o.State == OrderState.Closed && !o.IsDeleted select o.Cash).Sum(),
+                        OrdersCashless = (from o in db.Orders where o.SessionId == i.Id && o.State == OrderState.Closed && !o.IsDeleted select o.Cashless).Sum(),
+                        OrdersOnline = (from o in db.Orders where o.SessionId == i.Id && o.State == OrderState.Closed && !o.IsDeleted select o.Online).Sum(),
+                        IncomeCash = (from p in db.Payments where p.SessionId == i.Id && p.Type == PaymentType.Cash && p.Amount > 0 select p.Amount).Sum(),
+                        OutcomeCash = (from p in db.Payments where p.SessionId == i.Id && p.Type == PaymentType.Cash && p.Amount < 0 select p.Amount).Sum()
                     }).ToList();
                 }
             }
