@@ -1,6 +1,7 @@
 using Evlalix.Cafe.Core.Library;
 using Evlalix.Cafe.Library.Models;
 using EVLALIX.Core.SystemCore;
+using EVLALIX.Library.Enums;
 using EVLALIX.Library.SystemModels;
 using System;
 using System.Linq.Expressions;
@@ -82,7 +83,7 @@ namespace Evlalix.Cafe.Core.BusinessLogic
         /// </summary>
         protected override ActionResult ValidateOnSave(Food model, Expression<Func<DbFood, bool>> filter = null)
         {
-            if (base.ValidateOnSave(model, filter) == 0)
+            if (base.ValidateOnSave(model, filter) == ActionResults.Valid)
             {
                 switch (model.EntityState)
                 {

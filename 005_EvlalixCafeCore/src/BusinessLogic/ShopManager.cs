@@ -1,5 +1,6 @@
 using Evlalix.Cafe.Library.Models;
 using EVLALIX.Core.SystemCore;
+using EVLALIX.Library.Enums;
 using EVLALIX.Library.SystemModels;
 using System;
 using System.Linq.Expressions;
@@ -46,20 +47,20 @@ namespace Evlalix.Cafe.Core.BusinessLogic
 
         protected override ActionResult ValidateOnSave(Shop model, Expression<Func<DbShop, bool>> filter = null)
         {
-            // A zero result from the base check lets the duplicate-name filter below be set; the
+            // A valid result from the base check lets the duplicate-name filter below be set; the
             // base check then runs a second time with that filter.
-            if (base.ValidateOnSave(model, filter) == 0)
+            if (base.ValidateOnSave(model, filter) == ActionResults.Valid)
             {
                 switch (model.EntityState)
                 {
                     case EntityState.Deleted:
                         break;
                     case EntityState.Added:
-                        // Ignores the row's own Id so that saving a shop under its unchanged name
-                        // does not count as a duplicate.
                         filter = f => (f.Name == model.Name && f.IsDeleted == false);
                         break;
                     case EntityState.Modified:
+                        // Ignores the row's own Id so that saving a shop under its unchanged name
+                        // does not count as a duplicate.
                         filter = f => (f.Name == model.Name && f.Id != model.Id && f.IsDeleted == false);
                         break;
                 }
