@@ -46,10 +46,10 @@ namespace Evlalix.Cafe.Core.BusinessLogic
                 // Values above 1 are treated as pixels and stored as a fraction of the primary
                 // screen. Values up to 1 are taken as already relative. For example, width 192 on
                 // a 1920-pixel screen is stored as 0.1.
-                entity.Width = model.Width > 1 ? (decimal)model.Width * 1.0m / Screen.PrimaryScreen.Bounds.Width : (decimal)model.Width;
-                entity.Height = model.Height > 1 ? (decimal)model.Height * 1.0m / Screen.PrimaryScreen.Bounds.Height : (decimal)model.Height;
-                entity.LocationX = model.LocationX > 1 ? (decimal)model.LocationX * 1.0m / Screen.PrimaryScreen.Bounds.Width : (decimal)model.LocationX;
-                entity.LocationY = model.LocationY > 1 ? (decimal)model.LocationY * 1.0m / Screen.PrimaryScreen.Bounds.Height : (decimal)model.LocationY;
+                entity.Width = model.Width > 1 ? model.Width * 1.0m / Screen.PrimaryScreen.Bounds.Width : model.Width;
+                entity.Height = model.Height > 1 ? model.Height * 1.0m / Screen.PrimaryScreen.Bounds.Height : model.Height;
+                entity.LocationX = model.LocationX > 1 ? model.LocationX * 1.0m / Screen.PrimaryScreen.Bounds.Width : model.LocationX;
+                entity.LocationY = model.LocationY > 1 ? model.LocationY * 1.0m / Screen.PrimaryScreen.Bounds.Height : model.LocationY;
                 entity.ServiceType = model.ServiceType;
                 entity.PriceForTimeItemId = model.PriceForTimeItemId;
                 entity.PriceChargeMethod = model.PriceChargeMethod;
@@ -81,10 +81,10 @@ namespace Evlalix.Cafe.Core.BusinessLogic
                 switch (model.EntityState)
                 { 
                     case System.Data.EntityState.Added:
-                        filter = filter = (f => f.Name == model.Name && f.IsDeleted == false);
+                        filter = (f => f.Name == model.Name && f.IsDeleted == false);
                         break;
                     case System.Data.EntityState.Modified:
-                        filter = filter = (f => f.Name == model.Name && f.Id != model.Id && f.IsDeleted == false);
+                        filter = (f => f.Name == model.Name && f.Id != model.Id && f.IsDeleted == false);
                         break;
                 }
             }
