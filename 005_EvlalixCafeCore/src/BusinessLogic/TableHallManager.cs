@@ -13,13 +13,13 @@ namespace Evlalix.Cafe.Core.BusinessLogic
     /// </summary>
     public class TableHallManager
     {
-        #region[Fields
+        #region[Fields]
         /// <summary>
         /// Hall id to name. It is filled from all halls on the first GetHallName call, and again
         /// on the first one after a hall is created or renamed.
         /// </summary>
-        static Dictionary<int, string> _cashedHalls;
-        #endregion[Fields
+        static Dictionary<int, string> _cachedHalls;
+        #endregion[Fields]
 
         /// <summary>
         /// Hall Id is read back after SaveChanges, so the returned model carries the id the store
@@ -34,7 +34,7 @@ namespace Evlalix.Cafe.Core.BusinessLogic
                     var dbTableHall = new DbTableHall(name);
                     context.TableHalls.Add(dbTableHall);
                     context.SaveChanges();
-                    _cashedHalls = null;
+                    _cachedHalls = null;
                     return (new TableHall{ Id = dbTableHall.Id, Name = dbTableHall.Name});
                 }
             }
@@ -122,7 +122,7 @@ namespace Evlalix.Cafe.Core.BusinessLogic
                     var dbHall = context.TableHalls.Find(hall.Id);
                     dbHall.Edit(hall.Name);
                     context.SaveChanges();
-                    _cashedHalls = null;
+                    _cachedHalls = null;
                 }
             }
             catch (Exception ex)
@@ -137,10 +137,10 @@ namespace Evlalix.Cafe.Core.BusinessLogic
         /// </summary>
         public static string GetHallName(int hallId)
         {
-            if (_cashedHalls == null)
-                _cashedHalls = Get().ToDictionary(s => s.Id, k => k.Name);
-            if(_cashedHalls.ContainsKey(hallId))
-                return _cashedHalls[hallId];
+            if (_cachedHalls == null)
+                _cachedHalls = Get().ToDictionary(s => s.Id, k => k.Name);
+            if(_cachedHalls.ContainsKey(hallId))
+                return _cachedHalls[hallId];
             return "";
         }
     }
