@@ -113,11 +113,11 @@ namespace Evlalix.Cafe.Core.BusinessLogic
 
         public List<FlowByProduct> GetByProduct(Guid productId, DateTime dateFrom, DateTime dateTo)
         {
-            var wh = _DataAccess._Context.ProductFlows.AsNoTracking()
+            var flows = _DataAccess._Context.ProductFlows.AsNoTracking()
                 .Where(f => f.FoodId == productId && f.IsDeleted == false);
             // Only rows that actually move stock are listed, each with its own date and the user
             // who recorded it.
-            var list = wh
+            var list = flows
                 .Where(f => f.DateTime >= dateFrom && f.DateTime < dateTo && (f.Income != 0 || f.WriteOff != 0))
                 .Select(f => new FlowByProduct
                 {
@@ -132,7 +132,7 @@ namespace Evlalix.Cafe.Core.BusinessLogic
                 .ToList();
             // The opening balance is all income minus write-off dated before dateFrom. The sum is
             // cast to decimal? so that no earlier rows gives 0 instead of failing on an empty sum.
-            decimal rest = wh.Where(w => w.DateTime < dateFrom).Sum(s => (decimal?)(s.Income - s.WriteOff)) ?? 0;
+            decimal rest = flows.Where(w => w.DateTime < dateFrom).Sum(s => (decimal?)(s.Income - s.WriteOff)) ?? 0;
 
 
             // An ingredient is used up through tech cards sold in orders. Each sold tech card
@@ -155,7 +155,7 @@ namespace Evlalix.Cafe.Core.BusinessLogic
                         UserName = _User.Name,
                         Rest = 0,
                         Sale = e.f.Quantity * e.t.Brutto,
-                        TecnoCardQuantity = (int?)e.f.Quantity,
+                        TechCardQuantity = (int?)e.f.Quantity,
                         TechCardName = e.t.TechCard.Name,
                         OrderId = e.f.OrderId
                     });
@@ -168,7 +168,7 @@ namespace Evlalix.Cafe.Core.BusinessLogic
                         UserName = f.UserName,
                         Rest = 0,
                         Sale = f.Sale,
-                        Notes = f.TechCardName + " x " + f.TecnoCardQuantity + " | Чек №" + f.OrderId
+                        Notes = f.TechCardName + " x " + f.TechCardQuantity + " | Чек №" + f.OrderId
                     })
                     .ToList());
 
@@ -230,11 +230,11 @@ namespace Evlalix.Cafe.Core.BusinessLogic
 
         public List<FlowByProduct> Get(DateTime dateFrom, DateTime dateTo)
         {
-            var wh = _DataAccess._Context.ProductFlows.AsNoTracking().Where(f => f.IsDeleted == false);
+            var flows = _DataAccess._Context.ProductFlows.AsNoTracking().Where(f => f.IsDeleted == false);
 
             // Each block below adds partial rows per food: movement within the period, or balance
             // before it. All of them are merged by FoodId at the end.
-            var list = wh.Where(f => f.DateTime >= dateFrom && f.DateTime < dateTo)
+            var list = flows.Where(f => f.DateTime >= dateFrom && f.DateTime < dateTo)
                 .GroupBy(f => f.FoodId)
                 .Select(summary => new FlowByProduct
                 {
@@ -244,7 +244,7 @@ namespace Evlalix.Cafe.Core.BusinessLogic
                 })
                 .ToList();
 
-            list.AddRange(wh.Where(w => w.DateTime < dateFrom)
+            list.AddRange(flows.Where(w => w.DateTime < dateFrom)
                 .GroupBy(f => f.FoodId)
                 .Select(summary => new FlowByProduct
                 {
