@@ -106,15 +106,15 @@ namespace Evlalix.Cafe.Core.Library
                 Amount = 0M;
                 return;
             }
-            var a = this.FoodPrice * Quantity;
+            var amount = this.FoodPrice * Quantity;
 
             var pricePrecision = AppSettings.RoundingPrecision;
             if (pricePrecision < 1)
             {
-                Amount = a;
+                Amount = amount;
                 return;
             }
-            Amount = Math.Round((a / pricePrecision), 0) * pricePrecision;
+            Amount = Math.Round((amount / pricePrecision), 0) * pricePrecision;
         }
     }
 }

@@ -82,7 +82,7 @@ namespace Evlalix.Cafe.Core.Services
             try
             {
 
-                var _order = new Order
+                var message = new Order
                 {
                     Id = order.Id,
                     Number = order.Number.ToString("#####000"),
@@ -101,7 +101,7 @@ namespace Evlalix.Cafe.Core.Services
                 {
                     // Each item needs Food and Food.Shop loaded, or this line throws inside the
                     // try and the error is logged and rethrown.
-                    _order.Items.Add(new OrderItem(t.Id, t.Food.Shop.Name, t.Food.Name, t.Quantity, t.Notes)
+                    message.Items.Add(new OrderItem(t.Id, t.Food.Shop.Name, t.Food.Name, t.Quantity, t.Notes)
                     {
                         ProductId = t.FoodId,
                         TimeStamp = t.TimeStamp,
@@ -110,7 +110,7 @@ namespace Evlalix.Cafe.Core.Services
                     });
                 }
 
-                var data = Serializer.SerialiseIntoBinary(_order);
+                var data = Serializer.SerialiseIntoBinary(message);
 
                 // With a fanout exchange the routing key is ignored, so every queue bound to the
                 // exchange receives the order.
