@@ -92,10 +92,9 @@ namespace Evlalix.Cafe.Core
             SettingManager.Save("CashierId_" + Environment.MachineName, CashierId);
             SettingManager.Save("MaxDiscountPercentage", MaxDiscountPercentage);
             SettingManager.Save("ChequeFooter", ChequeFooter);
-            var logoBytes = ImageToString(ClientLogo);
             // The logo is saved as base64 text; null saves an empty string, which loads back as no
             // logo.
-            SettingManager.Save("ClientLogo", logoBytes);
+            SettingManager.Save("ClientLogo", ImageToString(ClientLogo));
             SettingManager.Save("PrintQrCode", PrintQrCode);
             SettingManager.Save("QrCodeText", QrCodeText);
 

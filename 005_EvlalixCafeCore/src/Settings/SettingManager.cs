@@ -92,8 +92,7 @@ namespace Evlalix.Cafe.Core.Settings
                 return new T();
             }
 
-            var setting = SerializeService.DeSerializeEntity<T>(set.Value);
-            return setting;
+            return SerializeService.DeSerializeEntity<T>(set.Value);
         }
 
         /// <summary>
