@@ -143,22 +143,20 @@ namespace Evlalix.Cafe.Core.BusinessLogic
 
         internal ActionResult SetWaiter(int orderId, Guid waiterId)
         {
+            try
             {
-                try
+                DbOrder order = GetById(orderId);
+                if (order == null)
                 {
-                    DbOrder order = GetById(orderId);
-                    if (order == null)
-                    {
-                        return new ActionResult(ActionResults.ObjectNotFoundInDB);
-                    }
-                    order.WaiterId = waiterId;
-                    return new ActionResult(Update(order));
+                    return new ActionResult(ActionResults.ObjectNotFoundInDB);
                 }
-                catch (Exception ex)
-                {
-                    Logger.Write(ex, this._User);
-                    return new ActionResult(ActionResults.ExceptionRaised, ex.Message);
-                }
+                order.WaiterId = waiterId;
+                return new ActionResult(Update(order));
+            }
+            catch (Exception ex)
+            {
+                Logger.Write(ex, this._User);
+                return new ActionResult(ActionResults.ExceptionRaised, ex.Message);
             }
         }
 
