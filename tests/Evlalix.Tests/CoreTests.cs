@@ -16,7 +16,7 @@ using Xunit;
 
 namespace Evlalix.Tests
 {
-    /// <summary>The framework's jobs (002) through its managers, each on its own database file.</summary>
+    /// <summary>The framework's jobs (EVLALIX.Core) through its managers, each on its own database file.</summary>
     [Collection("Database")]
     public class CoreTests
     {

@@ -1,4 +1,4 @@
-// Stand-in for the fiscal module (a device behind an HTTP API) that 008 ZalneVo.Ofd posts to: one
+// Stand-in for the fiscal module (a device behind an HTTP API) that ZalneVo.Ofd posts to: one
 // URL, camel-cased JSON with "token" and "method"; answers carry "error" ("false" on success) and
 // "message". State is kept in memory per token: the shift (Z report), receipt numbers, Z totals and
 // the last paycheck. Start: mono OfdServer.exe http://localhost:8347/ [allowed tokens...]

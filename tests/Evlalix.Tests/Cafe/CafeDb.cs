@@ -28,7 +28,7 @@ namespace Evlalix.Tests.Cafe
         }
     }
 
-    /// <summary>Setup for the cafe job tests: a category, foods, tables and orders through 005's managers.</summary>
+    /// <summary>Setup for the cafe job tests: a category, foods, tables and orders through Evlalix.Cafe.Core's managers.</summary>
     internal static class CafeSetup
     {
         public static int Category(string name = "ЕДА")

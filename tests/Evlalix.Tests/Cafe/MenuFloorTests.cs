@@ -11,7 +11,7 @@ using EntityState = System.Data.EntityState;
 
 namespace Evlalix.Tests.Cafe
 {
-    /// <summary>Jobs 5 (cafe permissions), 7 (menu) and 8 (floor) through 005's managers.</summary>
+    /// <summary>Jobs 5 (cafe permissions), 7 (menu) and 8 (floor) through Evlalix.Cafe.Core's managers.</summary>
     [Collection("Database")]
     public class MenuFloorTests
     {

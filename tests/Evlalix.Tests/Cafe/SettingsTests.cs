@@ -13,7 +13,7 @@ using Xunit;
 
 namespace Evlalix.Tests.Cafe
 {
-    /// <summary>Jobs 1, 3 and 4 (the 005 side): connection file, settings, clock check and PIN.</summary>
+    /// <summary>Jobs 1, 3 and 4 (the Evlalix.Cafe.Core side): connection file, settings, clock check and PIN.</summary>
     [Collection("Database")]
     public class SettingsTests : IDisposable
     {
