@@ -17,16 +17,7 @@ namespace EVLALIX.Core.SystemCore
 	{
 		private static Dictionary<string, User> onlineUsers = new Dictionary<string, User>();
 
-		private static object syncObj;
-
-		static StateManager()
-		{
-			StateManager.syncObj = new object();
-		}
-
-		public StateManager()
-		{
-		}
+		private static object syncObj = new object();
 
 		public static User Authentication(string userName, string password, string SessionId, string IPAddress = null)
 		{
@@ -46,12 +37,12 @@ namespace EVLALIX.Core.SystemCore
 					DbUser dbUser = (
 						from user in evlalixContext.Set<DbUser>()
 						where user.UserName == userName
-						select user).SingleOrDefault<DbUser>();
+						select user).SingleOrDefault();
 					if (dbUser == null || !dbUser.ComparePassword(password))
 					{
 						throw new FaultException(ActionResults.NoLogin.ToDescription());
 					}
-					if (!string.IsNullOrWhiteSpace(dbUser.IPAddress) && !string.IsNullOrWhiteSpace(IPAddress) && !dbUser.IPAddress.Split(new char[] { ',', ';', ' ' }, StringSplitOptions.RemoveEmptyEntries).Contains<string>(IPAddress))
+					if (!string.IsNullOrWhiteSpace(dbUser.IPAddress) && !string.IsNullOrWhiteSpace(IPAddress) && !dbUser.IPAddress.Split(new char[] { ',', ';', ' ' }, StringSplitOptions.RemoveEmptyEntries).Contains(IPAddress))
 					{
 						throw new FaultException("У Вас нет доступа с данного IP адреса.");
 					}
@@ -59,25 +50,25 @@ namespace EVLALIX.Core.SystemCore
 					{
 						throw new FaultException(ActionResults.UserIsInactive.ToDescription());
 					}
-					lock (StateManager.syncObj)
+					lock (syncObj)
 					{
 						User user = null;
-						if (!StateManager.onlineUsers.ContainsKey(SessionId))
+						if (!onlineUsers.ContainsKey(SessionId))
 						{
 							foreach (string staleSessionId in (
-								from u in StateManager.onlineUsers
+								from u in onlineUsers
 								where u.Value.Id == dbUser.Id
-								select u.Key).ToList<string>())
+								select u.Key).ToList())
 							{
 								if (staleSessionId == null)
 								{
 									continue;
 								}
-								StateManager.onlineUsers.Remove(staleSessionId);
+								onlineUsers.Remove(staleSessionId);
 							}
 							user = ((!UserManager.IsCacheValidated || UserManager.CacheCheckSum != UserManager.GetCheckSum(dbUser.Id)) ? UserManager.GetModel(dbUser.Id) : UserManager.CachedModels[dbUser.Id]);
 							user.IPAddress = IPAddress;
-							StateManager.onlineUsers.Add(SessionId, user);
+							onlineUsers.Add(SessionId, user);
 						}
 						else
 						{
@@ -112,7 +103,7 @@ namespace EVLALIX.Core.SystemCore
 					DbUser dbUser = (
 						from user in evlalixContext.Set<DbUser>()
 						where user.IPAddress == pin
-						select user).SingleOrDefault<DbUser>();
+						select user).SingleOrDefault();
 					if (dbUser == null)
 					{
 						throw new FaultException(ActionResults.NoLogin.ToDescription());
@@ -121,25 +112,25 @@ namespace EVLALIX.Core.SystemCore
 					{
 						throw new FaultException(ActionResults.UserIsInactive.ToDescription());
 					}
-					lock (StateManager.syncObj)
+					lock (syncObj)
 					{
-						if (StateManager.onlineUsers.ContainsKey(SessionId))
+						if (onlineUsers.ContainsKey(SessionId))
 						{
 							throw new FaultException(ActionResults.NoMultiSessionsOfUsers.ToDescription());
 						}
 						foreach (string staleSessionId in (
-							from u in StateManager.onlineUsers
+							from u in onlineUsers
 							where u.Value.Id == dbUser.Id
-							select u.Key).ToList<string>())
+							select u.Key).ToList())
 						{
 							if (staleSessionId == null)
 							{
 								continue;
 							}
-							StateManager.onlineUsers.Remove(staleSessionId);
+							onlineUsers.Remove(staleSessionId);
 						}
 						User model = (!UserManager.IsCacheValidated || UserManager.CacheCheckSum != UserManager.GetCheckSum(dbUser.Id)) ? UserManager.GetModel(dbUser.Id) : UserManager.CachedModels[dbUser.Id];
-						StateManager.onlineUsers.Add(SessionId, model);
+						onlineUsers.Add(SessionId, model);
 						authenticatedUser = model;
 					}
 				}
@@ -153,11 +144,11 @@ namespace EVLALIX.Core.SystemCore
 
 		public static void ClientLeave(string SessionId)
 		{
-			lock (StateManager.syncObj)
+			lock (syncObj)
 			{
-				if (StateManager.onlineUsers.ContainsKey(SessionId))
+				if (onlineUsers.ContainsKey(SessionId))
 				{
-					StateManager.onlineUsers.Remove(SessionId);
+					onlineUsers.Remove(SessionId);
 				}
 			}
 		}
@@ -165,9 +156,9 @@ namespace EVLALIX.Core.SystemCore
 		internal static RolePermission GetUserPermission(string SessionId, ProtectedObject ProtectedObject)
 		{
 			RolePermission rolePermission;
-			lock (StateManager.syncObj)
+			lock (syncObj)
 			{
-				if (!StateManager.onlineUsers.ContainsKey(SessionId))
+				if (!onlineUsers.ContainsKey(SessionId))
 				{
 					rolePermission = new RolePermission()
 					{
@@ -182,9 +173,9 @@ namespace EVLALIX.Core.SystemCore
 				else
 				{
 					rolePermission = (
-						from w in StateManager.onlineUsers[SessionId].Permissions
+						from w in onlineUsers[SessionId].Permissions
 						where w.ProtectedObject.Id == ProtectedObject.Id
-						select w).FirstOrDefault<RolePermission>() ?? new RolePermission()
+						select w).FirstOrDefault() ?? new RolePermission()
 					{
 						ProtectedObject = ProtectedObject,
 						AllowCreate = false,
@@ -201,9 +192,9 @@ namespace EVLALIX.Core.SystemCore
 		internal static User GetUserBySessionId(string SessionId)
 		{
 			User user;
-			lock (StateManager.syncObj)
+			lock (syncObj)
 			{
-				user = (StateManager.onlineUsers.ContainsKey(SessionId) ? StateManager.onlineUsers[SessionId] : null);
+				user = (onlineUsers.ContainsKey(SessionId) ? onlineUsers[SessionId] : null);
 			}
 			return user;
 		}
@@ -211,9 +202,9 @@ namespace EVLALIX.Core.SystemCore
 		public static bool IsValidSessionId(string SessionId)
 		{
 			bool isValid;
-			lock (StateManager.syncObj)
+			lock (syncObj)
 			{
-				isValid = StateManager.onlineUsers.ContainsKey(SessionId);
+				isValid = onlineUsers.ContainsKey(SessionId);
 			}
 			return isValid;
 		}
@@ -223,15 +214,15 @@ namespace EVLALIX.Core.SystemCore
 			bool isOnline;
 			using (EVLALIXContext evlalixContext = (new DataAccessHelper<EVLALIXContext>())._Context)
 			{
-				DbUser dbUser = evlalixContext.Set<DbUser>().SingleOrDefault<DbUser>((DbUser user) => user.UserName == userName);
+				DbUser dbUser = evlalixContext.Set<DbUser>().SingleOrDefault(user => user.UserName == userName);
 				if (dbUser == null || !dbUser.ComparePassword(password))
 				{
 					return false;
 				}
 			}
-			lock (StateManager.syncObj)
+			lock (syncObj)
 			{
-				isOnline = StateManager.onlineUsers.Values.Any<User>((User f) => f.UserName == userName);
+				isOnline = onlineUsers.Values.Any(f => f.UserName == userName);
 			}
 			return isOnline;
 		}
@@ -239,11 +230,11 @@ namespace EVLALIX.Core.SystemCore
 		public static List<User> OnlineUsers()
 		{
 			List<User> list;
-			lock (StateManager.syncObj)
+			lock (syncObj)
 			{
 				list = (
-					from s in StateManager.onlineUsers
-					select s.Value).ToList<User>();
+					from s in onlineUsers
+					select s.Value).ToList();
 			}
 			return list;
 		}

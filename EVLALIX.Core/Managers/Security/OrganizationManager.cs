@@ -74,7 +74,7 @@ namespace EVLALIX.Core.Managers.Security
 
 		public Organization GetProviderOrganization()
 		{
-			DbOrganization dbOrganization = _DataAccess._Context.Set<DbOrganization>().FirstOrDefault<DbOrganization>((DbOrganization f) => f.Type == 0);
+			DbOrganization dbOrganization = _DataAccess._Context.Set<DbOrganization>().FirstOrDefault(f => f.Type == 0);
 			return dbOrganization != null ? this.GetModel(dbOrganization) : null;
 		}
 
